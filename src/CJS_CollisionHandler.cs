@@ -1,0 +1,81 @@
+using UnityEngine;
+
+public class CJS_CollisionHandler : MonoBehaviour {
+	
+	private JetSki m_jetski;
+	private ControlSystem m_controlSystem;
+	public GameObject m_lastGOCollided = null;
+	private healthbarnotification m_healthbarNotification;
+
+	void Awake()
+	{
+		m_controlSystem = ControlSystem.SharedInstance();
+	}
+
+	void Start() {
+		m_jetski = gameObject.GetComponent<JetSki>();
+		Reset();
+
+		// An object named HealthBarNotification must exist at Start.
+		m_healthbarNotification = GameObject.Find("HealthBarNotification").GetComponent("healthbarnotification") as healthbarnotification;
+	}
+
+	void OnCollisionEnter(Collision col) {
+
+		if ( m_healthbarNotification.count == 0 ) {
+			m_healthbarNotification.ShowNotification();
+		}
+		//this could be just a physical trigger, so we dont want to check overall collision
+		if( col.gameObject.layer  == 9  ) {
+			//restore gui 
+			BroadcastMessage("CancelNearMiss",null,SendMessageOptions.DontRequireReceiver);
+			// The obstacle collider must have a parent. Colliders under one parent count once, but
+			// only the latest parent is remembered, so A, B, A counts A twice. Reset clears it.
+			GameObject pred_imageCollisionParent = col.collider.transform.parent.gameObject;
+			if( pred_imageCollisionParent != m_lastGOCollided)
+			{
+				GameObject pred_imageCollision = col.gameObject;
+				m_controlSystem.OnCollision( pred_imageCollision,false);
+				if(JetSki.OnCollisionWithObstacle!=null)
+				{
+						JetSki.OnCollisionWithObstacle();
+				}
+
+				m_lastGOCollided = pred_imageCollisionParent;
+			}
+
+			// The patrol is told on every contact, with no de-duplication.
+			PolicePatrol polPatrol = PolicePatrol.SingleInstance();
+			if( null != polPatrol )
+			{
+				polPatrol.OnStumbling( );
+			}
+		}
+		//check for bomb 
+		else if( col.gameObject.layer == 18 ) {
+			// Layer 18 objects must carry a Bomb.
+			Bomb pred_bomb = col.gameObject.GetComponent<Bomb>();
+			pred_bomb.Explode();
+			pred_bomb.hasHitPlayer = true;
+			// A bomb kills at once, whatever health is left.
+			m_jetski.Kill();
+		}
+	}
+
+	void OnCollisionExit(Collision col)
+	{
+		//this handling is really jump specific
+		if( col.gameObject.tag == "Jump") {
+			m_jetski.InAirJump();
+		}
+	}
+
+	/// <summary>
+	/// Re-enables the handler and forgets the last obstacle, so the next hit always counts.
+	/// </summary>
+	public void Reset()
+	{
+		enabled = true;
+		m_lastGOCollided = null;
+	}
+}

@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class TweenGameObject : MonoBehaviour {
+	void OnEnable () {
+		// Punch-scales on every enable. OnDisable stops the tween, so each enable starts from
+		// rest.
+		iTween.PunchScale(this.gameObject,new Vector3(0.19f,0.19f,0.0f),0.7f);
+	}
+	void OnDisable () {
+		iTween.Stop (this.gameObject);
+	}
+	// Use this for initialization
+	void Start () {
+	
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	
+	}
+}
