@@ -509,8 +509,3 @@ public enum eResponseStatus
 	FailedToConnect = 320
 }
 
-public enum eStoreItemType
-{
-	JetSkis,
-	Costumes
-}

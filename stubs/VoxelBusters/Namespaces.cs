@@ -1,0 +1,4 @@
+// Stand-in for the VoxelBusters plug-ins: the namespaces the scripts import and use no member of.
+namespace VoxelBusters.Utility { }
+namespace VoxelBusters.UserInterface { }
+namespace VoxelBusters.AssetPublishingKit { }
