@@ -531,7 +531,7 @@ public class ChallengeFriendManager : MonoBehaviour
                 aData.gamesWon = aData.gamesWon + 1; 
                 aData.lastGameState = eLastGameState.eLastGameState_Won;
                 // The totals are changed through the static instance.
-                ChallengeFriendManager.GlobalRef.totalGamesWon++;
+                ChallengeFriendManager.GlobalRef.totalGamesLost++;
             }
             else
             {
@@ -540,7 +540,7 @@ public class ChallengeFriendManager : MonoBehaviour
 
                 aData.gamesLost = aData.gamesLost + 1;
                 aData.lastGameState = eLastGameState.eLastGameState_Lost;
-                ChallengeFriendManager.GlobalRef.totalGamesLost++;
+                ChallengeFriendManager.GlobalRef.totalGamesWon++;
             }
             // One fewer challenge is left to accept, including after a draw.
             ChallengeFriendManager.m_noAcceptableChallanges--;

@@ -537,7 +537,7 @@ namespace UIConstants
                         cell.hasWonLastGame = false;
                         cell.m_lastSessionLabel.text = "challenge received: draw";
                     }
-                    else if (oppData.lastGameState == eLastGameState.eLastGameState_None)
+                    else if (oppData.lastGameState == eLastGameState.eLastGameState_UnKnown)
                     {
                         cell.hasWonLastGame = false;
                         cell.m_lastSessionLabel.text = string.Empty;
@@ -565,7 +565,7 @@ namespace UIConstants
                         cell.hasWonLastGame = false;
                         cell.m_lastSessionLabel.text = "challenge sent: draw";
                     }
-                    else if (data.lastGameState == eLastGameState.eLastGameState_None)
+                    else if (data.lastGameState == eLastGameState.eLastGameState_UnKnown)
                     {
                         cell.hasWonLastGame = false;
                         cell.m_lastSessionLabel.text = string.Empty;
@@ -631,7 +631,7 @@ namespace UIConstants
                         cell.challangeAcceptIndex = i ;
                         cell.m_photoTexture.SetTexureDimension(84, 84, 5);
                         cell.m_photoTexture.photoID = data.playerFBID;
-                        if (data.lastGameState == eLastGameState.eLastGameState_None)
+                        if (data.lastGameState == eLastGameState.eLastGameState_UnKnown)
                         { 
                             cell.m_lastSessionLabel.text = string.Empty;
                         }
