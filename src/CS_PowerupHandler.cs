@@ -354,7 +354,7 @@ public class CS_PowerupHandler : CS_ComponentBaseClass
 	private IEnumerator UseNitroRoutine()
 	{
 		
-		ControlSystem.SharedInstance().CheckObjectiveWithIntTarget(ActionType.kActionTypeUsePowerup, "Nitro", 1);
+		ControlSystem.SharedInstance().CheckObjectiveWithIntTarget(ActionType.kActionTypeUsePowerup, "Nitro", 1, -1);
 		m_isNitroActive = true;
 		NotifyAboutPowerup (PowerupType.kPowerupNitro, PowerupState.kPowerupStarted);
 

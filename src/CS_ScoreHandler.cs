@@ -284,7 +284,10 @@ public class CS_ScoreHandler : CS_ComponentBaseClass
 			// Level is kept within 1 to 999999999 and advances only when every current objective
 			// is finished. An empty objective list also advances it.
 			m_currentLevelNumber = Mathf.Clamp(m_currentLevelNumber + 1, 1, 999999999);
-			sharedControlSystem.AddNextObjectives();
+			// ControlSystem adds the next objectives when it passes the level-up on.
+			Dictionary<string, object> levelInfo = new Dictionary<string, object> ();
+			levelInfo.Add ("CurrentLevel", m_currentLevelNumber);
+			NotifyScoreUpdate (ScoreUpdateType.kScoreUpdateTypeLevelup, levelInfo);
 		}
 	}
 
@@ -300,7 +303,7 @@ public class CS_ScoreHandler : CS_ComponentBaseClass
 	private void AddonNotification(AddOn type, AddOnState state)
 	{
 		if (type == AddOn.ScoreMultiplier) {
-			if(state == AddOnState.kAddonActive)
+			if(state == AddOnState.Started)
 				m_coinMultiplier = 2;
 			else
 				m_coinMultiplier = 1;

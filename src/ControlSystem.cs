@@ -150,6 +150,9 @@ public class ControlSystem : MonoBehaviour
 	#region LifeCycle
 	void Awake()
 	{
+		// Set first, so a SharedInstance() call during the handlers' set-up finds this instance.
+		m_globalRef			= this;
+
 		// Setup store keeper
 		string path			= string.Empty;
 
@@ -328,7 +331,7 @@ public class ControlSystem : MonoBehaviour
 			// the start.
 			NotifyCoinUpdateInCheckPointMode();
 		}
-		else if ( m_gameMode == GameMode.kGameModeCareerMode )
+		else if ( m_gameMode == GameMode.kGameModeEndless )
 		{
 			m_objectivesHandler.OnSessionStart();
 		}
@@ -341,7 +344,7 @@ public class ControlSystem : MonoBehaviour
 
 		m_scoreHandler.OnSessionFinished();
 
-		if ( m_gameMode == GameMode.kGameModeCareerMode )
+		if ( m_gameMode == GameMode.kGameModeEndless )
 		{
 			m_objectivesHandler.OnSessionFinished();
 		}
@@ -354,7 +357,7 @@ public class ControlSystem : MonoBehaviour
 	{
 		m_scoreHandler.ResetAfterSession();
 		
-		if ( m_gameMode == GameMode.kGameModeCareerMode )
+		if ( m_gameMode == GameMode.kGameModeEndless )
 		{
 			m_objectivesHandler.ResetAfterSession();
 		}
@@ -422,7 +425,7 @@ public class ControlSystem : MonoBehaviour
 		}
 		else if ( otherObject.layer == 12 )
 		{
-			if ( "Coin" == otherObject.tag )
+			if ( "Coin" == otherObject.tag || "ChildCoin" == otherObject.tag )
 			{
 				m_scoreHandler.OnCollectingCoin();
 				
@@ -435,8 +438,9 @@ public class ControlSystem : MonoBehaviour
 			else if ( "Gem" == otherObject.tag )
 			{
 				// Each gem adds one straight to the lifetime total, which also raises the
-				// gems-changed notification.
+				// gems-changed notification, and counts for the session.
 				int gem = 1;
+				m_scoreHandler.OnCollectingGems();
 				SetTotalGems( GetTotalGemsInLifetime() + gem );
 			}
 		}

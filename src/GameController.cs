@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class GameController : MonoBehaviour
+{
+	// The race's members come with the race scene.
+	public	static	float	m_sessionTime;
+}
