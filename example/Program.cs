@@ -11,6 +11,9 @@ public static class Program
 		Engine.LoadScene("UI");
 		Engine.Frames(10);
 		Console.WriteLine("Scene " + Application.loadedLevelName + " ran " + Time.frameCount + " frames");
+		RaceScene.Register();
+		RaceScene.Tour();
+		foreach (string error in Engine.Errors) Console.WriteLine("Error: " + error);
 		return Engine.Errors.Count == 0 ? 0 : 1;
 	}
 }

@@ -101,6 +101,12 @@ public class CStructureSetManager : MonoBehaviour
 
 	public void Init()
 	{
+		m_structureDict = new Dictionary<string, object>();
+		m_bridgeDict = new Dictionary<string, object>();
+		m_buildTypeDict = new Dictionary< int, List<string> >();
+		LoadStructurePatternData();
+		InitializePool(m_structurePrefabArray, m_structureDict, m_maxStructureCopies, m_buildTypeDict);
+		InitializePool(m_bridgePrefabArray, m_bridgeDict, m_maxBridgeCopies);
 	}
 
 	public CStructure AddStructure(CStructure.eStructureType inStructureType, Vector3 inPosition, Quaternion inRotation)
@@ -130,7 +136,7 @@ public class CStructureSetManager : MonoBehaviour
 		// Chunk types map to pattern keys "0" (straight and bends), "3" (left) and "4" (right);
 		// any other type leaves -1 and looks up key "-1".
 		int chunkType = -1;
-		if(inChunk.m_chunkType == CChunk.eChunkType.eChunkType_Straight ||
+		if(inChunk.m_chunkType == CChunk.eChunkType.eChunkType_StPlain ||
 			 inChunk.m_chunkType == CChunk.eChunkType.eChunkType_StBendSingle ||
 			 inChunk.m_chunkType == CChunk.eChunkType.eChunkType_StBendDouble)
 		{	

@@ -44,7 +44,7 @@ public class GameResultGetStatsCheckpoint : MonoBehaviour {
 		int starCount   = sys.GetCurrentCheckPointStarsEarned();
 		SetStars(starCount);
 
-		List<Dictionary<string, object>> allCheckPoints = ControlSystem.SharedInstance().GetAllCheckpointChallenges();
+		List<object> allCheckPoints = ControlSystem.SharedInstance().GetAllCheckpointChallenges();
 		int checkPointcount = allCheckPoints.Count;
 
 		// currentLevel is 1-based, so equality means this is the last checkpoint. With no next

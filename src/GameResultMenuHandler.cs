@@ -177,8 +177,8 @@ public class GameResultMenuHandler : MonoBehaviour
 
     public void ShowResultScreen()
     {
-        // In story mode, objectives are updated before the result screen appears.
-        if(ControlSystem.SharedInstance().Mode == GameMode.kGameModeStory) {
+        // In endless mode, the objective mode, objectives are updated before the result screen appears.
+        if(ControlSystem.SharedInstance().Mode == GameMode.kGameModeEndless) {
             ControlSystem.SharedInstance().UpdateObjectives();
         }
 

@@ -73,7 +73,7 @@ public class HudObjectivesGetStats : MonoBehaviour
 			for(int i = 0; i < m_objectives.Count && i < objectives.Count; i++)
 			{
 				Dictionary<string, object> objective = (Dictionary<string, object>)objectives[i];
-				m_objectives[i].SetContent(objective, 0);
+				m_objectives[i].SetContent(objective, i);
 			}
 		}
     }

@@ -244,7 +244,7 @@ public class InGameUIController : MonoBehaviour
 	
 	private void PowerupNotification(PowerupType type,PowerupState state)
 	{
-		if(type == PowerupType.Nitro)
+		if(type == PowerupType.kPowerupNitro)
 		{
 		
 			switch(state)
@@ -320,7 +320,7 @@ public class InGameUIController : MonoBehaviour
 				
 				// The success branch uses ControlSystem's current status, not the state carried in
 				// the event.
-				if(ControlSystem.SharedInstance().GetCurrentCheckpointStatus() == (int)CheckPointState.kCheckPointComplete)
+				if(ControlSystem.SharedInstance().GetCurrentCheckpointStatus() == (int)CheckPointState.kCheckPointSuccess)
 				{	
 					m_inGameUIHandler.DisplayGameEventNotification(GameEventType.OnCheckPointFinished,"Check point finished",true);
 			

@@ -22,6 +22,11 @@ public class ObjectiveCompletePanel : MonoBehaviour
         ResetAllStatusMarks();
     }
 
+    void PauseGame()
+    {
+        GameController.SharedInstance().PauseGame(true);
+    }
+
     void UpdateObjectiveCellViews()
     {
         System.Collections.Generic.List<object> objectiveList = ControlSystem.SharedInstance().GetCurrentObjectives();

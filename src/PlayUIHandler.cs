@@ -156,7 +156,7 @@ public class PlayUIHandler : MonoBehaviour {
 	{
 		switch(buttonType)
 		{
-			case InGameButton.ButtonNitro:
+			case InGameButton.kInGameButtonNitro:
 				// The button may be unassigned in some layouts, so it is checked before use.
 				if(m_rightNitroButton) {
 					m_rightNitroButton.isEnabled = isEnabled;

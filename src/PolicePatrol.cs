@@ -43,9 +43,9 @@ public class PolicePatrol : MonoBehaviour {
 	private PatrolVehicle[] m_patrolVehiclesComponentList;
 	
 	private void Awake(){
-		// In multi-touch mode the group is switched off, and every public entry point returns
+		// In checkpoint mode (driven by touch buttons) the group is switched off, and every public entry point returns
 		// early.
-		if(ControlSystem.SharedInstance().Mode == ControlSystemMode.MultiTouch){
+		if(ControlSystem.SharedInstance().Mode == GameMode.kGameModeCheckPoint){
 			gameObject.SetActive(false);
 			return;
 		}
@@ -141,19 +141,19 @@ public class PolicePatrol : MonoBehaviour {
 	
 	// singleton instance
 	public static PolicePatrol SingleInstance(){
-		if(ControlSystem.SharedInstance().Mode == ControlSystemMode.MultiTouch) return null;
+		if(ControlSystem.SharedInstance().Mode == GameMode.kGameModeCheckPoint) return null;
 		return m_instance;
 	}
 	
 	// notifty when stumbling happens 
 	public void OnStumbling(){
-		if(ControlSystem.SharedInstance().Mode == ControlSystemMode.MultiTouch) return;
+		if(ControlSystem.SharedInstance().Mode == GameMode.kGameModeCheckPoint) return;
 		m_isAlreadyStumbled = true;
 		m_stumbledAtTime = Time.time;
 	}
 	
 	public void ResetComponent(){
-		if(ControlSystem.SharedInstance().Mode == ControlSystemMode.MultiTouch) return;
+		if(ControlSystem.SharedInstance().Mode == GameMode.kGameModeCheckPoint) return;
 		// default family properties
 		defaultComponentProperties();
 		// reset all patrol vehicle
@@ -163,8 +163,8 @@ public class PolicePatrol : MonoBehaviour {
 	
 	// hide police component when an event runs in front of jetski
 	public void HidePolicePatrol(bool isHidden){
-		// Multi-touch mode always stays hidden.
-		if(ControlSystem.SharedInstance().Mode == ControlSystemMode.MultiTouch) isHidden = true;
+		// Checkpoint mode always stays hidden.
+		if(ControlSystem.SharedInstance().Mode == GameMode.kGameModeCheckPoint) isHidden = true;
 		gameObject.SetActive(!isHidden);
 	}
 	

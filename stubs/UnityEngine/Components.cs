@@ -33,6 +33,16 @@ namespace UnityEngine
 				default: velocity += force; break;
 			}
 		}
+		// No rotation is simulated: a force at a position only moves the body.
+		public void AddForceAtPosition(Vector3 force, Vector3 position) { AddForce(force, ForceMode.Force); }
+		public void AddForceAtPosition(Vector3 force, Vector3 position, ForceMode mode) { AddForce(force, mode); }
+		public void AddExplosionForce(float force, Vector3 position, float radius, float upwardsModifier)
+		{
+			Vector3 away = transform.position - position;
+			if (radius > 0f && away.magnitude > radius) return;
+			AddForce(away.normalized * force * (radius > 0f ? 1f - away.magnitude / radius : 1f), ForceMode.Force);
+		}
+		public void AddRelativeForce(float x, float y, float z) { AddRelativeForce(new Vector3(x, y, z)); }
 		public void AddRelativeForce(Vector3 force) { AddForce(transform.TransformDirection(force), ForceMode.Force); }
 		public void AddRelativeForce(Vector3 force, ForceMode mode) { AddForce(transform.TransformDirection(force), mode); }
 		public void AddTorque(Vector3 torque) { }
@@ -59,11 +69,12 @@ namespace UnityEngine
 	public class Collision
 	{
 		readonly GameObject m_other;
+		public Collision() { contacts = new ContactPoint[0]; }
 		public Collision(GameObject other) { m_other = other; contacts = new[] { new ContactPoint { point = other.transform.position, otherCollider = other.GetComponent<Collider>() } }; }
 		public GameObject gameObject { get { return m_other; } }
-		public Transform transform { get { return m_other.transform; } }
-		public Collider collider { get { return m_other.GetComponent<Collider>(); } }
-		public Rigidbody rigidbody { get { return m_other.GetComponent<Rigidbody>(); } }
+		public Transform transform { get { return m_other == null ? null : m_other.transform; } }
+		public Collider collider { get { return m_other == null ? null : m_other.GetComponent<Collider>(); } }
+		public Rigidbody rigidbody { get { return m_other == null ? null : m_other.GetComponent<Rigidbody>(); } }
 		public Vector3 relativeVelocity;
 		public ContactPoint[] contacts;
 	}
