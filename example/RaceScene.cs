@@ -244,8 +244,11 @@ public static class RaceScene
 		result.saveMeTimerBar.gameObject.AddComponent<UISprite>();
 		foreach (GameObject screen in new[] { result.gameResultMenuGO, result.saveMeMenuGO, result.buyGemsMenuGO, result.sensivityControlScreenGO })
 			screen.SetActive(false);
-		controller.m_completePanelRef = SceneKit.Make<ObjectiveCompletePanel>("ObjectiveCompletePanel", root);
+		controller.m_completePanelRef = SceneKit.Fill(SceneKit.Make<ObjectiveCompletePanel>("ObjectiveCompletePanel", root));
 		controller.m_completePanelRef.gameObject.SetActive(false);
+		controller.m_completePanelRef.m_objectiveCompleteCells = new ObjectiveCompleteCell[3];
+		for (int i = 0; i < 3; i++)
+			controller.m_completePanelRef.m_objectiveCompleteCells[i] = SceneKit.Fill(SceneKit.Make<ObjectiveCompleteCell>("Objective" + i, controller.m_completePanelRef.transform));
 		controller.m_completeSuccessPanelRef = SceneKit.Make<ObjectiveCompleteSuccessPanel>("ObjectiveCompleteSuccessPanel", root);
 		controller.m_completeSuccessPanelRef.gameObject.SetActive(false);
 	}
@@ -288,20 +291,28 @@ public static class RaceScene
 		PlayUIHandler hud = UnityEngine.Object.FindObjectOfType<PlayUIHandler>();
 		UILabel countdown = UnityEngine.Object.FindObjectOfType<CommonScreenHandler>().countdownScreen.GetComponentInChildren<UILabel>();
 		UILabel banner = hud.m_uiNotification.m_objectiveUINotification.m_text, eventBanner = hud.m_uiNotification.m_powerUpUINotification.m_text;
-		string shown = "", said = "", lastCountdown = "";
+		string shown = "", lastCountdown = "";
+		string[] said = { "", "" };
 		int lastHundred = -1;
-		for (int frame = 0; frame < 30 * 26; frame++)
+		for (int frame = 0; frame < 30 * 32; frame++)
 		{
 			Run(1f / 30f);
-			if (countdown.gameObject.activeInHierarchy && countdown.text != lastCountdown) Console.WriteLine("Countdown: " + (lastCountdown = countdown.text));
+			if (countdown.gameObject.activeInHierarchy)
+			{
+				if (countdown.text != lastCountdown) Console.WriteLine("Countdown: " + (lastCountdown = countdown.text));
+				continue;
+			}
 			int distance = ControlSystem.SharedInstance().GetSessionDistanceCovered();
-			string state = "coins " + hud.m_coinLabel.text + ", health " + Mathf.RoundToInt(hud.m_healthBar.m_healthSprite.fillAmount * 100f) + "%";
+			string state = "coins " + hud.m_coinLabel.text + ", health " + ControlSystem.SharedInstance().GetCurrentHealth();
 			if (state != shown || distance / 100 != lastHundred)
 				Console.WriteLine(string.Format("{0,5} m  score {1}  {2}", distance, hud.m_scoreLabel.text, shown = state));
 			lastHundred = distance / 100;
-			string banners = banner.text + eventBanner.text;
-			if (banners != said && banners != "") Console.WriteLine("Banner: " + banner.text + eventBanner.text);
-			said = banners;
+			UILabel[] banners = { banner, eventBanner };
+			for (int i = 0; i < 2; i++)
+			{
+				if (banners[i].text != said[i] && banners[i].text != "") Console.WriteLine("Banner: " + banners[i].text);
+				said[i] = banners[i].text;
+			}
 			if (JetSki.instance.IsPlayerDead()) break;
 		}
 	}

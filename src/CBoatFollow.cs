@@ -15,6 +15,12 @@ public class CBoatFollow : MonoBehaviour
 
 	static float s_shakeEndTime;
 
+	// The modes are static: a new race starts without them.
+	void Awake()
+	{
+		OnGameReset();
+	}
+
 	void OnEnable()
 	{
 		JetSki.OnCollisionWithObstacle += StartCameraShake;

@@ -20,6 +20,7 @@ public class JetSki : MonoBehaviour
 	public float m_turnSpeed = 60.0f;
 	public float m_brakeFactor = 2.0f;
 	public float m_jumpTime = 1.0f;
+	public float m_nitroCeasingTime = 0.5f;
 	public float m_blinkTime = 3.0f;
 	public GameObject m_armour;
 	public GameObject m_coinMagnet;
@@ -150,6 +151,11 @@ public class JetSki : MonoBehaviour
 		else if(state == PowerupState.kPowerupFinished)
 		{
 			m_speedLimiter.IsNitroBoostApplied = false;
+		}
+		// In its last moments the boost winds down to the speed the ski had before it.
+		else if(m_speedLimiter.IsNitroBoostApplied && ControlSystem.SharedInstance().GetCurrentNitroStrength() < m_nitroCeasingTime)
+		{
+			m_speedLimiter.StartCeasingNitroBoost = true;
 		}
 	}
 
