@@ -82,7 +82,7 @@ namespace UIConstants
 
             // Coming from the disabled state there is nothing on screen to slide from, so the
             // strip snaps to the target and fades in; otherwise it animates from where it is now.
-            if (m_currentType == eMainStripTypes.MST_DISABLE)
+            if (m_currentType == eMainStripTypes.MST_DISABLE && type != eMainStripTypes.MST_DISABLE)
             {
                 m_state = eMainStripState.MSS_ANIMATION_COMPLETE;
                 SetTo(m_targetPos, m_targetDimension, m_fadeDuration);

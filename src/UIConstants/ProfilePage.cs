@@ -5,13 +5,16 @@ namespace UIConstants
 public class ProfilePage : UIPageBase {
 
 	public	UIScrollView	m_scrollView;
+	public	GameObject		m_buttonStats;
 	
 	#region Overriden UI Functions
 	public override void Start () {
 		Init(eMenuStates.MS_PROFILE_PAGE, "Stats");
 	}
 	
-	protected override void RegisterButtons() {}
+	protected override void RegisterButtons() {
+		UIEventListener.Get(m_buttonStats).onClick += OnClickStats;
+	}
 	#endregion
 
 	#region MonoBehaviour
@@ -28,6 +31,13 @@ public class ProfilePage : UIPageBase {
 	protected override void OnBackButtonClick(GameObject go) 
 	{
 		RequestPageOnBackButton();
+	}
+
+	void OnClickStats(GameObject button)
+	{
+		FlurryInterface.SharedInstance.LogEventWithEventName(FlurryKeys.cEventName_ProfileScreenStats);
+		MenuHandler.GetInstance().RequestState(eMenuStates.MS_STATES_PAGE);
+		AudioManager.SharedInstance.PlaySFX("Button");
 	}
 	#endregion
 	

@@ -45,6 +45,9 @@ namespace UnityEngine
 		/// <summary>Destroys the whole world and forgets scenes, assets, time, input and PlayerPrefs.</summary>
 		public static void Reset()
 		{
+			// As a scene unload: OnDisable/OnDestroy run, so the game drops what it registered statically.
+			foreach (GameObject go in s_objects.ToArray())
+				if (!go.m_destroyed && go.m_transform.m_parent == null) DestroyNow(go);
 			foreach (GameObject go in s_objects.ToArray()) MarkDestroyed(go);
 			foreach (Object asset in s_assets.Values) if (asset is GameObject) MarkDestroyed((GameObject)asset);
 			s_objects.Clear(); s_behaviours.Clear(); s_bodies.Clear(); s_invokes.Clear(); s_coroutines.Clear(); s_destroys.Clear();
