@@ -45,9 +45,8 @@ namespace UnityEngine
 		/// <summary>Destroys the whole world and forgets scenes, assets, time, input and PlayerPrefs.</summary>
 		public static void Reset()
 		{
-			// As a scene unload: OnDisable/OnDestroy run, so the game drops what it registered statically.
-			foreach (GameObject go in s_objects.ToArray())
-				if (!go.m_destroyed && go.m_transform.m_parent == null) DestroyNow(go);
+			// As when a play session ends: OnDisable/OnDestroy run, so static events let go of the old world.
+			foreach (GameObject go in s_objects.ToArray()) if (!go.m_destroyed && go.m_transform.m_parent == null) DestroyNow(go);
 			foreach (GameObject go in s_objects.ToArray()) MarkDestroyed(go);
 			foreach (Object asset in s_assets.Values) if (asset is GameObject) MarkDestroyed((GameObject)asset);
 			s_objects.Clear(); s_behaviours.Clear(); s_bodies.Clear(); s_invokes.Clear(); s_coroutines.Clear(); s_destroys.Clear();
@@ -525,7 +524,7 @@ namespace UnityEngine
 			{
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
 				{
-					if (f.IsInitOnly || f.IsNotSerialized || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
+					if (f.IsInitOnly || (f.Attributes & FieldAttributes.NotSerialized) != 0 || !(f.IsPublic || f.IsDefined(typeof(SerializeField), false))) continue;
 					if (!Serializable(f.FieldType)) continue;
 					f.SetValue(dst, Remap(f.GetValue(src), map));
 				}
