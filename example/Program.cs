@@ -10,9 +10,8 @@ public static class Program
 	{
 		Engine.LogToConsole = false;
 		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("jetski").FullName;
-		Engine.RegisterScene("UI", () => ControlSystem.SharedInstance());
-		Engine.LoadScene("UI");
-		Engine.Frames(10);
+		UIScene.Register();
+		UIScene.Tour();
 
 		ControlSystem cs = ControlSystem.SharedInstance();
 		Console.WriteLine("Level " + cs.CurrentLevelNumber + ", coins " + cs.GetTotalCoinsInLifetime() + ", gems " + cs.GetTotalGemsInLifetime());
