@@ -84,6 +84,7 @@ public static class UIScene
 		EnoughCoinAlert coinAlert = Page<EnoughCoinAlert>(root, eMainStripTypes.MST_BIG_CENTER);
 		coinAlert.m_coinpanel = main.m_coinpanel;
 		coinAlert.m_panelGems = main.m_panelGems;
+		UIEventListener.Get(coinAlert.backButton).onClick += button => coinAlert.RequestPageOnBackButton(); // wired in the scene
 		Page<ExitGameAlart>(root, eMainStripTypes.MST_BIG_CENTER);
 
 		foreach (Action<Transform> page in morePages) page(root);
@@ -159,13 +160,14 @@ public static class UIScene
 		Show();
 	}
 
-	/// <summary>Runs a second of frames (a page switch takes three), then prints the page shown, its title and its labels.</summary>
+	/// <summary>Runs a second of frames (a page switch takes three), then prints the page shown, its title, the top bar and its labels.</summary>
 	static void Show()
 	{
 		Engine.Run(1f);
 		UIPageBase page = Shown<UIPageBase>();
 		if (page == null) return;
-		Console.WriteLine("[" + page.PageID + "] " + MenuHandler.GetInstance().GetMainStrip().m_label.text);
+		TopBar topBar = MenuHandler.GetInstance().GetTopBar();
+		Console.WriteLine("[" + page.PageID + "] " + MenuHandler.GetInstance().GetMainStrip().m_label.text + "  (coins " + topBar.m_coinslabel.text + ", gems " + topBar.m_gemslabel.text + ")");
 		foreach (UILabel label in page.GetComponentsInChildren<UILabel>())
 			if (label.text.Length > 0) Console.WriteLine("    " + label.transform.parent.name + "/" + label.name + ": " + label.text);
 	}
