@@ -22,6 +22,8 @@ public static class UIScene
 			CheckPointCell checkPointCell = SceneKit.Fill(cell.AddComponent<CheckPointCell>());
 			for (int i = 0; i < 3; i++) checkPointCell.m_stars.Add(SceneKit.Make<UISprite>("Star" + i, cell.transform));
 		});
+		s_sendCell = Engine.Prefab("Prefabs/Challenge/SendChallengeCell", cell => ChallengeCell(cell, eChallengeMode.eChallengeMode_Send));
+		s_acceptCell = Engine.Prefab("Prefabs/Challenge/AcceptChallengeCell", cell => ChallengeCell(cell, eChallengeMode.eChallengeMode_Accept));
 	}
 
 	static void Build(Action<Transform>[] morePages)
@@ -86,6 +88,7 @@ public static class UIScene
 		coinAlert.m_panelGems = main.m_panelGems;
 		UIEventListener.Get(coinAlert.backButton).onClick += button => coinAlert.RequestPageOnBackButton(); // wired in the scene
 		Page<ExitGameAlart>(root, eMainStripTypes.MST_BIG_CENTER);
+		ChallengePages(root, main);
 
 		foreach (Action<Transform> page in morePages) page(root);
 		SceneKit.Fill(SceneKit.Make<MenuController>("MenuController", root)).m_anchors = anchors;
@@ -111,14 +114,126 @@ public static class UIScene
 		return objects;
 	}
 
-	// The rows are clones of the row view, laid out by the grid over the background.
+	// The rows are clones of the row view, laid out by the grid over the background. The game server's names (the
+	// daily and global rows, the player's own row) come Base64-encoded; the Facebook friends' do not.
 	static void LeaderBoard(LeaderBoard page)
 	{
 		page.transform.Find("m_colliderbg").gameObject.AddComponent<UIWidget>();
 		page.m_gridGO.AddComponent<UIGrid>().arrangement = UIGrid.Arrangement.Vertical;
-		SceneKit.Fill(page.m_userRankViewGO.AddComponent<LeaderBoardUserRankView>());
-		SceneKit.Fill(page.m_myScoreViewGO.AddComponent<LeaderBoardUserRankView>());
+		SceneKit.Fill(page.m_userRankViewGO.AddComponent<LeaderBoardUserRankView>()).m_nameIsEncoded = !(page is LeaderBoardFriends);
+		SceneKit.Fill(page.m_myScoreViewGO.AddComponent<LeaderBoardUserRankView>()).m_nameIsEncoded = true;
 	}
+
+	#region The friend challenges
+	static GameObject s_sendCell, s_acceptCell;
+
+	/// <summary>
+	/// The challenge list with its two scrolling grids, history popup and login alert; the pre-race and result pages;
+	/// the invite alert; the main menu's badge for challenges waiting. Handlers the scene wires are tapped through
+	/// UIButtonMessage.
+	/// </summary>
+	static void ChallengePages(Transform root, MainMenuPage main)
+	{
+		main.m_buttonChallenge.SetActive(false);
+		SceneKit.Fill(main.m_buttonChallenge.AddComponent<AcceptChallengeIndicator>()).m_indicatorGO.AddComponent<UISprite>();
+		main.m_buttonChallenge.SetActive(true);
+
+		Built<FacebookFriendChallenge>("FacebookFriendChallenge", root, page =>
+		{
+			page.m_mainStripType = eMainStripTypes.MST_LARGE_CENTER;
+			page.m_sendChallengeScrollCell = s_sendCell;
+			page.m_acceptChallengeScrollCell = s_acceptCell;
+			page.m_sendFriendGrid = page.m_sendCgrid = ChallengeGrid(page.transform, "Send", out page.m_scrollView);
+			page.m_panel = page.m_scrollView.gameObject;
+			page.m_acceptFriendGrid = page.m_acceptCgrid = ChallengeGrid(page.transform, "Accept", out page.m_scrollViewacceptchallenge);
+			page.m_panelacceptchallenge = page.m_scrollViewacceptchallenge.gameObject;
+			FacebookHistoryAlert history = Built<FacebookHistoryAlert>("HistoryAlert", page.transform, alert =>
+			{
+				FacebookHistoryAlertOK ok = SceneKit.Make<FacebookHistoryAlertOK>("OK", alert.transform);
+				ok.m_alertGO = alert.gameObject;
+				ok.m_fbHistoryAlert = alert;
+			});
+			Wire(history.m_fbShareGO, history.gameObject, "OnFacebookBtnClick");
+			Wire(history.m_twitterShareGO, history.gameObject, "OnTwitterBtnClick");
+			history.gameObject.SetActive(false);
+			page.m_historyPageRef = history.gameObject;
+			page.m_facebookLogInAlertGO = SceneKit.Make("LoginAlert", page.transform);
+			GameObject login = SceneKit.Make("LoginButton", page.m_facebookLogInAlertGO.transform);
+			Wire(login, page.gameObject, "GetChallengeData");
+			login.AddComponent<ChallengeFBAlertOK>().m_myParent = page.m_facebookLogInAlertGO;
+		});
+
+		Built<FacebookSendChallenge>("FacebookSendChallenge", root, page =>
+		{
+			page.m_mainStripType = eMainStripTypes.MST_LARGE_CENTER;
+			page.m_requestSenderCell = Cell<SendChallengeCell>("Sender", page.transform);
+			page.m_requestAcceptorCell = Cell<SendChallengeCell>("Acceptor", page.transform);
+		});
+
+		Built<FacebookSendChallengeResultPage>("FacebookSendChallengeResultPage", root, page =>
+		{
+			page.m_mainStripType = eMainStripTypes.MST_LARGE_CENTER;
+			page.m_requestSenderCell = Cell<ChallengeResultCell>("Sender", page.transform);
+			page.m_requestAcceptorCell = Cell<ChallengeResultCell>("Acceptor", page.transform);
+			page.m_facebookResultAlertGO = Built<FacebookResultAlert>("ResultAlert", page.transform, alert =>
+			{
+				SceneKit.Make<FacebookResultAlertOnYes>("Yes", alert.transform).m_fbChallengeResultPageRef = page;
+				SceneKit.Make<FacebookResultAlertOnNo>("No", alert.transform).m_fbChallengeResultPageRef = page;
+			}).gameObject;
+			SceneKit.Fill(page);
+			Wire(page.m_fbShareGO, page.gameObject, "OnFacebookBtnClick");
+			Wire(page.m_twitterShareGO, page.gameObject, "OnTwitterBtnClick");
+		});
+
+		Page<sendchallengefrdAlart>(root, eMainStripTypes.MST_BIG_CENTER);
+	}
+
+	/// <summary>A row of a challenge grid (a prefab): name, photo, play button, history button.</summary>
+	static void ChallengeCell(GameObject cell, eChallengeMode mode)
+	{
+		ChallengeFriendGridCell gridCell = cell.AddComponent<ChallengeFriendGridCell>();
+		gridCell.m_challangeMode = mode;
+		gridCell.m_photoTexture = SceneKit.Make<PhotoTexture>("Photo", cell.transform);
+		SceneKit.Fill(gridCell).m_playBtn.AddComponent<FacebookButtonhandler>().m_challangeFriendGridCell = gridCell;
+		Wire(SceneKit.Make("HistoryButton", cell.transform), cell, "OnHistoryClick");
+	}
+
+	/// <summary>A scroll panel holding a grid of 135-unit rows that snaps on a row.</summary>
+	static GameObject ChallengeGrid(Transform page, string name, out UIScrollView scrollView)
+	{
+		scrollView = SceneKit.Make(name + "Panel", page, typeof(UIPanel), typeof(UIScrollView)).GetComponent<UIScrollView>();
+		UIGrid grid = SceneKit.Make(name + "Grid", scrollView.transform, typeof(UIGrid), typeof(UICenterOnChildForGems)).GetComponent<UIGrid>();
+		grid.arrangement = UIGrid.Arrangement.Vertical;
+		grid.cellHeight = 135f;
+		return grid.gameObject;
+	}
+
+	static T Cell<T>(string name, Transform parent) where T : Component
+	{
+		T cell = SceneKit.Make<T>(name, parent);
+		typeof(T).GetField("m_photoTexture").SetValue(cell, SceneKit.Make<PhotoTexture>("Photo", cell.transform));
+		return SceneKit.Fill(cell);
+	}
+
+	/// <summary>An object whose references are set before it wakes, as a scene file holds them: built inactive, then shown.</summary>
+	static T Built<T>(string name, Transform parent, Action<T> setUp) where T : Component
+	{
+		GameObject go = SceneKit.Make(name, parent);
+		go.SetActive(false);
+		T component = go.AddComponent<T>();
+		setUp(component);
+		SceneKit.Fill(component);
+		go.SetActive(true);
+		return component;
+	}
+
+	static void Wire(GameObject button, GameObject target, string handler)
+	{
+		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
+		message.target = target;
+		message.functionName = handler;
+	}
+	#endregion
 
 	#region The start's tour
 	/// <summary>Loads the menu and taps through a few pages as a player would, printing each page shown.</summary>

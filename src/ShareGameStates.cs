@@ -37,7 +37,7 @@ public class ShareGameStates : MonoBehaviour
 		UIEventListener.Get (m_twitterEscapeBtn).onClick += OnEsapeTwitterBtnPress;
 	}
 	
-	private void Enable ()
+	private void OnEnable ()
 	{
 		m_isTwitterBtnPressed = false;
 		SetTwitterSharePostedStatus (false);

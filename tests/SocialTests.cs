@@ -1,63 +1,327 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Text;
 using Facebook;
+using Twitter;
+using UIConstants;
 using UnityEngine;
 using Xunit;
 
+/// <summary>Friend challenges, sharing and leaderboards, from the "UI" scene as the example builds it.</summary>
 public class SocialTests
 {
-	// Signs in as `me` and loads the friends and both challenge lists, as the challenge page does.
-	static ChallengeFriendManager Fetch(FacebookUser me, FacebookUser friend)
+	readonly FacebookUser m_me = new FacebookUser("2001", "Mia", 0), m_friend = new FacebookUser("2002", "Finn", 0);
+
+	static void NewWorld()
 	{
-		FacebookService.User = me;
-		FacebookService.Friends = new List<FacebookUser> { friend };
+		Engine.Reset();
+		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("social").FullName;
+		ChallengeFriendManager.m_noAcceptableChallanges = 0;
+		FacebookService.IsLoggedIn = true;
+		FacebookService.Posts.Clear();
+		FacebookService.Invites = 0;
+		TwitterService.IsLoggedIn = false;
+		TwitterService.Tweets.Clear();
+		GameServer.Scores.Clear();
+		UIScene.Register();
+		Engine.RegisterScene("ChunkTestBed", () => { }); // the race is another part
+	}
+
+	static void SignIn(FacebookUser user, params FacebookUser[] friends)
+	{
+		FacebookService.User = user;
+		FacebookService.Friends = new List<FacebookUser>(friends);
+		FacebookInterface.SharedInstance().getMyDetails(null);
+	}
+
+	/// <summary>The manager loads the friends and the challenges received, as the challenge page has it do.</summary>
+	static ChallengeFriendManager Fetch(FacebookUser user, FacebookUser friend)
+	{
+		SignIn(user, friend);
 		ChallengeFriendManager manager = ChallengeFriendManager.SharedInstance();
 		manager.GetChallangeData(true);
 		Engine.Run(1.5f);
-		manager.GetSendChallanges();
-		Engine.Run(1f);
 		return manager;
 	}
 
-	[Fact]
-	public void SentChallengeIsAcceptedAndTalliedOnBothSides()
+	/// <summary>'from' challenges 'to', or accepts the challenge 'to' sent, with a score, as the result page has it done.</summary>
+	static void Play(FacebookUser from, FacebookUser to, eChallengeMode mode, int score)
 	{
-		Engine.Reset();
-		Engine.PersistentDataPath = Path.Combine(Path.GetTempPath(), "social-" + Path.GetRandomFileName());
-		FacebookService.IsLoggedIn = false;
-		FacebookUser sender = new FacebookUser("2001", "Sender", 0), friend = new FacebookUser("2002", "Friend", 0);
-
-		ChallengeFriendManager manager = Fetch(sender, friend);
-		manager.currentChallangeMode = eChallengeMode.eChallengeMode_Send;
-		manager.challangingFBID = friend.m_id;
-		manager.myScore = 500;
-		manager.OnGameComplete();
-		Engine.Run(1f);
-
-		// The friend's badge and received list show the challenge.
-		FacebookService.User = friend;
-		manager.CheckForAcceptChallanges(false);
-		Engine.Run(1f);
-		Assert.Equal(1, ChallengeFriendManager.m_noAcceptableChallanges);
-		Fetch(friend, sender);
-		Assert.Equal(500, Assert.Single(manager.acceptRequestList).challengeScore);
-
-		// The friend beats it: a win for the friend, a loss for the sender.
-		manager.currentChallangeMode = eChallengeMode.eChallengeMode_Accept;
+		ChallengeFriendManager manager = Fetch(from, to);
+		manager.currentChallangeMode = mode;
+		manager.challangingFBID = to.m_id;
 		manager.acceptingChallangeEntryIndex = 0;
-		manager.myScore = 700;
+		manager.myScore = score;
 		manager.OnGameComplete();
 		Engine.Run(1f);
-		Assert.Equal(new[] { 1, 0, 0 }, new[] { manager.totalGamesWon, manager.totalGamesLost, ChallengeFriendManager.m_noAcceptableChallanges });
+	}
 
-		Fetch(sender, friend);
-		ChallengeData sent = manager.sendingDict[friend.m_id];
-		Assert.Equal(eChallengeGameState.eChallengeGameState_Over, sent.gameState);
-		Assert.Equal(eLastGameState.eLastGameState_Lost, sent.lastGameState);
-		Assert.Equal(new[] { 0, 1 }, new[] { manager.totalGamesWon, manager.totalGamesLost });
+	static MainMenuPage OpenMenu()
+	{
+		Engine.LoadScene("UI");
+		Engine.Run(1f);
+		return Shown<MainMenuPage>();
+	}
 
-		Fetch(friend, sender);
-		Assert.Equal(new[] { 1, 0 }, new[] { manager.totalGamesWon, manager.totalGamesLost });
+	static FacebookFriendChallenge OpenChallenges(MainMenuPage main)
+	{
+		Tap(main.m_buttonChallenge);
+		Engine.Run(2f);
+		return Shown<FacebookFriendChallenge>();
+	}
+
+	static T Shown<T>() where T : UIPageBase
+	{
+		T page = UnityEngine.Object.FindObjectOfType<T>();
+		Assert.True(page != null, string.Join("\n", Engine.Errors) + typeof(T));
+		return page;
+	}
+
+	static void Tap(GameObject button)
+	{
+		button.SendMessage("OnClick");
+		Engine.Run(1f);
+	}
+
+	static string[] Names(GameObject grid)
+	{
+		return Array.ConvertAll(grid.GetComponentsInChildren<ChallengeFriendGridCell>(), cell => cell.m_nameLabel.text);
+	}
+
+	/// <summary>
+	/// Stands in for the challenge race (another part), ending as the race's end leaves things: the session scored,
+	/// the score taken into the challenge, the result page stored for the menu, and back to "UI".
+	/// </summary>
+	static FacebookSendChallengeResultPage Race(int score)
+	{
+		Assert.Equal("ChunkTestBed", Engine.LoadedScene);
+		Assert.Equal(GameMode.kGameModeChallenge, ControlSystem.SharedInstance().Mode);
+		ControlSystem.SharedInstance().OnSessionStart();
+		ControlSystem.SharedInstance().AddBonusScore(score);
+		Engine.Run(0.5f);
+		ChallengeFriendManager.SharedInstance().SyncWithGameStats();
+		PlayerPrefs.SetInt("StartWithPage", (int)UIPageBase.eMenuStates.MS_FACEBOOKSENTCHALLENGERESULT_PAGE);
+		SceneLoader.LoadScene("UI");
+		Engine.Run(1.5f);
+		return Shown<FacebookSendChallengeResultPage>();
+	}
+
+	[Fact]
+	public void ChallengePageSignsInThenListsFriendsAndChallengesReceivedOrOffersInvites()
+	{
+		NewWorld();
+		FacebookUser other = new FacebookUser("2003", "Olga", 0);
+		Play(m_friend, m_me, eChallengeMode.eChallengeMode_Send, 500);
+		SignIn(m_me, m_friend, other);
+		FacebookService.IsLoggedIn = false;
+		MainMenuPage main = OpenMenu();
+
+		FacebookFriendChallenge page = OpenChallenges(main);
+		Assert.True(page.m_facebookLogInAlertGO.activeSelf);
+		Tap(page.m_facebookLogInAlertGO.transform.Find("LoginButton").gameObject);
+		Engine.Run(2f);
+		Assert.True(FacebookService.IsLoggedIn);
+		Assert.False(page.m_facebookLogInAlertGO.activeSelf);
+		Assert.Equal(new[] { "Finn", "Olga" }, Names(page.m_sendFriendGrid));
+		Assert.Equal(new[] { "Finn" }, Names(page.m_acceptFriendGrid));
+		Assert.False(page.m_noChallangesRecived.activeSelf);
+		Assert.False(page.m_boatloadingSendChallenge.activeSelf || page.m_boatloadingAcceptChallenge.activeSelf);
+
+		// Without friends the invite alert opens; Yes invites them and goes back to the main menu.
+		Input.Press(KeyCode.Escape);
+		Engine.Run(1f);
+		FacebookService.Friends.Clear();
+		Tap(Shown<MainMenuPage>().m_buttonChallenge);
+		Engine.Run(2f);
+		sendchallengefrdAlart invite = Shown<sendchallengefrdAlart>();
+		Tap(invite.m_buttonYes);
+		Assert.Equal(1, FacebookService.Invites);
+		Shown<MainMenuPage>();
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void SendingAChallengeRacesAndStoresItOnYesOrRacesAgainOnNo()
+	{
+		NewWorld();
+		SignIn(m_me, m_friend);
+		FacebookFriendChallenge page = OpenChallenges(OpenMenu());
+		Tap(page.m_sendFriendGrid.GetComponentInChildren<ChallengeFriendGridCell>().m_playBtn);
+		FacebookSendChallenge race = Shown<FacebookSendChallenge>();
+		Assert.Equal(new[] { "Mia", "Finn", "yet to play" }, new[] { race.m_requestSenderCell.m_nameLabel.text, race.m_requestAcceptorCell.m_nameLabel.text, race.m_requestAcceptorCell.m_playLabel.text });
+
+		Tap(race.m_buttonRace);
+		FacebookSendChallengeResultPage result = Race(700);
+		Assert.Equal("your score: 700", result.m_facebookResultAlertGO.GetComponent<FacebookResultAlert>().m_scoreLabel.text);
+		Assert.Equal("  SCORE 700", result.m_requestSenderCell.m_scoreLabel.text);
+		Tap(result.m_facebookResultAlertGO.transform.Find("No").gameObject);
+
+		Tap(Shown<FacebookSendChallenge>().m_buttonRace);
+		result = Race(900);
+		Tap(result.m_facebookResultAlertGO.transform.Find("Yes").gameObject);
+		Assert.Equal("challenge sent", result.m_gameStateLabel.text);
+
+		// The list shows it sent; the friend receives one challenge, of 900.
+		Tap(result.m_backButton);
+		page = OpenChallenges(Shown<MainMenuPage>());
+		ChallengeFriendGridCell sent = page.m_sendFriendGrid.GetComponentInChildren<ChallengeFriendGridCell>();
+		Assert.True(sent.m_challnegeSentText.activeSelf);
+		Assert.False(sent.m_playBtn.activeSelf);
+		Assert.Equal(900, Assert.Single(Fetch(m_friend, m_me).acceptRequestList).challengeScore);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Theory]
+	[InlineData(700, "YOU WON", 1, 0)]
+	[InlineData(300, "YOU LOST", 0, 1)]
+	[InlineData(500, "DRAW", 0, 0)]
+	public void AcceptingAChallengeRacesAgainstTheChallengersScore(int score, string outcome, int won, int lost)
+	{
+		NewWorld();
+		Play(m_friend, m_me, eChallengeMode.eChallengeMode_Send, 500);
+		SignIn(m_me, m_friend);
+		Tap(OpenChallenges(OpenMenu()).m_acceptFriendGrid.GetComponentInChildren<ChallengeFriendGridCell>().gameObject);
+		FacebookSendChallenge race = Shown<FacebookSendChallenge>();
+		Assert.Equal(new[] { "Finn", "  score 500" }, new[] { race.m_requestSenderCell.m_nameLabel.text, race.m_requestSenderCell.m_scoreLabel.text });
+
+		Tap(race.m_buttonRace);
+		FacebookSendChallengeResultPage result = Race(score);
+		Assert.Equal(outcome, result.m_gameStateLabel.text);
+		Assert.Equal(won == 1, result.m_fbShareGO.activeSelf);
+		Tap(result.m_backButton);
+
+		// The challenge is over: no longer received, and the totals, read back from the store, reach the profile.
+		FacebookFriendChallenge page = OpenChallenges(Shown<MainMenuPage>());
+		Assert.True(page.m_noChallangesRecived.activeSelf);
+		Tap(page.m_backButton);
+		Tap(Shown<MainMenuPage>().m_buttonProfile);
+		ChallangeModeProfile profile = Shown<ProfilePage>().GetComponentInChildren<ChallangeModeProfile>();
+		Assert.Equal("Total Number of Challenges Won - " + won, profile.m_totalWonLabel.text);
+		Assert.Equal("Total Number of Challenges Lost - " + lost, profile.m_totalLostLabel.text);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void HistoryShowsTheRecordAgainstAFriendAndSharesAWin()
+	{
+		NewWorld();
+		Play(m_me, m_friend, eChallengeMode.eChallengeMode_Send, 500);
+		Play(m_friend, m_me, eChallengeMode.eChallengeMode_Accept, 300);
+		SignIn(m_me, m_friend);
+		FacebookFriendChallenge page = OpenChallenges(OpenMenu());
+		ChallengeFriendGridCell cell = page.m_sendFriendGrid.GetComponentInChildren<ChallengeFriendGridCell>();
+		Assert.Equal("challenge sent: won", cell.m_lastSessionLabel.text);
+
+		Tap(cell.transform.Find("HistoryButton").gameObject);
+		FacebookHistoryAlert history = page.m_historyPageRef.GetComponent<FacebookHistoryAlert>();
+		Assert.True(history.gameObject.activeSelf);
+		Assert.Equal(new[] { "total won sessions: 1", "total lost sessions: 0" }, new[] { history.m_gamesWonLabel.text, history.m_gamesLostLabel.text });
+		Tap(history.m_fbShareGO);
+		Tap(history.m_twitterShareGO);
+		string message = "Finn scored 300 in #Dhoom3JetSpeed, but I remain unbeaten with 500 www.studio.example/game";
+		Assert.Equal(message, Assert.Single(FacebookService.Posts));
+		Assert.Equal(message, Assert.Single(TwitterService.Tweets));
+		Assert.True(history.m_fbPostedTextGO.activeSelf && history.m_twitterPostedTextGO.activeSelf);
+
+		Tap(history.GetComponentInChildren<FacebookHistoryAlertOK>().gameObject);
+		Assert.False(history.gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void RaceResultIsSharedFromTheResultScreen()
+	{
+		NewWorld();
+		SignIn(m_me);
+		ControlSystem cs = ControlSystem.SharedInstance();
+		Engine.Step();
+		cs.Mode = GameMode.kGameModeEndless;
+		cs.OnSessionStart();
+		cs.AddBonusScore(1234);
+		Engine.Run(0.5f);
+
+		// The share buttons as the result screen (another part) holds them.
+		GameObject screen = new GameObject("ResultScreen");
+		screen.SetActive(false);
+		ShareGameStates share = SceneKit.Fill(screen.AddComponent<ShareGameStates>());
+		screen.SetActive(true);
+		Engine.Step();
+		share.OnFacebookBtnClick();
+		Tap(share.m_twitterEndlessBtn);
+		Engine.Run(0.5f);
+		Assert.Contains("1234", Assert.Single(FacebookService.Posts));
+		Assert.Contains("1234", Assert.Single(TwitterService.Tweets));
+		Assert.True(share.fb_Posted_EndlessMode.gameObject.activeSelf && share.twitter_Posted_EndlessMode.gameObject.activeSelf);
+
+		// Shown again, the tweet button is back; offline, sharing shows the connection failure.
+		screen.SetActive(false);
+		screen.SetActive(true);
+		Assert.False(share.twitter_Posted_EndlessMode.gameObject.activeSelf);
+		Engine.Reachability = NetworkReachability.NotReachable;
+		share.OnFacebookBtnClick();
+		Engine.Step();
+		Assert.True(share.m_internetConnectionnFailScreen.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void MainMenuBadgeBlinksWhileChallengesWait()
+	{
+		NewWorld();
+		Play(m_friend, m_me, eChallengeMode.eChallengeMode_Send, 500);
+		SignIn(m_me, m_friend);
+		AcceptChallengeIndicator badge = OpenMenu().m_buttonChallenge.GetComponent<AcceptChallengeIndicator>();
+		Engine.Run(1f);
+		Assert.True(badge.m_indicatorGO.activeSelf);
+		UISprite sprite = badge.m_indicatorGO.GetComponent<UISprite>();
+		HashSet<bool> seen = new HashSet<bool>();
+		for (int i = 0; i < 45; i++)
+		{
+			Engine.Step();
+			seen.Add(sprite.enabled);
+		}
+		Assert.Equal(2, seen.Count);
+
+		Play(m_me, m_friend, eChallengeMode.eChallengeMode_Accept, 700);
+		Assert.False(badge.m_indicatorGO.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void LeaderboardsListFriendsDailyAndGlobalScoresWithThePlayersOwnRow()
+	{
+		NewWorld();
+		SignIn(m_me, new FacebookUser("2002", "Finn", 12000), new FacebookUser("2003", "Olga", 8000));
+		string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
+		GameServer.Scores.Add(new Dictionary<string, object> { { "id", "9" }, { "name", Base64("Ann") }, { "score", 9000L }, { "date", today } });
+		GameServer.Scores.Add(new Dictionary<string, object> { { "id", "8" }, { "name", Base64("Bob") }, { "score", 20000L }, { "date", "2000-01-01" } });
+
+		Tap(OpenMenu().m_buttonLeaderboard);
+		LeaderBoardFriends friends = Shown<LeaderBoardFriends>();
+		Assert.Equal(new[] { "1 Finn 12000", "2 Olga 8000", "3 Mia 0" }, Rows(friends));
+		Tap(friends.m_buttonGlobal);
+		LeaderBoardGlobal global = Shown<LeaderBoardGlobal>();
+		Assert.Equal(new[] { "1 Bob 20000", "2 Ann 9000", "3 Mia 0" }, Rows(global));
+		Assert.Equal("3 Mia 0", Row(global.m_myScoreViewGO));
+		Tap(global.m_buttonDaily);
+		Assert.Equal(new[] { "1 Ann 9000", "2 Mia 0" }, Rows(Shown<LeaderBoardDaily>()));
+		Assert.Empty(Engine.Errors);
+	}
+
+	static string Base64(string text)
+	{
+		return Convert.ToBase64String(Encoding.UTF8.GetBytes(text));
+	}
+
+	static string Row(GameObject row)
+	{
+		LeaderBoardUserRankView view = row.GetComponent<LeaderBoardUserRankView>();
+		return view.m_rankLabel.text + " " + view.m_nameLabel.text + " " + view.m_scoreLabel.text;
+	}
+
+	static string[] Rows(LeaderBoard page)
+	{
+		return page.m_gridElementList.FindAll(row => row != null && row.activeSelf).ConvertAll(Row).ToArray();
 	}
 }
