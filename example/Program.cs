@@ -10,7 +10,7 @@ public static class Program
 	{
 		Engine.LogToConsole = false;
 		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("jetski").FullName;
-		UIScene.Register();
+		UIScene.Register(StoreUI.Build);
 		UIScene.Tour();
 
 		ControlSystem cs = ControlSystem.SharedInstance();

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.IO;
 using Chartboost;
 using mp;
+using UIConstants;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +18,80 @@ public class StoreTests
 		InMobiAndroid.Calls.Clear();
 		FlurryAndroid.LoggedEvents.Clear();
 		FlurryAndroid.LoggedParameters.Clear();
+		IAP.Products.Clear();
+		IAP.ApprovedPurchases.Clear();
 		return Engine.PersistentDataPath;
+	}
+
+	// The menu scene with its store page, opened on the main menu.
+	static MainMenuPage OpenMenu()
+	{
+		NewWorld();
+		UIScene.Register(StoreUI.Build);
+		Engine.LoadScene("UI");
+		Engine.Run(1f);
+		return Object.FindObjectOfType<MainMenuPage>();
+	}
+
+	static T Tap<T>(GameObject button) where T : UIPageBase
+	{
+		button.SendMessage("OnClick");
+		Engine.Run(1f);
+		UIPageBase[] shown = Object.FindObjectsOfType<UIPageBase>();
+		Assert.Single(shown);
+		return Assert.IsType<T>(shown[0]);
+	}
+
+	[Fact]
+	public void StoreOpensOnItsPanelAndCreditsOnlyAPaidPack()
+	{
+		MainMenuPage main = OpenMenu();
+		IAP.Products.Add(new IAPProduct { productId = Constants.CInapp_Android_ProductIds[5], price = "$0.99" });
+		ControlSystem cs = ControlSystem.SharedInstance();
+		TopBar topBar = Object.FindObjectOfType<TopBar>();
+		StorePage store = Tap<StorePage>(main.m_buttonGemsStore);
+		Assert.Equal(new[] { false, true }, new[] { store.m_panelCoin.activeSelf, store.m_panelGems.activeSelf });
+		Assert.Equal("$0.99", store.m_gemsPack1Price.text);
+		Tap<MainMenuPage>(store.m_backButton);
+		Tap<StorePage>(main.m_buttonCoinsStore);
+		Assert.Equal(new[] { true, false }, new[] { store.m_panelCoin.activeSelf, store.m_panelGems.activeSelf });
+
+		Engine.Reachability = NetworkReachability.NotReachable;
+		UIAlert alert = Tap<UIAlert>(store.m_coinPack1Btn);
+		Assert.Equal("unable to connect", alert.m_alertTitle.text);
+		Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Tap<StorePage>(alert.m_okBtn);
+
+		int coins = cs.GetTotalCoinsInLifetime(), gems = cs.GetTotalGemsInLifetime();
+		Tap<StorePage>(store.m_coinPack2Btn); // the store answers unpaid
+		Assert.Equal(coins, cs.GetTotalCoinsInLifetime());
+		Assert.False(store.m_activitySpinner.activeSelf);
+
+		IAP.ApprovedPurchases.Add(Constants.CInapp_Android_ProductIds[1]);
+		Tap<StorePage>(store.m_coinPack2Btn);
+		IAP.ApprovedPurchases.Add(Constants.CInapp_Android_ProductIds[6]);
+		Tap<StorePage>(store.m_gemsPack2Btn);
+		Assert.Equal(new[] { coins + 3000, gems + 15 }, new[] { cs.GetTotalCoinsInLifetime(), cs.GetTotalGemsInLifetime() });
+		Assert.Equal(new[] { (coins + 3000).ToString(), (gems + 15).ToString() }, new[] { topBar.m_coinslabel.text, topBar.m_gemslabel.text });
+		Assert.Equal(1, PlayerPrefs.GetInt("appinpur"));
+		Assert.Equal(new[] { "Purchasecoinpack2", "Purchase gempack2" }, FlurryAndroid.LoggedEvents.GetRange(FlurryAndroid.LoggedEvents.Count - 2, 2));
+		Assert.Equal("L" + cs.GetCurrentLevel(), FlurryAndroid.LoggedParameters[FlurryAndroid.LoggedEvents.Count - 1]["Level"]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void CarrierBillingButtonShowsTheUnsupportedOperatorDialog()
+	{
+		StorePage store = Tap<StorePage>(OpenMenu().m_buttonCoinsStore);
+		Tap<StorePage>(store.m_mobileButton);
+		Assert.True(store.m_unsupportedMPDLG.activeSelf);
+		Assert.Equal("Fortumo_Button_Tap", FlurryAndroid.LoggedEvents[FlurryAndroid.LoggedEvents.Count - 1]);
+		Assert.Equal("Coins", FlurryAndroid.LoggedParameters[FlurryAndroid.LoggedEvents.Count - 1]["Taped"]);
+		Input.Press(KeyCode.Escape); // back closes the dialog only
+		Engine.Run(1f);
+		Assert.False(store.m_unsupportedMPDLG.activeSelf);
+		Assert.True(store.gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
 	}
 
 	static Dictionary<string, object> SponsorConfiguration(int sponsorType, int skipCount, params object[] adOrder)

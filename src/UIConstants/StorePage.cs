@@ -337,7 +337,7 @@ public class StorePage : UIPageBase {
         flag = false;
     }
 
-    void Destroy () {
+    void OnDestroy () {
         ControlSystem.OnControlSystemUpdate -= UIUpdate;
     }
 
@@ -440,9 +440,9 @@ public class StorePage : UIPageBase {
                          PlayerPrefs.SetInt("appinpur",1);
                          m_disableAdDialogueGO.SetActive(false);
                          int level = ControlSystem.SharedInstance().GetCurrentLevel();
-                         NPSDK.FlurryInterface.FlurryDict.Clear();
-                         NPSDK.FlurryInterface.FlurryDict.Add("Level", "L" + level);
-                         NPSDK.FlurryInterface.SharedInstance.LogEventWithParameters("Purchase"+buttonGameObj.name, NPSDK.FlurryInterface.FlurryDict);                         
+                         FlurryInterface.FlurryDict.Clear();
+                         FlurryInterface.FlurryDict.Add("Level", "L" + level);
+                         FlurryInterface.SharedInstance.LogEventWithParameters("Purchase"+buttonGameObj.name, FlurryInterface.FlurryDict);                         
                          m_currentPurchaseState = PurchaseState.Default;
                         m_activitySpinner.SetActive(false);
                     }else{
@@ -463,11 +463,11 @@ public class StorePage : UIPageBase {
                          PlayerPrefs.SetInt("appinpur",1);
                          m_disableAdDialogueGO.SetActive(false);
                          int level = ControlSystem.SharedInstance().GetCurrentLevel();
-                         NPSDK.FlurryInterface.FlurryDict.Clear();
-                         NPSDK.FlurryInterface.FlurryDict.Add("Level", "L" + level);
+                         FlurryInterface.FlurryDict.Clear();
+                         FlurryInterface.FlurryDict.Add("Level", "L" + level);
                          // The gem event name has a space after "Purchase" and the coin event name
                          // does not, so analytics reports must match each form separately.
-                         NPSDK.FlurryInterface.SharedInstance.LogEventWithParameters("Purchase "+buttonGameObj.name, NPSDK.FlurryInterface.FlurryDict);
+                         FlurryInterface.SharedInstance.LogEventWithParameters("Purchase "+buttonGameObj.name, FlurryInterface.FlurryDict);
                          m_currentPurchaseState = PurchaseState.Default;
                         m_activitySpinner.SetActive(false);
                     }else{

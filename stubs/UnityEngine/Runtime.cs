@@ -158,3 +158,6 @@ namespace UnityEngine
 		public static string deviceUniqueIdentifier { get { return "headless-device"; } }
 	}
 }
+
+// Imported by the store page; nothing of it is used.
+namespace UnityEngine.SocialPlatforms { }
