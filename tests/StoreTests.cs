@@ -96,7 +96,9 @@ public class StoreTests
 
 	static Dictionary<string, object> SponsorConfiguration(int sponsorType, int skipCount, params object[] adOrder)
 	{
-		return new Dictionary<string, object> { { "ad_type", 5 }, { "skip_count", skipCount }, { "sponsor_type", sponsorType }, { "ad_order", new List<object>(adOrder) } };
+		Dictionary<string, object> configuration = new Dictionary<string, object> { { "ad_type", 5 }, { "skip_count", skipCount }, { "sponsor_type", sponsorType } };
+		if (adOrder.Length > 0) configuration["ad_order"] = new List<object>(adOrder);
+		return configuration;
 	}
 
 	// A result screen as the checkpoint result (GameResultGetStatsCheckpoint) enters it: the spinner shows while the
@@ -149,7 +151,7 @@ public class StoreTests
 	public void SponsorLogoFollowsTheSponsorTypeAndTheRewardPaysOnce()
 	{
 		NewWorld();
-		GameServer.SponsorConfiguration = SponsorConfiguration(0, 3, 5);
+		GameServer.SponsorConfiguration = SponsorConfiguration(0, 3); // no rotation given
 		GameObject logo = new GameObject("SponsorLogo");
 		logo.AddComponent<MeshRenderer>();
 		logo.AddComponent<Sponsor>();
