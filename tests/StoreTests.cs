@@ -1,0 +1,220 @@
+using System.Collections.Generic;
+using System.IO;
+using Chartboost;
+using mp;
+using UIConstants;
+using UnityEngine;
+using Xunit;
+
+/// <summary>Store, carrier billing, ads, sponsor and analytics, through the classes the game creates.</summary>
+public class StoreTests
+{
+	static string NewWorld(string dataPath = null)
+	{
+		Engine.Reset();
+		Engine.PersistentDataPath = dataPath ?? Directory.CreateTempSubdirectory("store").FullName;
+		AdMob.Calls.Clear();
+		CBBinding.Calls.Clear();
+		InMobiAndroid.Calls.Clear();
+		FlurryAndroid.LoggedEvents.Clear();
+		FlurryAndroid.LoggedParameters.Clear();
+		IAP.Products.Clear();
+		IAP.ApprovedPurchases.Clear();
+		return Engine.PersistentDataPath;
+	}
+
+	// The menu scene with its store page, opened on the main menu.
+	static MainMenuPage OpenMenu()
+	{
+		NewWorld();
+		UIScene.Register(StoreUI.Build);
+		Engine.LoadScene("UI");
+		Engine.Run(1f);
+		return Object.FindObjectOfType<MainMenuPage>();
+	}
+
+	static T Tap<T>(GameObject button) where T : UIPageBase
+	{
+		button.SendMessage("OnClick");
+		Engine.Run(1f);
+		UIPageBase[] shown = Object.FindObjectsOfType<UIPageBase>();
+		Assert.Single(shown);
+		return Assert.IsType<T>(shown[0]);
+	}
+
+	[Fact]
+	public void StoreOpensOnItsPanelAndCreditsOnlyAPaidPack()
+	{
+		MainMenuPage main = OpenMenu();
+		IAP.Products.Add(new IAPProduct { productId = Constants.CInapp_Android_ProductIds[5], price = "$0.99" });
+		ControlSystem cs = ControlSystem.SharedInstance();
+		TopBar topBar = Object.FindObjectOfType<TopBar>();
+		StorePage store = Tap<StorePage>(main.m_buttonGemsStore);
+		Assert.Equal(new[] { false, true }, new[] { store.m_panelCoin.activeSelf, store.m_panelGems.activeSelf });
+		Assert.Equal("$0.99", store.m_gemsPack1Price.text);
+		Tap<MainMenuPage>(store.m_backButton);
+		Tap<StorePage>(main.m_buttonCoinsStore);
+		Assert.Equal(new[] { true, false }, new[] { store.m_panelCoin.activeSelf, store.m_panelGems.activeSelf });
+
+		Engine.Reachability = NetworkReachability.NotReachable;
+		UIAlert alert = Tap<UIAlert>(store.m_coinPack1Btn);
+		Assert.Equal("unable to connect", alert.m_alertTitle.text);
+		Engine.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Tap<StorePage>(alert.m_okBtn);
+
+		int coins = cs.GetTotalCoinsInLifetime(), gems = cs.GetTotalGemsInLifetime();
+		Tap<StorePage>(store.m_coinPack2Btn); // the store answers unpaid
+		Assert.Equal(coins, cs.GetTotalCoinsInLifetime());
+		Assert.False(store.m_activitySpinner.activeSelf);
+
+		IAP.ApprovedPurchases.Add(Constants.CInapp_Android_ProductIds[1]);
+		Tap<StorePage>(store.m_coinPack2Btn);
+		IAP.ApprovedPurchases.Add(Constants.CInapp_Android_ProductIds[6]);
+		Tap<StorePage>(store.m_gemsPack2Btn);
+		Assert.Equal(new[] { coins + 3000, gems + 15 }, new[] { cs.GetTotalCoinsInLifetime(), cs.GetTotalGemsInLifetime() });
+		Assert.Equal(new[] { (coins + 3000).ToString(), (gems + 15).ToString() }, new[] { topBar.m_coinslabel.text, topBar.m_gemslabel.text });
+		Assert.Equal(1, PlayerPrefs.GetInt("appinpur"));
+		Assert.Equal(new[] { "Purchasecoinpack2", "Purchase gempack2" }, FlurryAndroid.LoggedEvents.GetRange(FlurryAndroid.LoggedEvents.Count - 2, 2));
+		Assert.Equal("L" + cs.GetCurrentLevel(), FlurryAndroid.LoggedParameters[FlurryAndroid.LoggedEvents.Count - 1]["Level"]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void CarrierBillingButtonShowsTheUnsupportedOperatorDialog()
+	{
+		StorePage store = Tap<StorePage>(OpenMenu().m_buttonCoinsStore);
+		Tap<StorePage>(store.m_mobileButton);
+		Assert.True(store.m_unsupportedMPDLG.activeSelf);
+		Assert.Equal("Fortumo_Button_Tap", FlurryAndroid.LoggedEvents[FlurryAndroid.LoggedEvents.Count - 1]);
+		Assert.Equal("Coins", FlurryAndroid.LoggedParameters[FlurryAndroid.LoggedEvents.Count - 1]["Taped"]);
+		Input.Press(KeyCode.Escape); // back closes the dialog only
+		Engine.Run(1f);
+		Assert.False(store.m_unsupportedMPDLG.activeSelf);
+		Assert.True(store.gameObject.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	static Dictionary<string, object> SponsorConfiguration(int sponsorType, int skipCount, params object[] adOrder)
+	{
+		Dictionary<string, object> configuration = new Dictionary<string, object> { { "ad_type", 5 }, { "skip_count", skipCount }, { "sponsor_type", sponsorType } };
+		if (adOrder.Length > 0) configuration["ad_order"] = new List<object>(adOrder);
+		return configuration;
+	}
+
+	// A result screen as the checkpoint result (GameResultGetStatsCheckpoint) enters it: the spinner shows while the
+	// current slot is AdMob's and hides once AdMob stops checking. Gives whether it still shows a few frames later.
+	static bool ResultScreen()
+	{
+		bool spinner = AdsInterface.SharedInstance().CanShowAd(eAdsType.AdMob);
+		AdsInterface.SharedInstance().GameStateChanged(eGameState.ResultScreen);
+		Engine.Frames(3);
+		return spinner && AdMobiManager.isCheckingForAdMobShow;
+	}
+
+	[Fact]
+	public void SponsorConfigurationSetsTheSavedRotationAndEveryNthResultAsksTheSlotsNetwork()
+	{
+		string dataPath = NewWorld();
+		GameServer.SponsorConfiguration = SponsorConfiguration(1, 2, 5, 3, 4);
+		AdsInterface.SharedInstance();
+		Engine.Frames(2);
+		Assert.Contains("5 3 4 0 0 0 0 0 0 0", File.ReadAllText(Path.Combine(dataPath, "AdDistribution.txt")));
+
+		Assert.False(ResultScreen());
+		Assert.Empty(AdMob.Calls);
+		Assert.False(ResultScreen());
+		Assert.Equal(new[] { "requestInterstital" }, AdMob.Calls);
+		Engine.Pause(true);
+
+		// Next launch: the rotation goes on from the saved slot, Chartboost's.
+		NewWorld(dataPath);
+		AdsInterface.SharedInstance();
+		Engine.Frames(2);
+		ResultScreen();
+		ResultScreen();
+		Assert.Empty(AdMob.Calls);
+		Assert.Contains("hasCachedInterstitial Default", CBBinding.Calls);
+		Assert.DoesNotContain("showInterstitial Default", CBBinding.Calls);
+
+		// After a purchase no ad is asked for.
+		PlayerPrefs.SetInt("appinpur", 1);
+		CBBinding.Calls.Clear();
+		for (int i = 0; i < 4; i++) ResultScreen();
+		AdsInterface.SharedInstance().LoadInterstitial();
+		Assert.Empty(AdMob.Calls);
+		Assert.Empty(CBBinding.Calls);
+		Assert.Empty(InMobiAndroid.Calls.FindAll(c => c != "initialize"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void SponsorLogoFollowsTheSponsorTypeAndTheRewardPaysOnce()
+	{
+		NewWorld();
+		GameServer.SponsorConfiguration = SponsorConfiguration(0, 3); // no rotation given
+		GameObject logo = new GameObject("SponsorLogo");
+		logo.AddComponent<MeshRenderer>();
+		logo.AddComponent<Sponsor>();
+		Assert.True(logo.renderer.enabled); // sponsored until the server says otherwise
+		Engine.Frames(2);
+		logo.SetActive(false);
+		logo.SetActive(true);
+		Assert.False(logo.renderer.enabled);
+		Assert.Equal(0, PlayerPrefs.GetInt("sponsor_type"));
+
+		Engine.Prefab("HappyNewYearUI", go => { });
+		ControlSystem cs = ControlSystem.SharedInstance();
+		int coins = cs.GetTotalCoinsInLifetime();
+		SonyReward reward = new GameObject("SonyReward").AddComponent<SonyReward>();
+		reward.m_rewardCoinsBtn = new GameObject("OK");
+		reward.m_rewardCoinsBtn.transform.parent = reward.transform;
+		Engine.Frames(1);
+		for (int i = 0; i < 2; i++)
+			if (reward.m_rewardCoinsBtn.activeInHierarchy) reward.m_rewardCoinsBtn.SendMessage("OnClick");
+		Assert.Equal(coins + 100, cs.GetTotalCoinsInLifetime());
+		Assert.NotNull(GameObject.Find("HappyNewYearUI(Clone)"));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void CarrierBillingCreditsOnlyABilledPayment()
+	{
+		NewWorld();
+		ControlSystem cs = ControlSystem.SharedInstance();
+		MpJVMBridge.OperatorSupported = true;
+		FortumoInAppInterface fortumo = FortumoInAppInterface.SharedInstance();
+		MpJVMBridge.OperatorSupported = false;
+		Assert.True(fortumo.isOperatorSupportCoins);
+		int coins = cs.GetTotalCoinsInLifetime(), gems = cs.GetTotalGemsInLifetime();
+
+		fortumo.PurchaseCoins();
+		Engine.Frames(2);
+		Assert.Equal(coins, cs.GetTotalCoinsInLifetime());
+
+		MpJVMBridge.BilledCredits = 20;
+		fortumo.PurchaseGems();
+		Engine.Frames(2);
+		Assert.Equal(new[] { coins, gems + 20 }, new[] { cs.GetTotalCoinsInLifetime(), cs.GetTotalGemsInLifetime() });
+		Assert.Equal(FlurryKeys.cEventName_MobilePaymentSuccess, Assert.Single(FlurryAndroid.LoggedEvents));
+		Assert.Equal("20", FlurryAndroid.LoggedParameters[0]["Gems"]);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void RaceResultEventsReachFlurryWithTheirParameters()
+	{
+		NewWorld();
+		// As InGameUIController logs a finished checkpoint run and a finished objective.
+		FlurryInterface.FlurryDict.Clear();
+		FlurryInterface.FlurryDict.Add("CheckPointNo", "3");
+		FlurryInterface.FlurryDict.Add("coins", FlurryInterface.SharedInstance.GetRange(7));
+		FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.CheckPoint, FlurryInterface.FlurryDict);
+		FlurryInterface.FlurryDict.Clear();
+		FlurryInterface.FlurryDict.Add("Level2", "COLLECT 50 COINS");
+		FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.ObjectiveBreakUp, FlurryInterface.FlurryDict);
+
+		Assert.Equal(new[] { "Race: Checkpoint3", "ObjectiveBreakUp" }, FlurryAndroid.LoggedEvents);
+		Assert.Equal(new Dictionary<string, string> { { "coins", "5 to 10" } }, FlurryAndroid.LoggedParameters[0]);
+		Assert.Equal("COLLECT 50 COINS", FlurryAndroid.LoggedParameters[1]["Level2"]);
+	}
+}
