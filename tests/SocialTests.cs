@@ -71,10 +71,11 @@ public class SocialTests
 		return Shown<FacebookFriendChallenge>();
 	}
 
+	/// <summary>The page of that type on screen (the game's errors tell why when it is not).</summary>
 	static T Shown<T>() where T : UIPageBase
 	{
 		T page = UnityEngine.Object.FindObjectOfType<T>();
-		Assert.True(page != null, string.Join("\n", Engine.Errors) + typeof(T));
+		Assert.True(page != null, typeof(T).Name + " not shown. " + string.Join("\n", Engine.Errors));
 		return page;
 	}
 
