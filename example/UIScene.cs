@@ -248,6 +248,8 @@ public static class UIScene
 		Escape();
 		Tap(main.m_buttonJetSkiStore);
 		Escape();
+		Tap(main.m_buttonChallenge);
+		Escape();
 		Tap(main.m_buttonCheckpoint);
 		Escape();
 		Tap(main.m_buttonOptions);
