@@ -92,12 +92,12 @@ public class JetSki : MonoBehaviour
 
 	void FixedUpdate()
 	{
-		if(!m_isRaceStarted || m_isDead)
+		if(!m_isRaceStarted)
 		{
 			return;
 		}
 		m_buoyancy.FixedUpdate();
-		if(m_hasCrashed)
+		if(m_isDead || m_hasCrashed)
 		{
 			return;
 		}

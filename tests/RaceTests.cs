@@ -228,6 +228,7 @@ public class RaceTests
 		Assert.True(checkPoint.gameObject.activeInHierarchy);
 		Assert.False(cs.enabled);
 		Assert.Equal("01:00", checkPoint.m_timeLabel.text);
+		Assert.All(checkPoint.m_stars, star => Assert.Equal(Color.gray, star.color));
 
 		RaceScene.Run(4f);
 		Assert.True(cs.enabled); // the session starts with the countdown's end
