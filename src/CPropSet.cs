@@ -1,8 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// A set of props for a chunk's prop markers; a chunk is set after its previous one with the props
-/// chosen for it (none for now).
+/// A set of props (ePropType) for a chunk's prop markers, given to the chunk when it is set after the
+/// previous one; the river is laid without props.
 /// </summary>
 public class CPropSet : MonoBehaviour
 {

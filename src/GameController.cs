@@ -37,7 +37,6 @@ public class GameController : MonoBehaviour
 	{
 		m_instance = this;
 		m_sessionTime = 0;
-		Time.timeScale = 1;
 		m_currentJetSki = (GameObject)Instantiate(m_jetSkiPrefabs[ControlSystem.SharedInstance().JetskiIndex], m_spawnPoint.position, m_spawnPoint.rotation);
 		if(OnNewJetskiLoaded != null)
 		{
