@@ -11,7 +11,7 @@ using UnityEngine;
 /// </summary>
 public static class RaceScene
 {
-	public const float ChunkLength = 120f;
+	public const float ChunkLength = 120f, RiverBed = -3f;
 	static readonly float[] s_laneX = { -6f, -3f, 0f, 3f, 6f };
 	static readonly HashSet<KeyValuePair<Collider, Collider>> s_touching = new HashSet<KeyValuePair<Collider, Collider>>();
 
@@ -29,6 +29,25 @@ public static class RaceScene
 			Box(go, Vector3.one * 3f, false).center = new Vector3(0f, 3.5f, 0f); // the boat floats 3.5 below its pivot
 			go.tag = "AIBoat";
 			go.AddComponent<CTrackBoat>().m_trackElementType = CTrackElement.eTrackElementType.eTrackElementType_Boat;
+		});
+		Engine.Prefab("TrackElements/CrossingBoat", go =>
+		{
+			GameObject hull = SceneKit.Make("Hull", go.transform); // an obstacle's collider has a parent
+			Box(hull, Vector3.one * 3f, false).center = new Vector3(0f, 3.5f, 0f);
+			hull.tag = "MediumDamage";
+			hull.layer = 9;
+			CCrossingBoat boat = go.AddComponent<CCrossingBoat>();
+			boat.m_trackElementType = CTrackElement.eTrackElementType.eTrackElementType_CrossingBoat;
+			boat.m_speed = 4f;
+		});
+		Engine.Prefab("TrackElements/ExplosiveBoat", go =>
+		{
+			go.AddComponent<CTrackElement>().m_trackElementType = CTrackElement.eTrackElementType.eTrackElementType_Obstacle;
+			GameObject explosive = SceneKit.Make("Explosive", go.transform, typeof(MeshRenderer));
+			explosive.tag = "LowDamage";
+			explosive.layer = 9;
+			Box(explosive, Vector3.one * 2f, false);
+			go.AddComponent<DistanceBoat>();
 		});
 		Engine.Prefab("TrackElementSets/Set0", go => ElementSet(go, 0));
 		Engine.Prefab("TrackElementSets/Set1", go => ElementSet(go, 1));
@@ -83,6 +102,13 @@ public static class RaceScene
 		GameObject water = SceneKit.Make("Water", go.transform);
 		water.layer = 8;
 		chunk.m_waterSurfaceColliderTransform = water.transform;
+		for (int side = -1; side <= 1; side += 2)
+		{
+			GameObject wall = Marker(side < 0 ? "LeftWall" : "RightWall", go, side * 10.5f, ChunkLength / 2);
+			wall.tag = Tags.cWall;
+			wall.layer = 8;
+			Box(wall, new Vector3(1f, 40f, ChunkLength), false);
+		}
 		GameObject spawnTrigger = Marker("ChunkSpawnTrigger", SceneKit.Make("Triggers", go.transform), 0f, 5f);
 		spawnTrigger.tag = Tags.cChunkSpawnTrigger;
 		Box(spawnTrigger, new Vector3(30f, 10f, 2f), true);
@@ -105,20 +131,25 @@ public static class RaceScene
 		}
 	}
 
-	/// <summary>Set 0: a row of coins and a gem on the middle lane, a jump ramp, a boat on the outer lane. Set 1: coins on lane 3.</summary>
+	/// <summary>
+	/// Set 0: a row of coins, a gem and a jump ramp on the middle lane. Set 1: coins on lane 3. Both: a boat coming up the
+	/// left lane, a boat waiting on the right bank to cross the river and an explosive boat on the right lane.
+	/// </summary>
 	static void ElementSet(GameObject go, int variant)
 	{
 		go.AddComponent<CTrackElementSet>();
 		float coinX = variant == 0 ? 0f : 3f;
 		for (int i = 0; i < 5; i++) Marker("Coin", go, coinX, 20f + 4f * i);
-		if (variant != 0) return;
-		Marker("Gem", go, 0f, 45f);
-		Marker("JumpRamp", go, 0f, 70f);
 		CBoatInfo boat = Marker("Boat", go, 0f, 0f).AddComponent<CBoatInfo>();
 		boat.m_laneType = 0;
 		boat.m_from = 0.9f;
 		boat.m_to = 0.1f;
 		boat.m_speed = 5f;
+		Marker("CrossingBoat", go, s_laneX[4], 60f).transform.localRotation = Quaternion.Euler(0f, -90f, 0f);
+		Marker("ExplosiveBoat", go, s_laneX[4], 100f);
+		if (variant != 0) return;
+		Marker("Gem", go, 0f, 45f);
+		Marker("JumpRamp", go, 0f, 70f);
 	}
 
 	static GameObject Element(GameObject go, string tag, int layer, bool isTrigger, CTrackElement.eTrackElementType type)
@@ -165,14 +196,15 @@ public static class RaceScene
 		structures.m_bridgePrefabArray = new GameObject[0];
 		structures.m_maxStructureCopies = 4;
 		CTrackElementPoolManager elements = SceneKit.Make<CTrackElementPoolManager>("TrackElementPoolManager", world.transform);
-		elements.m_elementPrefabArray = new[] { Asset("TrackElements/Coin"), Asset("TrackElements/Gem"), Asset("TrackElements/JumpRamp"), Asset("TrackElements/Boat") };
-		elements.m_maxElementCopies = new[] { 30, 5, 5, 5 };
+		elements.m_elementPrefabArray = new[] { Asset("TrackElements/Coin"), Asset("TrackElements/Gem"), Asset("TrackElements/JumpRamp"), Asset("TrackElements/Boat"), Asset("TrackElements/CrossingBoat"), Asset("TrackElements/ExplosiveBoat") };
+		elements.m_maxElementCopies = new[] { 30, 5, 5, 5, 3, 3 };
 		CEffectsManager effects = SceneKit.Make<CEffectsManager>("EffectsManager", world.transform);
 		effects.m_collectableEfxPrefab = Asset("Effects/Collect");
 		effects.m_invissibleEfxPrefab = Asset("Effects/Invisible");
 		effects.m_boxExplotionEfxPrefab = Asset("Effects/BoxExplosion");
 		effects.m_collectableEfxCopies = effects.m_maxInvissibleEfxCopies = effects.m_maxBoxExplotionEfxCopies = 2;
 
+		BuildDangers(world.transform);
 		GameController game = SceneKit.Make<GameController>("GameController", world.transform);
 		game.m_jetSkiPrefabs = new GameObject[4];
 		for (int i = 0; i < 4; i++) game.m_jetSkiPrefabs[i] = Asset("JetSkis/JetSki" + i);
@@ -186,6 +218,41 @@ public static class RaceScene
 		BuildHud(ui.transform, camera.GetComponent<CBoatFollow>());
 		world.SetActive(true);
 		ui.SetActive(true);
+	}
+
+	/// <summary>
+	/// The police patrol (three boats behind the ski: it must wake before the game controller spawns the ski) and the
+	/// helicopter with its bomb and rocket, which "HelicopterAttack" sends in.
+	/// </summary>
+	static void BuildDangers(Transform world)
+	{
+		PolicePatrol police = SceneKit.Make<PolicePatrol>("PolicePatrol", world);
+		police.tag = Tags.cPolicePatrol;
+		police.m_patrolVehicles = new Transform[3];
+		for (int i = 0; i < 3; i++)
+		{
+			police.m_patrolVehicles[i] = SceneKit.Make<PatrolVehicle>("PoliceBoat" + i, police.transform).transform;
+			police.m_patrolVehicles[i].localPosition = new Vector3(i == 0 ? -2.5f : i == 1 ? 2.5f : 0f, 0f, i == 2 ? -6f : -3f);
+		}
+
+		CHeli heli = SceneKit.Make("Helicopter", world, typeof(AudioSource)).AddComponent<CHeli>();
+		heli.m_rocket = SceneKit.Make("Rocket", SceneKit.Make("HelicopterBody", heli.transform).transform);
+		heli.m_bomb = SceneKit.Make("Bomb", heli.transform, typeof(Rigidbody));
+		heli.m_bomb.layer = Tags.cBombLayer;
+		heli.m_bomb.rigidbody.isKinematic = true;
+		heli.m_bomb.transform.localPosition = new Vector3(0f, -0.09649456f, 0f);
+		Box(heli.m_bomb, Vector3.one, false);
+		Bomb bomb = heli.m_bomb.AddComponent<Bomb>();
+		bomb.m_helicopter = heli.gameObject;
+		bomb.m_explosion = SceneKit.Make("Explosion", heli.m_bomb.transform, typeof(ParticleSystem));
+		heli.m_explosion = SceneKit.Make("Explosion", heli.transform, typeof(ParticleSystem), typeof(AudioSource));
+		SceneKit.Fill(heli);
+		heli.m_heightRange = new Vector2(6f, 12f);
+		heli.m_dropDownSpeed = heli.m_goUpSpeed = 4f;
+		heli.m_attackWaitTimeBomb = heli.m_attackWaitTimeRocket = new Vector2(2f, 3f);
+		heli.m_postAttackWaitTime = heli.m_rockectTargetLaneChangeInterval = new Vector2(1f, 2f);
+		heli.m_rocketSpeed = 15f;
+		SceneKit.Make<HelicopterAttack>("HelicopterAttack", world);
 	}
 
 	static void BuildHud(Transform root, CBoatFollow boatFollow)
@@ -211,7 +278,7 @@ public static class RaceScene
 		controller.m_inGameUIHandler = play;
 
 		// The checkpoint HUD, shown in checkpoint mode only: its items come with the countdown's end.
-		GameObject checkPoint = SceneKit.Make("CheckPointMenuSystem", hudItems.transform);
+		GameObject checkPoint = SceneKit.Make("CheckPointMenuSystem", root);
 		controller.CheckPointMenuSystem = checkPoint;
 		checkPoint.SetActive(false);
 		CheckPointUIHandler checkPointHud = SceneKit.Fill(checkPoint.AddComponent<CheckPointUIHandler>());
@@ -225,7 +292,16 @@ public static class RaceScene
 		PlayUIHandlerChPt checkPointPlay = SceneKit.Fill(checkPoint.AddComponent<PlayUIHandlerChPt>());
 		checkPointPlay.m_uiNotification = Notification(checkPoint.transform);
 		checkPointPlay.m_hudItems.SetActive(false);
-		SceneKit.Fill(checkPoint.AddComponent<CheckPointResultMenuHandler>());
+		// Its result screens: success (time, coins, stars; next, replay, home) and fail (replay, home, upgrade).
+		CheckPointResultMenuHandler checkPointResult = SceneKit.Fill(checkPoint.AddComponent<CheckPointResultMenuHandler>());
+		GameResultGetStatsCheckpoint stats = SceneKit.Fill(checkPointResult.checkPointResultMenuGO.AddComponent<GameResultGetStatsCheckpoint>());
+		for (int i = 0; i < 3; i++) stats.m_stars.Add(SceneKit.Make<UISprite>("Star" + i, stats.transform));
+		UIScene.Wire(stats.uiBtn_Next.gameObject, checkPoint, "OnPlayNextLevel");
+		UIScene.Wire(stats.uiBtn_Replay.gameObject, checkPoint, "OnReplay");
+		Buttons(checkPoint, checkPointResult.checkPointResultMenuGO, "OnHome");
+		Buttons(checkPoint, checkPointResult.checkPointResultFailedGO, "OnReplay", "OnHome", "OnUpgrade");
+		checkPointResult.checkPointResultMenuGO.SetActive(false);
+		checkPointResult.checkPointResultFailedGO.SetActive(false);
 		controller.m_checkPointUIHandler = checkPointHud;
 
 		CommonScreenHandler screens = SceneKit.Fill(SceneKit.Make<CommonScreenHandler>("CommonScreenHandler", root));
@@ -240,17 +316,39 @@ public static class RaceScene
 			objectives.m_objectives.Add(cell);
 		}
 
+		// The pause/result screen (score, coins, distance, sharing), the save-me offer with the gems owned, the buy-gems
+		// prompt and the sensitivity question; their buttons wired to the handler's public methods.
 		GameResultMenuHandler result = SceneKit.Fill(SceneKit.Make<GameResultMenuHandler>("GameResultMenuHandler", root));
-		result.saveMeTimerBar.gameObject.AddComponent<UISprite>();
+		result.saveMeTimerBar.gameObject.AddComponent<UISprite>().width = 200;
+		SceneKit.Fill(result.saveMeMenuGO.AddComponent<SavemeGetStats>());
+		SceneKit.Fill(result.gameResultMenuGO.AddComponent<GameResultGetStats>());
+		SceneKit.Fill(result.gameResultMenuGO.AddComponent<ShareGameStates>());
+		Buttons(result.gameObject, play.gameObject, "OnPause");
+		Buttons(result.gameObject, result.saveMeMenuGO, "OnSaveMe");
+		Buttons(result.gameObject, result.buyGemsMenuGO, "OnAcceptBuyGems", "OnDeclinBuyGems");
+		Buttons(result.gameObject, result.gameResultMenuGO, "OnResume", "OnRestart", "OnHome", "OnUpgrade");
 		foreach (GameObject screen in new[] { result.gameResultMenuGO, result.saveMeMenuGO, result.buyGemsMenuGO, result.sensivityControlScreenGO })
 			screen.SetActive(false);
-		controller.m_completePanelRef = SceneKit.Fill(SceneKit.Make<ObjectiveCompletePanel>("ObjectiveCompletePanel", root));
-		controller.m_completePanelRef.gameObject.SetActive(false);
-		controller.m_completePanelRef.m_objectiveCompleteCells = new ObjectiveCompleteCell[3];
+
+		// After the run: the objectives summary, then the level-up panel when all are done; each closes with its OK.
+		ObjectiveCompleteSuccessPanel levelUp = SceneKit.Fill(SceneKit.Make<ObjectiveCompleteSuccessPanel>("ObjectiveCompleteSuccessPanel", root));
+		SceneKit.Make<ObjectiveCompleteSuccessOK>("OK", levelUp.transform).m_completePanelRef = levelUp;
+		ObjectiveCompletePanel summary = SceneKit.Make<ObjectiveCompletePanel>("ObjectiveCompletePanel", root);
+		summary.m_completeSuccessPanelGORef = levelUp.gameObject;
+		SceneKit.Make<ObjectiveCompleteOK>("OK", summary.transform).m_completePanelRef = summary;
+		summary.m_objectiveCompleteCells = new ObjectiveCompleteCell[3];
 		for (int i = 0; i < 3; i++)
-			controller.m_completePanelRef.m_objectiveCompleteCells[i] = SceneKit.Fill(SceneKit.Make<ObjectiveCompleteCell>("Objective" + i, controller.m_completePanelRef.transform));
-		controller.m_completeSuccessPanelRef = SceneKit.Make<ObjectiveCompleteSuccessPanel>("ObjectiveCompleteSuccessPanel", root);
-		controller.m_completeSuccessPanelRef.gameObject.SetActive(false);
+			summary.m_objectiveCompleteCells[i] = SceneKit.Fill(SceneKit.Make<ObjectiveCompleteCell>("Objective" + i, summary.transform));
+		controller.m_completePanelRef = summary;
+		controller.m_completeSuccessPanelRef = levelUp;
+		summary.gameObject.SetActive(false);
+		levelUp.gameObject.SetActive(false);
+	}
+
+	/// <summary>Buttons under a screen, named after their handlers ("OnHome" gives "Home"), each tap sending its handler to the target.</summary>
+	static void Buttons(GameObject target, GameObject screen, params string[] handlers)
+	{
+		foreach (string handler in handlers) UIScene.Wire(SceneKit.Make(handler.Substring(2), screen.transform), target, handler);
 	}
 
 	/// <summary>The banner: an icon and a text that slide in and fade (tweens idle until played), and the milestone text.</summary>
@@ -279,7 +377,8 @@ public static class RaceScene
 	#region Host
 	/// <summary>
 	/// A short endless race, as after the menu: the countdown, then the distance, score, coins and health printed as they
-	/// change (the score and distance each 100 m), with the banners the HUD shows.
+	/// change (the score and distance each 100 m), with the banners the HUD shows and the helicopter's attacks, until the
+	/// crates wreck the ski; then the run's end: the save-me offer left to run out, the objectives and the result screen.
 	/// </summary>
 	public static void Tour()
 	{
@@ -291,12 +390,16 @@ public static class RaceScene
 		PlayUIHandler hud = UnityEngine.Object.FindObjectOfType<PlayUIHandler>();
 		UILabel countdown = UnityEngine.Object.FindObjectOfType<CommonScreenHandler>().countdownScreen.GetComponentInChildren<UILabel>();
 		UILabel banner = hud.m_uiNotification.m_objectiveUINotification.m_text, eventBanner = hud.m_uiNotification.m_powerUpUINotification.m_text;
+		GameObject heli = GameObject.Find("World").transform.Find("Helicopter").gameObject;
 		string shown = "", lastCountdown = "";
 		string[] said = { "", "" };
 		int lastHundred = -1;
-		for (int frame = 0; frame < 30 * 32; frame++)
+		for (int frame = 0; frame < 30 * 90; frame++)
 		{
+			bool heliWasLive = heli.activeSelf;
 			Run(1f / 30f);
+			if (heli.activeSelf && !heliWasLive)
+				Console.WriteLine("Helicopter: " + (heli.GetComponent<CHeli>().m_attackType == CHeli.eAttackType.AT_DROP_BOMB ? "bomb" : "rocket"));
 			if (countdown.gameObject.activeInHierarchy)
 			{
 				if (countdown.text != lastCountdown) Console.WriteLine("Countdown: " + (lastCountdown = countdown.text));
@@ -315,6 +418,17 @@ public static class RaceScene
 			}
 			if (JetSki.instance.IsPlayerDead()) break;
 		}
+
+		GameResultMenuHandler menu = UnityEngine.Object.FindObjectOfType<GameResultMenuHandler>();
+		Console.WriteLine("Save me? " + (menu.saveMeMenuGO.activeSelf ? "offered, no gems" : "-"));
+		Run(4.5f);
+		ObjectiveCompletePanel summary = UnityEngine.Object.FindObjectOfType<ObjectiveCompletePanel>();
+		foreach (ObjectiveCompleteCell cell in summary.m_objectiveCompleteCells)
+			Console.WriteLine("Objective: " + cell.m_label.text + (cell.m_checkmark.enabled ? ", done" : ", " + cell.m_remainingLabel.text));
+		summary.transform.Find("OK").gameObject.SendMessage("OnClick");
+		Run(1.5f);
+		GameResultGetStats result = menu.gameResultMenuGO.GetComponent<GameResultGetStats>();
+		Console.WriteLine("Result: score " + result.uilbl_Score.text + ", coins " + result.uilbl_Coins.text + ", distance " + result.uilbl_Distance.text + " m");
 	}
 
 	/// <summary>Steps the frames of the given seconds, delivering the jet ski's contacts after each.</summary>
@@ -329,7 +443,8 @@ public static class RaceScene
 
 	/// <summary>
 	/// The physics' part for the jet ski: where a box of the ski (its hull, or a trigger of a child) starts or stops
-	/// overlapping another box (boxes taken as axis-aligned), the messages Unity would send are delivered.
+	/// overlapping another box (boxes taken as axis-aligned), the messages Unity would send are delivered. A falling
+	/// bomb that reaches the river bed is told of its landing.
 	/// </summary>
 	public static void Contacts()
 	{
@@ -361,6 +476,14 @@ public static class RaceScene
 			}
 		}
 		s_touching.RemoveWhere(pair => pair.Key == null || pair.Value == null || !pair.Key.gameObject.activeInHierarchy || !pair.Value.gameObject.activeInHierarchy);
+
+		// A dropped bomb that misses the ski falls through the water onto the river bed and stays there.
+		foreach (Bomb bomb in UnityEngine.Object.FindObjectsOfType<Bomb>())
+		{
+			if (bomb.rigidbody.isKinematic || bomb.m_hasHitTheGround || bomb.transform.position.y > RiverBed) continue;
+			bomb.rigidbody.velocity = Vector3.zero;
+			bomb.SendMessage("OnCollisionEnter", new Collision(), SendMessageOptions.DontRequireReceiver);
+		}
 	}
 
 	static bool Overlap(BoxCollider a, BoxCollider b)

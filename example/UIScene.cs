@@ -227,7 +227,7 @@ public static class UIScene
 		return component;
 	}
 
-	static void Wire(GameObject button, GameObject target, string handler)
+	internal static void Wire(GameObject button, GameObject target, string handler)
 	{
 		UIButtonMessage message = button.AddComponent<UIButtonMessage>();
 		message.target = target;

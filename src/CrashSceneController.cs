@@ -1,9 +1,12 @@
 using UnityEngine;
 using System.Collections;
+using UIConstants;
 
 /// <summary>
 /// On "JetSkiCrashHandler": when the player dies the crash plays in slow motion for a while of real
-/// time, then the run's end opens: the objectives summary in endless mode, else the result screen.
+/// time, then the run's end opens: the objectives summary in endless mode, the result screen else. A
+/// challenge race ends in the menu's challenge result page, with the run's score taken into the
+/// challenge and the session left for that page to finish.
 /// </summary>
 public class CrashSceneController : MonoBehaviour
 {
@@ -22,9 +25,16 @@ public class CrashSceneController : MonoBehaviour
 			yield return null;
 		}
 		Time.timeScale = 1;
-		if(ControlSystem.SharedInstance().Mode == GameMode.kGameModeEndless)
+		GameMode mode = ControlSystem.SharedInstance().Mode;
+		if(mode == GameMode.kGameModeEndless)
 		{
 			InGameUIController.SharedInstance().m_completePanelRef.gameObject.SetActive(true);
+		}
+		else if(mode == GameMode.kGameModeChallenge)
+		{
+			ChallengeFriendManager.SharedInstance().SyncWithGameStats();
+			PlayerPrefs.SetInt("StartWithPage", (int)UIPageBase.eMenuStates.MS_FACEBOOKSENTCHALLENGERESULT_PAGE);
+			SceneLoader.LoadScene("UI");
 		}
 		else
 		{

@@ -81,8 +81,9 @@ public class GameController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Starts the race again: a new river, the ski back at the start behind a new countdown, the HUD
-	/// cleared. Checkpoint runs start their session when the countdown ends, others at once.
+	/// Starts the race again: a new river, the ski back at the start behind a new countdown, the
+	/// helicopter gone, the HUD and its objectives cleared. Checkpoint runs start their session when
+	/// the countdown ends, others at once.
 	/// </summary>
 	public void ResetGame()
 	{
@@ -91,12 +92,17 @@ public class GameController : MonoBehaviour
 		m_sessionTime = 0;
 		m_currentJetSki.GetComponent<JetSki>().Reset(true);
 		CChunkManager.SharedInstance.ResetTrack();
+		FindObjectOfType<HelicopterAttack>().ResetComponent();
 		if(OnGameReset != null)
 		{
 			OnGameReset();
 		}
 		InGameUIController.SharedInstance().Reset();
-		HudObjectivesGetStats.I.Reset();
+		// Only the endless run shows its objectives.
+		if(system.Mode == GameMode.kGameModeEndless)
+		{
+			HudObjectivesGetStats.I.Reset();
+		}
 		CommonScreenHandler.I.ResetCountdown();
 		if(system.Mode != GameMode.kGameModeCheckPoint)
 		{

@@ -184,6 +184,8 @@ public class GameResultMenuHandler : MonoBehaviour
 
         GameController.SharedInstance().PauseGame(true);
         EnableGOwithAlphaTransition(gameResultMenuGO, 0.1f);
+        // Each result screen counts toward the interstitial shown every few of them (OnRestart loads it).
+        AdsInterface.SharedInstance().GameStateChanged(eGameState.ResultScreen);
 
         AudioManager.SharedInstance.m_CurrentScene = AudioManager.eScene.Result;
         AudioManager.SharedInstance.MuteAudioListener(false);

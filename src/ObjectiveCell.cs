@@ -51,7 +51,8 @@ public class ObjectiveCell : MonoBehaviour
         }
         SetIsFinished(isFinished);
 
-        if ( null != m_skipButton && null != m_onSkipObjective)
+        // The panel's OnEnable may fill the cell before its Awake, so the skip script is looked up again.
+        if ( null != m_skipButton && null != (m_onSkipObjective = m_skipButton.GetComponent<OnSkipObjective>()))
         {
             m_onSkipObjective.m_objectiveIndex = inIndex;
         }

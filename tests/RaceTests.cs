@@ -7,10 +7,13 @@ using Xunit;
 /// <summary>A race from the "ChunkTestBed" scene as the example builds it; pickups and hits are the messages the host delivers.</summary>
 public class RaceTests
 {
-	static PlayUIHandler Race(GameMode mode, int jetSki = 0, ControlType control = ControlType.kControlAccelerometer)
+	/// <summary>A race as after the menu, by a player who has played the given number of games before.</summary>
+	internal static PlayUIHandler Race(GameMode mode, int jetSki = 0, ControlType control = ControlType.kControlAccelerometer, int gamesPlayed = 0)
 	{
 		Engine.Reset();
 		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("race").FullName;
+		string history = File.ReadAllText(Path.Combine(Engine.ResourcesPath, "ScoreHistory.txt"));
+		File.WriteAllText(Path.Combine(Engine.PersistentDataPath, "ScoreHistory.txt"), history.Replace("SessionCount</key><integer>0", "SessionCount</key><integer>" + gamesPlayed));
 		UnityEngine.Random.InitState(3);
 		RaceScene.Register();
 		ControlSystem.SharedInstance();
@@ -25,11 +28,11 @@ public class RaceTests
 		return UnityEngine.Object.FindObjectOfType<PlayUIHandler>();
 	}
 
-	static GameObject Ski { get { return JetSki.instance.gameObject; } }
+	internal static GameObject Ski { get { return JetSki.instance.gameObject; } }
 	static CommonScreenHandler Screens { get { return UnityEngine.Object.FindObjectOfType<CommonScreenHandler>(); } }
 	static UILabel Countdown { get { return Screens.countdownScreen.GetComponentInChildren<UILabel>(true); } }
-	static T Find<T>(Predicate<T> match) where T : Component { return Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), match); }
-	static Collider Thing(string tag, int layer)
+	internal static T Find<T>(Predicate<T> match) where T : Component { return Array.Find(UnityEngine.Object.FindObjectsOfType<T>(), match); }
+	internal static Collider Thing(string tag, int layer)
 	{
 		GameObject go = new GameObject(tag, typeof(BoxCollider));
 		go.tag = tag;

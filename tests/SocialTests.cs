@@ -25,7 +25,7 @@ public class SocialTests
 		TwitterService.Tweets.Clear();
 		GameServer.Scores.Clear();
 		UIScene.Register();
-		Engine.RegisterScene("ChunkTestBed", () => { }); // the race is another part
+		RaceScene.Register();
 	}
 
 	static void SignIn(FacebookUser user, params FacebookUser[] friends)
@@ -91,20 +91,17 @@ public class SocialTests
 	}
 
 	/// <summary>
-	/// Stands in for the challenge race (another part), ending as the race's end leaves things: the session scored,
-	/// the score taken into the challenge, the result page stored for the menu, and back to "UI".
+	/// The challenge race: the test's bonus is scored during the countdown, then the ski is hit as it starts and the
+	/// save-me offer runs out; the race's end takes the score into the challenge and opens the menu's result page.
 	/// </summary>
 	static FacebookSendChallengeResultPage Race(int score)
 	{
-		Assert.Equal("ChunkTestBed", Engine.LoadedScene);
 		Assert.Equal(GameMode.kGameModeChallenge, ControlSystem.SharedInstance().Mode);
-		ControlSystem.SharedInstance().OnSessionStart();
 		ControlSystem.SharedInstance().AddBonusScore(score);
-		Engine.Run(0.5f);
-		ChallengeFriendManager.SharedInstance().SyncWithGameStats();
-		PlayerPrefs.SetInt("StartWithPage", (int)UIPageBase.eMenuStates.MS_FACEBOOKSENTCHALLENGERESULT_PAGE);
-		SceneLoader.LoadScene("UI");
-		Engine.Run(1.5f);
+		GameObject countdown = UnityEngine.Object.FindObjectOfType<CommonScreenHandler>().countdownScreen.GetComponentInChildren<UILabel>().gameObject;
+		while (countdown.activeSelf) Engine.Step();
+		JetSki.instance.Kill();
+		Engine.Run(5f);
 		return Shown<FacebookSendChallengeResultPage>();
 	}
 

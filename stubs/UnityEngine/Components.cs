@@ -1,5 +1,6 @@
 // Stand-in for Unity's engine (UnityEngine): physics, rendering, sound and animation components. No simulation,
-// rendering or sound: a Rigidbody moves by its velocity, colliders detect nothing (the host delivers the messages).
+// rendering or sound: a Rigidbody moves by its velocity; colliders send no messages (the host delivers them), rays
+// meet box colliders.
 using System;
 
 namespace UnityEngine
@@ -98,16 +99,47 @@ namespace UnityEngine
 	/// <summary>No physics world: rays hit nothing.</summary>
 	public static class Physics
 	{
+		public const int DefaultRaycastLayers = ~4;
 		public static Vector3 gravity = new Vector3(0f, -9.81f, 0f);
-		public static bool Raycast(Vector3 origin, Vector3 direction) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { hit = new RaycastHit(); return false; }
-		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { hit = new RaycastHit(); return false; }
+		public static bool Raycast(Vector3 origin, Vector3 direction) { RaycastHit hit; return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance) { RaycastHit hit; return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, float distance, int layerMask) { RaycastHit hit; return Raycast(origin, direction, out hit, distance, layerMask); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance) { return Raycast(origin, direction, out hit, distance, DefaultRaycastLayers); }
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit) { return Raycast(origin, direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hit) { return Raycast(ray.origin, ray.direction, out hit, Mathf.Infinity, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance) { return Raycast(ray.origin, ray.direction, out hit, distance, DefaultRaycastLayers); }
+		public static bool Raycast(Ray ray, out RaycastHit hit, float distance, int layerMask) { return Raycast(ray.origin, ray.direction, out hit, distance, layerMask); }
+
+		/// <summary>
+		/// The nearest enabled box collider on the mask's layers that the ray enters within the distance; each box is
+		/// taken as axis-aligned (as the host's contacts take them), and a ray starting inside a box does not hit it.
+		/// </summary>
+		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float distance, int layerMask)
+		{
+			hit = new RaycastHit { distance = distance };
+			Vector3 dir = direction.normalized;
+			foreach (Object o in Engine.FindObjects(typeof(BoxCollider)))
+			{
+				BoxCollider box = (BoxCollider)o;
+				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
+				Vector3 center = box.transform.TransformPoint(box.center), half = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
+				float near = 0f, far = hit.distance;
+				int axis = -1;
+				for (int i = 0; i < 3 && near <= far; i++)
+				{
+					float lo = center[i] - half[i] - origin[i], hi = center[i] + half[i] - origin[i];
+					if (Math.Abs(dir[i]) < 1e-6f) { if (lo > 0f || hi < 0f) far = -1f; continue; }
+					float t0 = Math.Min(lo / dir[i], hi / dir[i]), t1 = Math.Max(lo / dir[i], hi / dir[i]);
+					if (t0 > near) { near = t0; axis = i; }
+					far = Math.Min(far, t1);
+				}
+				if (near > far || axis < 0) continue;
+				Vector3 normal = Vector3.zero;
+				normal[axis] = dir[axis] > 0f ? -1f : 1f;
+				hit = new RaycastHit { point = origin + dir * near, normal = normal, distance = near, collider = box };
+			}
+			return hit.collider != null;
+		}
 	}
 
 	public class Shader : Object
