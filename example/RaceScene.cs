@@ -4,10 +4,11 @@ using UnityEngine;
 
 /// <summary>
 /// The race scene "ChunkTestBed" as the game loads it, built from code: the game controller with the four jet-ski
-/// prefabs, the chunk manager with its pools (chunks, track element sets, power-ups, structures, effects), the camera
-/// rig and the HUD (play HUD, checkpoint HUD, countdown, objectives, result screens). The river runs along +z, its
-/// water at y = 0; a chunk is 120 long with five lanes 3 apart. As the engine has no physics, Contacts() plays the
-/// physics' part for the jet ski: it delivers the trigger and collision messages of the boxes it touches.
+/// prefabs, the chunk manager with its pools (chunks, track element sets, boats, power-ups, structures, effects), the
+/// police patrol, the helicopter, the camera rig and the HUD (play HUD, checkpoint HUD, countdown, objectives, save-me
+/// offer, result screens). The river runs along +z between walls, its water at y = 0; a chunk is 120 long with five
+/// lanes 3 apart. As the engine has no physics, Contacts() plays the physics' part for the jet ski: it delivers the
+/// trigger and collision messages of the boxes it touches.
 /// </summary>
 public static class RaceScene
 {

@@ -141,6 +141,7 @@ public class RaceEndTests
 		Assert.False(menu.sensivityControlScreenGO.activeSelf);
 		Assert.True(menu.gameResultMenuGO.activeSelf);
 		Assert.Equal(2, Cs.CurrentLevelNumber);
+		Assert.Equal(Cs.GetSessionScore(), PlayGameServices.SubmittedScores["LEADERBOARD_ID_PLACEHOLDER"]); // signed in at the first
 		Assert.Equal("Use nitro {0} times", Objective(0)["title"]);
 
 		// Upgrade: back to the menu, on the upgrade page.
@@ -278,5 +279,19 @@ public class RaceEndTests
 		Assert.True(JetSki.instance.IsPlayerDead());
 		Assert.True(Menu.saveMeMenuGO.activeSelf);
 		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheHelicopterStaysAwayInsideAnAvoidSpace()
+	{
+		RaceTests.Race(GameMode.kGameModeEndless);
+		GameObject heli = GameObject.Find("World").transform.Find("Helicopter").gameObject;
+		RaceScene.Run(1f);
+		RaceTests.Ski.SendMessage("OnTriggerEnter", RaceTests.Thing(Tags.cHeliAvoidEnterTrigger, 0));
+		RaceScene.Run(8f);
+		Assert.False(heli.activeSelf);
+		RaceTests.Ski.SendMessage("OnTriggerEnter", RaceTests.Thing(Tags.cHeliAvoidExitTrigger, 0));
+		RaceScene.Run(4f);
+		Assert.True(heli.activeSelf);
 	}
 }
