@@ -232,7 +232,7 @@ public static class RaceScene
 		police.m_patrolVehicles = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{
-			police.m_patrolVehicles[i] = SceneKit.Make<PatrolVehicle>("PoliceBoat" + i, police.transform).transform;
+			police.m_patrolVehicles[i] = SceneKit.Fill(SceneKit.Make<PatrolVehicle>("PoliceBoat" + i, police.transform)).transform;
 			police.m_patrolVehicles[i].localPosition = new Vector3(i == 0 ? -2.5f : i == 1 ? 2.5f : 0f, 0f, i == 2 ? -6f : -3f);
 		}
 

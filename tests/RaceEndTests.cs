@@ -243,6 +243,8 @@ public class RaceEndTests
 		Func<bool> lunged = () => Array.Exists(police.GetComponentsInChildren<PatrolVehicle>(), boat => boat.m_isShaking);
 		for (int i = 0; i < 30 && !lunged(); i++) RaceScene.Run(0.1f);
 		Assert.True(lunged());
+		RaceScene.Run(0.1f);
+		Assert.Contains(police.GetComponentsInChildren<PatrolVehicle>(), boat => boat.m_body.localRotation != Quaternion.identity);
 		Assert.InRange(SkiAt.z - police.transform.position.z, 0.9f, 1.1f);
 
 		// The helicopter attacks and flies off; the attack survived counts.

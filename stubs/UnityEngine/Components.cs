@@ -96,7 +96,7 @@ namespace UnityEngine
 		public static implicit operator LayerMask(int v) { return new LayerMask { value = v }; }
 	}
 
-	/// <summary>No physics world: rays hit nothing.</summary>
+	/// <summary>No physics world: rays meet the box colliders of the scene.</summary>
 	public static class Physics
 	{
 		public const int DefaultRaycastLayers = ~4;
@@ -118,10 +118,11 @@ namespace UnityEngine
 		{
 			hit = new RaycastHit { distance = distance };
 			Vector3 dir = direction.normalized;
-			foreach (Object o in Engine.FindObjects(typeof(BoxCollider)))
+			foreach (GameObject go in Engine.SceneObjects())
 			{
-				BoxCollider box = (BoxCollider)o;
-				if (!box.enabled || (layerMask & (1 << box.gameObject.layer)) == 0) continue;
+				if ((layerMask & (1 << go.layer)) == 0) continue;
+				BoxCollider box = go.GetComponent<BoxCollider>();
+				if (box == null || !box.enabled || !go.activeInHierarchy) continue;
 				Vector3 center = box.transform.TransformPoint(box.center), half = Vector3.Scale(box.size, box.transform.lossyScale) * 0.5f;
 				float near = 0f, far = hit.distance;
 				int axis = -1;
