@@ -222,6 +222,7 @@ public class RaceEndTests
 		Engine.Run(90f, 0.25f);
 		Tap(screens.checkPointResultFailedGO, "Upgrade");
 		Assert.NotNull(UnityEngine.Object.FindObjectOfType<UpgradePage>());
+		Assert.All(Engine.Errors, error => Assert.Equal("CheckPoint", error)); // the analytics wrapper logs each end as an error
 	}
 
 	[Fact]
