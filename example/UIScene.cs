@@ -285,8 +285,10 @@ public static class UIScene
 		if (page == null) return;
 		TopBar topBar = MenuHandler.GetInstance().GetTopBar();
 		Console.WriteLine("[" + page.PageID + "] " + MenuHandler.GetInstance().GetMainStrip().m_label.text + "  (coins " + topBar.m_coinslabel.text + ", gems " + topBar.m_gemslabel.text + ")");
-		foreach (UILabel label in page.GetComponentsInChildren<UILabel>())
-			if (label.text.Length > 0) Console.WriteLine("    " + label.transform.parent.name + "/" + label.name + ": " + label.text);
+		List<UILabel> labels = new List<UILabel>(page.GetComponentsInChildren<UILabel>()).FindAll(label => label.text.Length > 0);
+		for (int i = 0; i < labels.Count && i < 12; i++)
+			Console.WriteLine("    " + labels[i].transform.parent.name + "/" + labels[i].name + ": " + labels[i].text);
+		if (labels.Count > 12) Console.WriteLine("    ... and " + (labels.Count - 12) + " labels more");
 	}
 	#endregion
 }
