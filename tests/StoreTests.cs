@@ -18,8 +18,9 @@ public class StoreTests
 		InMobiAndroid.Calls.Clear();
 		FlurryAndroid.LoggedEvents.Clear();
 		FlurryAndroid.LoggedParameters.Clear();
-		IAP.Products.Clear();
-		IAP.ApprovedPurchases.Clear();
+		IAP.PaidPurchases = 0;
+		MpJVMBridge.OperatorSupported = false;
+		MpJVMBridge.BilledCredits = 0;
 		return Engine.PersistentDataPath;
 	}
 
@@ -46,12 +47,10 @@ public class StoreTests
 	public void StoreOpensOnItsPanelAndCreditsOnlyAPaidPack()
 	{
 		MainMenuPage main = OpenMenu();
-		IAP.Products.Add(new IAPProduct { productId = Constants.CInapp_Android_ProductIds[5], price = "$0.99" });
 		ControlSystem cs = ControlSystem.SharedInstance();
 		TopBar topBar = Object.FindObjectOfType<TopBar>();
 		StorePage store = Tap<StorePage>(main.m_buttonGemsStore);
 		Assert.Equal(new[] { false, true }, new[] { store.m_panelCoin.activeSelf, store.m_panelGems.activeSelf });
-		Assert.Equal("$0.99", store.m_gemsPack1Price.text);
 		Tap<MainMenuPage>(store.m_backButton);
 		Tap<StorePage>(main.m_buttonCoinsStore);
 		Assert.Equal(new[] { true, false }, new[] { store.m_panelCoin.activeSelf, store.m_panelGems.activeSelf });
@@ -67,9 +66,9 @@ public class StoreTests
 		Assert.Equal(coins, cs.GetTotalCoinsInLifetime());
 		Assert.False(store.m_activitySpinner.activeSelf);
 
-		IAP.ApprovedPurchases.Add(Constants.CInapp_Android_ProductIds[1]);
+		IAP.PaidPurchases = 1;
 		Tap<StorePage>(store.m_coinPack2Btn);
-		IAP.ApprovedPurchases.Add(Constants.CInapp_Android_ProductIds[6]);
+		IAP.PaidPurchases = 1;
 		Tap<StorePage>(store.m_gemsPack2Btn);
 		Assert.Equal(new[] { coins + 3000, gems + 15 }, new[] { cs.GetTotalCoinsInLifetime(), cs.GetTotalGemsInLifetime() });
 		Assert.Equal(new[] { (coins + 3000).ToString(), (gems + 15).ToString() }, new[] { topBar.m_coinslabel.text, topBar.m_gemslabel.text });

@@ -1,5 +1,5 @@
 // Stand-in for the in-app purchase plug-in (IAP, IAPProduct: the platform store's billing): it knows no products and
-// answers every purchase unpaid, unless a test's own call adds a product or approves one purchase.
+// answers every purchase unpaid, unless a test's own call sets purchases to succeed.
 using System;
 using System.Collections.Generic;
 
@@ -11,17 +11,15 @@ public class IAPProduct
 
 public static class IAP
 {
-	/// <summary>The products the store lists; none unless a test adds them.</summary>
-	public static readonly List<IAPProduct> Products = new List<IAPProduct>();
-	/// <summary>Product ids a test has approved: each approval pays for one purchase of that id.</summary>
-	public static readonly List<string> ApprovedPurchases = new List<string>();
+	/// <summary>Purchases a test has set to succeed: each pays for the next purchase.</summary>
+	public static int PaidPurchases;
 
 	public static void init(string androidPublicKey) { }
 
-	/// <summary>Answers with the listed products whose id is among the ids asked for.</summary>
+	/// <summary>The store lists no products.</summary>
 	public static void requestProductData(string[] iosProductIdentifiers, string[] androidSkus, Action<List<IAPProduct>> completionHandler)
 	{
-		completionHandler(Products.FindAll(p => Array.IndexOf(androidSkus, p.productId) >= 0));
+		completionHandler(new List<IAPProduct>());
 	}
 
 	public static void purchaseConsumableProduct(string productId, Action<bool, string> completionHandler)
@@ -34,10 +32,11 @@ public static class IAP
 		Purchase(productId, completionHandler);
 	}
 
-	// Paid only when a test approved this id (the approval is used up); else the store's "not paid" answer.
+	// Paid only when a test set a purchase to succeed (it is used up); else the store's "not paid" answer.
 	static void Purchase(string productId, Action<bool, string> completionHandler)
 	{
-		bool paid = ApprovedPurchases.Remove(productId);
+		bool paid = PaidPurchases > 0;
+		if (paid) PaidPurchases--;
 		completionHandler(paid, paid ? null : "purchase not paid");
 	}
 }

@@ -36,6 +36,7 @@ namespace UnityEngine
 		public static string PersistentDataPath = Path.Combine(Path.GetTempPath(), "game-data");
 		public static string ResourcesPath = Path.Combine(AppContext.BaseDirectory, "Resources");
 		public static RuntimePlatform Platform = RuntimePlatform.Android;
+		public static string BundleIdentifier = "com.example.jetski";
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string LoadedScene = "";
 		public static bool QuitRequested;

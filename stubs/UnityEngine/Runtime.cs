@@ -78,6 +78,7 @@ namespace UnityEngine
 	{
 		public static string persistentDataPath { get { return Engine.PersistentDataPath; } }
 		public static RuntimePlatform platform { get { return Engine.Platform; } }
+		public static string bundleIdentifier { get { return Engine.BundleIdentifier; } }
 		public static NetworkReachability internetReachability { get { return Engine.Reachability; } }
 		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate;
