@@ -339,6 +339,11 @@ public class ControlSystem : MonoBehaviour
 
 	public	void	OnSessionFinished()
 	{
+		// A challenge race is finished by the crash and again by the challenge result page; it counts once.
+		if ( !this.enabled )
+		{
+			return;
+		}
 		this.enabled				= false;
 		m_isSessionPaused			= false;
 

@@ -6,7 +6,7 @@ using UIConstants;
 /// On "JetSkiCrashHandler": when the player dies the crash plays in slow motion for a while of real
 /// time, then the run's end opens: the objectives summary in endless mode, the result screen else. A
 /// challenge race ends in the menu's challenge result page, with the run's score taken into the
-/// challenge and the session left for that page to finish.
+/// challenge.
 /// </summary>
 public class CrashSceneController : MonoBehaviour
 {
