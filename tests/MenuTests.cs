@@ -1,4 +1,3 @@
-using System;
 using System.IO;
 using UnityEngine;
 using UIConstants;
@@ -7,18 +6,12 @@ using Xunit;
 /// <summary>The menu, from the "UI" scene as the example builds it, tapped as a player would.</summary>
 public class MenuTests
 {
-	/// <summary>What the store page (another part) stands for here: a page registered as the store.</summary>
-	class StorePageProbe : UIPageBase
-	{
-		public override void Start() { Init(eMenuStates.MS_STORE_PAGE, "Store"); }
-	}
-
-	static ControlSystem NewGame(params Action<Transform>[] morePages)
+	static ControlSystem NewGame()
 	{
 		Engine.Reset();
 		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("menu").FullName;
 		FlurryAndroid.LoggedEvents.Clear();
-		UIScene.Register(morePages);
+		UIScene.Register(StoreUI.Build);
 		Engine.RegisterScene("ChunkTestBed", () => { });
 		ControlSystem cs = ControlSystem.SharedInstance();
 		Engine.Step();
@@ -58,17 +51,17 @@ public class MenuTests
 	public void GameStartsOnThePageStoredInStartWithPageThenOnTheMainMenu()
 	{
 		NewGame();
-		PlayerPrefs.SetInt("StartWithPage", (int)BGPage.kUpgradePage);
+		PlayerPrefs.SetInt("StartWithPage", 2); // as the checkpoint result's Upgrade button stores it
 		Engine.LoadScene("UI");
 		Engine.Run(1f);
 		Shown<UpgradePage>();
 		Assert.Equal("Upgrade", StripTitle);
 		Assert.Equal(0, PlayerPrefs.GetInt("StartWithPage", -1));
 
-		PlayerPrefs.SetInt("StartWithPage", (int)BGPage.kSettingsPage);
+		PlayerPrefs.SetInt("StartWithPage", 16); // as the race's Leaderboard button stores it
 		Engine.LoadScene("UI");
 		Engine.Run(1f);
-		Shown<OptionsPage>();
+		Shown<LeaderBoardFriends>();
 
 		OpenMenu();
 		Assert.Empty(Engine.Errors);
@@ -104,7 +97,7 @@ public class MenuTests
 	{
 		ControlSystem cs = NewGame();
 		cs.OnSessionStart();
-		cs.UpdatePlayerDisplacement(100f);
+		cs.UpdatePlayerDisplacement(500f); // the first objective, "cover 500 m": a star
 		Engine.Run(0.5f);
 		cs.OnSessionFinished();
 		cs.SetTotalCoins(1234);
@@ -113,12 +106,12 @@ public class MenuTests
 		Assert.Equal("Total Number of Challenges Won - 0", Shown<ProfilePage>().GetComponentInChildren<ChallangeModeProfile>().m_totalWonLabel.text);
 		Tap(Shown<ProfilePage>().m_buttonStats);
 		States stats = Shown<States>();
-		Assert.Equal("High score:  90", stats.m_highScoreLabel.text);
-		Assert.Equal("longest run:  100", stats.m_longestRunLabel.text);
+		Assert.Equal("High score:  450", stats.m_highScoreLabel.text);
+		Assert.Equal("longest run:  500", stats.m_longestRunLabel.text);
 		Assert.Equal("Total games: 1", stats.m_totalGamesLabel.text);
 		Assert.Equal("1234", stats.m_totalCoinsTopRightLabel.text);
 		Assert.Equal("Level " + cs.GetCurrentLevel(), stats.m_levelLabel.text);
-		Assert.Equal(cs.GetTotalStars() % 5, stats.m_stars.FindAll(star => star.activeSelf).Count);
+		Assert.Single(stats.m_stars.FindAll(star => star.activeSelf));
 		Tap(stats.m_backButton);
 		Escape();
 		Shown<MainMenuPage>();
@@ -128,7 +121,7 @@ public class MenuTests
 	[Fact]
 	public void UpgradePageBuysEquipsAndUpgradesBoatsForCoinsElseOffersTheStore()
 	{
-		ControlSystem cs = NewGame(root => UIScene.Page<StorePageProbe>(root, eMainStripTypes.MST_LARGE_CENTER));
+		ControlSystem cs = NewGame();
 		cs.SetTotalCoins(3000);
 		Tap(OpenMenu().m_buttonJetSkiStore);
 		UpgradePage upgrade = Shown<UpgradePage>();
@@ -173,8 +166,8 @@ public class MenuTests
 		Tap(upgrade.m_buttonBuyBoat);
 		Assert.Equal(0, PlayerPrefs.GetInt("BuyingStatus2"));
 		Tap(Shown<EnoughCoinAlert>().m_buttonYes);
-		Shown<StorePageProbe>();
-		Assert.True(Shown<StorePageProbe>().transform.parent.Find("MainMenuPage/m_coinpanel").gameObject.activeSelf);
+		StorePage store = Shown<StorePage>();
+		Assert.Equal(new[] { true, false }, new[] { store.m_panelCoin.activeSelf, store.m_panelGems.activeSelf });
 		Assert.Empty(Engine.Errors);
 	}
 
