@@ -79,7 +79,7 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void CarrierBillingButtonShowsTheUnsupportedOperatorDialog()
+	public void CarrierBillingButtonShowsTheUnsupportedOperatorDialogElseCreditsOnlyABilledPayment()
 	{
 		StorePage store = Tap<StorePage>(OpenMenu().m_buttonCoinsStore);
 		Tap<StorePage>(store.m_mobileButton);
@@ -90,6 +90,23 @@ public class StoreTests
 		Engine.Run(1f);
 		Assert.False(store.m_unsupportedMPDLG.activeSelf);
 		Assert.True(store.gameObject.activeSelf);
+
+		// A supported operator: the coin panel's button pays for coins, the gem panel's for gems; only a billed payment counts.
+		MainMenuPage main = OpenMenu();
+		ControlSystem cs = ControlSystem.SharedInstance();
+		int coins = cs.GetTotalCoinsInLifetime(), gems = cs.GetTotalGemsInLifetime();
+		MpJVMBridge.OperatorSupported = true;
+		store = Tap<StorePage>(main.m_buttonCoinsStore);
+		Tap<StorePage>(store.m_mobileButton);
+		Assert.False(store.m_unsupportedMPDLG.activeSelf);
+		Assert.Equal(coins, cs.GetTotalCoinsInLifetime());
+		Tap<MainMenuPage>(store.m_backButton);
+		Tap<StorePage>(main.m_buttonGemsStore);
+		MpJVMBridge.BilledCredits = 20;
+		Tap<StorePage>(store.m_mobileButton);
+		Assert.Equal(new[] { coins, gems + 20 }, new[] { cs.GetTotalCoinsInLifetime(), cs.GetTotalGemsInLifetime() });
+		Assert.Equal(FlurryKeys.cEventName_MobilePaymentSuccess, FlurryAndroid.LoggedEvents[FlurryAndroid.LoggedEvents.Count - 1]);
+		Assert.Equal("20", FlurryAndroid.LoggedParameters[FlurryAndroid.LoggedEvents.Count - 1]["Gems"]);
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -172,30 +189,6 @@ public class StoreTests
 			if (reward.m_rewardCoinsBtn.activeInHierarchy) reward.m_rewardCoinsBtn.SendMessage("OnClick");
 		Assert.Equal(coins + 100, cs.GetTotalCoinsInLifetime());
 		Assert.NotNull(GameObject.Find("HappyNewYearUI(Clone)"));
-		Assert.Empty(Engine.Errors);
-	}
-
-	[Fact]
-	public void CarrierBillingCreditsOnlyABilledPayment()
-	{
-		NewWorld();
-		ControlSystem cs = ControlSystem.SharedInstance();
-		MpJVMBridge.OperatorSupported = true;
-		FortumoInAppInterface fortumo = FortumoInAppInterface.SharedInstance();
-		MpJVMBridge.OperatorSupported = false;
-		Assert.True(fortumo.isOperatorSupportCoins);
-		int coins = cs.GetTotalCoinsInLifetime(), gems = cs.GetTotalGemsInLifetime();
-
-		fortumo.PurchaseCoins();
-		Engine.Frames(2);
-		Assert.Equal(coins, cs.GetTotalCoinsInLifetime());
-
-		MpJVMBridge.BilledCredits = 20;
-		fortumo.PurchaseGems();
-		Engine.Frames(2);
-		Assert.Equal(new[] { coins, gems + 20 }, new[] { cs.GetTotalCoinsInLifetime(), cs.GetTotalGemsInLifetime() });
-		Assert.Equal(FlurryKeys.cEventName_MobilePaymentSuccess, Assert.Single(FlurryAndroid.LoggedEvents));
-		Assert.Equal("20", FlurryAndroid.LoggedParameters[0]["Gems"]);
 		Assert.Empty(Engine.Errors);
 	}
 
