@@ -131,6 +131,7 @@ public class RaceEndTests
 		Cs.CheckObjectiveWithIntTarget(ActionType.kActionTypeRun, "Distance", 500, -1);
 		Cs.CheckObjectiveWithIntTarget(ActionType.kActionTypeGet, "Coins", 50, -1);
 		Cs.CheckObjectiveWithIntTarget(ActionType.kActionTypePerform, "Jump", 10, -1);
+		Assert.Equal("Jump 10 times", FlurryAndroid.LoggedParameters[FlurryAndroid.LoggedEvents.LastIndexOf("ObjectiveBreakUp")]["Level1"]);
 		JetSki.instance.Kill();
 		RaceScene.Run(4.5f);
 		Assert.True(cell.m_checkmark.enabled);
@@ -213,6 +214,7 @@ public class RaceEndTests
 		Assert.Equal("escape point: 1", success.uilbl_CurrentLevel.text);
 		Assert.All(success.m_stars, star => Assert.Equal(Color.white, star.color));
 		Assert.Equal(1, Cs.GetUnlockedLevel());
+		Assert.Equal(new Dictionary<string, string> { { "coins", "51 to 100" }, { "Gems", "1" }, { "Level", "1" } }, FlurryAndroid.LoggedParameters[FlurryAndroid.LoggedEvents.LastIndexOf("Race: Checkpoint1")]);
 
 		// Next: the second track, from the start.
 		Tap(success.gameObject, "uiBtn_Next");

@@ -15,6 +15,8 @@ public class RaceTests
 		string history = File.ReadAllText(Path.Combine(Engine.ResourcesPath, "ScoreHistory.txt"));
 		File.WriteAllText(Path.Combine(Engine.PersistentDataPath, "ScoreHistory.txt"), history.Replace("SessionCount</key><integer>0", "SessionCount</key><integer>" + gamesPlayed));
 		UnityEngine.Random.InitState(3);
+		FlurryAndroid.LoggedEvents.Clear();
+		FlurryAndroid.LoggedParameters.Clear();
 		RaceScene.Register();
 		ControlSystem.SharedInstance();
 		Engine.Step(); // as after the menu: the ControlSystem has started and lives on

@@ -191,22 +191,4 @@ public class StoreTests
 		Assert.NotNull(GameObject.Find("HappyNewYearUI(Clone)"));
 		Assert.Empty(Engine.Errors);
 	}
-
-	[Fact]
-	public void RaceResultEventsReachFlurryWithTheirParameters()
-	{
-		NewWorld();
-		// As InGameUIController logs a finished checkpoint run and a finished objective.
-		FlurryInterface.FlurryDict.Clear();
-		FlurryInterface.FlurryDict.Add("CheckPointNo", "3");
-		FlurryInterface.FlurryDict.Add("coins", FlurryInterface.SharedInstance.GetRange(7));
-		FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.CheckPoint, FlurryInterface.FlurryDict);
-		FlurryInterface.FlurryDict.Clear();
-		FlurryInterface.FlurryDict.Add("Level2", "COLLECT 50 COINS");
-		FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.ObjectiveBreakUp, FlurryInterface.FlurryDict);
-
-		Assert.Equal(new[] { "Race: Checkpoint3", "ObjectiveBreakUp" }, FlurryAndroid.LoggedEvents);
-		Assert.Equal(new Dictionary<string, string> { { "coins", "5 to 10" } }, FlurryAndroid.LoggedParameters[0]);
-		Assert.Equal("COLLECT 50 COINS", FlurryAndroid.LoggedParameters[1]["Level2"]);
-	}
 }
