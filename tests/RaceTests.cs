@@ -8,10 +8,10 @@ using Xunit;
 public class RaceTests
 {
 	/// <summary>A race as after the menu, by a player who has played the given number of games before.</summary>
-	internal static PlayUIHandler Race(GameMode mode, int jetSki = 0, ControlType control = ControlType.kControlAccelerometer, int gamesPlayed = 0)
+	internal static PlayUIHandler Race(GameMode mode, int jetSki = 0, ControlType control = ControlType.kControlAccelerometer, int gamesPlayed = 0, string dataPath = null)
 	{
 		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("race").FullName;
+		Engine.PersistentDataPath = dataPath ?? Directory.CreateTempSubdirectory("race").FullName;
 		string history = File.ReadAllText(Path.Combine(Engine.ResourcesPath, "ScoreHistory.txt"));
 		File.WriteAllText(Path.Combine(Engine.PersistentDataPath, "ScoreHistory.txt"), history.Replace("SessionCount</key><integer>0", "SessionCount</key><integer>" + gamesPlayed));
 		UnityEngine.Random.InitState(3);

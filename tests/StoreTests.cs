@@ -9,10 +9,10 @@ using Xunit;
 /// <summary>Store, carrier billing, ads, sponsor and analytics, through the classes the game creates.</summary>
 public class StoreTests
 {
-	static string NewWorld(string dataPath = null)
+	static void NewWorld()
 	{
 		Engine.Reset();
-		Engine.PersistentDataPath = dataPath ?? Directory.CreateTempSubdirectory("store").FullName;
+		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("store").FullName;
 		AdMob.Calls.Clear();
 		CBBinding.Calls.Clear();
 		InMobiAndroid.Calls.Clear();
@@ -21,7 +21,6 @@ public class StoreTests
 		IAP.PaidPurchases = 0;
 		MpJVMBridge.OperatorSupported = false;
 		MpJVMBridge.BilledCredits = 0;
-		return Engine.PersistentDataPath;
 	}
 
 	// The menu scene with its store page, opened on the main menu.
@@ -117,50 +116,54 @@ public class StoreTests
 		return configuration;
 	}
 
-	// A result screen as the checkpoint result (GameResultGetStatsCheckpoint) enters it: the spinner shows while the
-	// current slot is AdMob's and hides once AdMob stops checking. Gives whether it still shows a few frames later.
+	// A checkpoint run (replaying the last one if its result is up) driven to its result screen as the race-end test drives
+	// it; the ad calls are recorded from the run's start. Gives whether the screen's ad spinner showed as it opened; half a
+	// second later the screen must be up and the spinner hidden.
 	static bool ResultScreen()
 	{
-		bool spinner = AdsInterface.SharedInstance().CanShowAd(eAdsType.AdMob);
-		AdsInterface.SharedInstance().GameStateChanged(eGameState.ResultScreen);
-		Engine.Frames(3);
-		return spinner && AdMobiManager.isCheckingForAdMobShow;
+		GameObject screens = Object.FindObjectOfType<InGameUIController>().CheckPointMenuSystem;
+		GameResultGetStatsCheckpoint result = screens.GetComponent<CheckPointResultMenuHandler>().checkPointResultMenuGO.GetComponent<GameResultGetStatsCheckpoint>();
+		if (result.gameObject.activeSelf) result.uiBtn_Replay.gameObject.SendMessage("OnClick");
+		RaceScene.Run(4f);
+		AdMob.Calls.Clear();
+		CBBinding.Calls.Clear();
+		InMobiAndroid.Calls.Clear();
+		screens.GetComponent<CheckPointUIHandler>().m_accelerationButton.SendMessage("OnPress", true);
+		for (int i = 0; i < 1200 && !result.gameObject.activeSelf; i++) RaceScene.Run(1f / 30f);
+		bool spinner = result.m_adloadindicator.activeSelf;
+		RaceScene.Run(0.5f);
+		Assert.Equal(new[] { true, false }, new[] { result.gameObject.activeSelf, result.m_adloadindicator.activeSelf });
+		return spinner;
 	}
 
 	[Fact]
 	public void SponsorConfigurationSetsTheSavedRotationAndEveryNthResultAsksTheSlotsNetwork()
 	{
-		string dataPath = NewWorld();
+		string dataPath = Directory.CreateTempSubdirectory("store").FullName;
 		GameServer.SponsorConfiguration = SponsorConfiguration(1, 2, 5, 3, 4);
-		AdsInterface.SharedInstance();
-		Engine.Frames(2);
+		RaceTests.Race(GameMode.kGameModeCheckPoint, 0, ControlType.kControlTouch, dataPath: dataPath);
+		Assert.True(ResultScreen()); // AdMob's slot: the spinner shows until AdMob answers
 		Assert.Contains("5 3 4 0 0 0 0 0 0 0", File.ReadAllText(Path.Combine(dataPath, "AdDistribution.txt")));
-
-		Assert.False(ResultScreen());
 		Assert.Empty(AdMob.Calls);
-		Assert.False(ResultScreen());
-		Assert.Equal(new[] { "requestInterstital" }, AdMob.Calls);
+		Assert.True(ResultScreen());
+		Assert.Equal(new[] { "requestInterstital", "requestInterstital" }, AdMob.Calls); // loaded at the run's end, asked for on the screen
 		Engine.Pause(true);
 
 		// Next launch: the rotation goes on from the saved slot, Chartboost's.
-		NewWorld(dataPath);
-		AdsInterface.SharedInstance();
-		Engine.Frames(2);
-		ResultScreen();
-		ResultScreen();
+		RaceTests.Race(GameMode.kGameModeCheckPoint, 0, ControlType.kControlTouch, dataPath: dataPath);
+		Assert.False(ResultScreen());
+		Assert.False(ResultScreen());
 		Assert.Empty(AdMob.Calls);
-		Assert.Contains("hasCachedInterstitial Default", CBBinding.Calls);
-		Assert.DoesNotContain("showInterstitial Default", CBBinding.Calls);
+		Assert.Equal(new[] { "hasCachedInterstitial Default", "cacheInterstitial Default", "hasCachedInterstitial Default" }, CBBinding.Calls);
 
-		// After a purchase no ad is asked for.
+		// After a purchase no ad is loaded or asked for.
 		PlayerPrefs.SetInt("appinpur", 1);
-		CBBinding.Calls.Clear();
-		for (int i = 0; i < 4; i++) ResultScreen();
-		AdsInterface.SharedInstance().LoadInterstitial();
+		ResultScreen();
+		ResultScreen();
 		Assert.Empty(AdMob.Calls);
 		Assert.Empty(CBBinding.Calls);
-		Assert.Empty(InMobiAndroid.Calls.FindAll(c => c != "initialize"));
-		Assert.Empty(Engine.Errors);
+		Assert.Empty(InMobiAndroid.Calls);
+		Assert.All(Engine.Errors, error => Assert.Equal("CheckPoint", error)); // the analytics wrapper logs each end as an error
 	}
 
 	[Fact]
