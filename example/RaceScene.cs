@@ -6,13 +6,14 @@ using UnityEngine;
 /// The race scene "ChunkTestBed" as the game loads it, built from code: the game controller with the four jet-ski
 /// prefabs, the chunk manager with its pools (chunks, track element sets, boats, power-ups, structures, effects), the
 /// police patrol, the helicopter, the camera rig and the HUD (play HUD, checkpoint HUD, countdown, objectives, save-me
-/// offer, result screens). The river runs along +z between walls, its water at y = 0; a chunk is 120 long with five
-/// lanes 3 apart. As the engine has no physics, Contacts() plays the physics' part for the jet ski: it delivers the
+/// offer, result screens). The river runs along +z between walls, its water at y = -3, the height the game's fixed numbers
+/// are set for (the boats ride at -3.5, the helicopter's rocket strikes at -2.6); a chunk is 120 long with five lanes 3
+/// apart. As the engine has no physics, Contacts() plays the physics' part for the jet ski: it delivers the
 /// trigger and collision messages of the boxes it touches.
 /// </summary>
 public static class RaceScene
 {
-	public const float ChunkLength = 120f, RiverBed = -3f;
+	public const float ChunkLength = 120f, Water = -3f, RiverBed = -6f;
 	static readonly float[] s_laneX = { -6f, -3f, 0f, 3f, 6f };
 	static readonly HashSet<KeyValuePair<Collider, Collider>> s_touching = new HashSet<KeyValuePair<Collider, Collider>>();
 
@@ -27,14 +28,14 @@ public static class RaceScene
 		Engine.Prefab("TrackElements/JumpRamp", go => Element(go, "JumpTrigger", 0, true, CTrackElement.eTrackElementType.eTrackElementType_Unknown));
 		Engine.Prefab("TrackElements/Boat", go =>
 		{
-			Box(go, Vector3.one * 3f, false).center = new Vector3(0f, 3.5f, 0f); // the boat floats 3.5 below its pivot
+			Box(go, Vector3.one * 3f, false);
 			go.tag = "AIBoat";
 			go.AddComponent<CTrackBoat>().m_trackElementType = CTrackElement.eTrackElementType.eTrackElementType_Boat;
 		});
 		Engine.Prefab("TrackElements/CrossingBoat", go =>
 		{
 			GameObject hull = SceneKit.Make("Hull", go.transform); // an obstacle's collider has a parent
-			Box(hull, Vector3.one * 3f, false).center = new Vector3(0f, 3.5f, 0f);
+			Box(hull, Vector3.one * 3f, false);
 			hull.tag = "MediumDamage";
 			hull.layer = 9;
 			CCrossingBoat boat = go.AddComponent<CCrossingBoat>();
@@ -102,6 +103,8 @@ public static class RaceScene
 		}
 		GameObject water = SceneKit.Make("Water", go.transform);
 		water.layer = 8;
+		// The surface the rays meet (the chunk lowers it by the 0.95 the ski's buoyancy keeps the hull above it).
+		Box(water, new Vector3(20f, 1f, ChunkLength), false).center = new Vector3(0f, -0.5f, ChunkLength / 2);
 		chunk.m_waterSurfaceColliderTransform = water.transform;
 		for (int side = -1; side <= 1; side += 2)
 		{
@@ -188,6 +191,7 @@ public static class RaceScene
 		ui.SetActive(false);
 
 		CChunkManager chunkManager = SceneKit.Make<CChunkManager>("ChunkManager", world.transform);
+		chunkManager.transform.position = new Vector3(0f, Water, 0f);
 		chunkManager.m_chunkPrefabs = new[] { Asset("Chunks/StPlain") };
 		chunkManager.m_trackElementSetPrefabs = new[] { Asset("TrackElementSets/Set0"), Asset("TrackElementSets/Set1") };
 		chunkManager.m_powerUpPrefabs = new[] { Asset("PowerUps/MegaCoins"), Asset("PowerUps/ScoreMultiplier"), Asset("PowerUps/CoinMagnet") };
@@ -210,8 +214,8 @@ public static class RaceScene
 		game.m_jetSkiPrefabs = new GameObject[4];
 		for (int i = 0; i < 4; i++) game.m_jetSkiPrefabs[i] = Asset("JetSkis/JetSki" + i);
 		game.m_spawnPoint = SceneKit.Make("SpawnPoint", world.transform).transform;
-		// On the middle lane, floating: the hull's bottom at the water line the buoyancy keeps.
-		game.m_spawnPoint.position = new Vector3(0f, 1.45f, 2f);
+		// On the middle lane, floating: the hull's bottom at the water line.
+		game.m_spawnPoint.position = new Vector3(0f, Water + 0.5f, 2f);
 		SceneKit.Make<CrashSceneController>("JetSkiCrashHandler", world.transform);
 		GameObject camera = SceneKit.Make("Main Camera", world.transform, typeof(Camera), typeof(CBoatFollow));
 		camera.tag = "MainCamera";
@@ -229,6 +233,7 @@ public static class RaceScene
 	{
 		PolicePatrol police = SceneKit.Make<PolicePatrol>("PolicePatrol", world);
 		police.tag = Tags.cPolicePatrol;
+		police.m_maskLayer = 1 << 8; // it rides the water
 		police.m_patrolVehicles = new Transform[3];
 		for (int i = 0; i < 3; i++)
 		{

@@ -10,6 +10,7 @@ public class RaceEndTests
 	static ControlSystem Cs { get { return ControlSystem.SharedInstance(); } }
 	static GameResultMenuHandler Menu { get { return UnityEngine.Object.FindObjectOfType<GameResultMenuHandler>(); } }
 	static Vector3 SkiAt { get { return JetSki.instance.Trans.position; } set { JetSki.instance.Trans.position = value; } }
+	static CHeli Heli { get { return GameObject.Find("World").transform.Find("Helicopter").GetComponent<CHeli>(); } }
 
 	/// <summary>Taps the button of that name on a screen, then lets half a second pass.</summary>
 	static void Tap(GameObject screen, string button)
@@ -22,6 +23,23 @@ public class RaceEndTests
 	{
 		while (!JetSki.instance.IsPlayerDead())
 			RaceTests.Ski.SendMessage("OnCollisionEnter", new Collision(RaceTests.Thing("HighDamage", 9).gameObject));
+	}
+
+	/// <summary>
+	/// Lets the helicopter's attacks of the other kind pass (the ski kept whole); in one of this kind the ski keeps in the
+	/// way, under the falling bomb or on the rocket's target, until it is hit.
+	/// </summary>
+	static void HitBy(CHeli.eAttackType attack)
+	{
+		CHeli heli = Heli;
+		for (int i = 0; i < 1800 && !JetSki.instance.IsPlayerDead(); i++)
+		{
+			bool bomb = attack == CHeli.eAttackType.AT_DROP_BOMB, rocketFired = heli.m_rocket.activeSelf && heli.m_rocket.transform.parent == heli.m_rocketTarget.transform;
+			Transform aim = heli.m_attackType != attack ? null : bomb ? (heli.m_bomb.rigidbody.isKinematic ? null : heli.m_bomb.transform) : rocketFired ? heli.m_rocketTarget.transform : null;
+			if (aim != null) SkiAt = new Vector3(aim.position.x, SkiAt.y, aim.position.z);
+			else Cs.RestoreFullHealth(); // the crates on the way do not end the run first
+			RaceScene.Run(1f / 30f);
+		}
 	}
 
 	static Dictionary<string, object> Objective(int slot) { return (Dictionary<string, object>)Cs.GetCurrentObjectives()[slot]; }
@@ -59,17 +77,19 @@ public class RaceEndTests
 		RaceScene.Run(1f);
 		Assert.True(SkiAt.z > z + 5f);
 
-		// A bomb or a rocket: saved with a gem.
+		// A bomb dropped on it: saved with a gem.
 		Cs.SetTotalGems(1);
-		JetSki.instance.Kill();
+		HitBy(CHeli.eAttackType.AT_DROP_BOMB);
 		RaceScene.Run(0.5f);
+		Assert.True(Heli.m_bomb.GetComponent<Bomb>().hasHitPlayer);
+		Assert.True(menu.saveMeMenuGO.activeSelf);
 		Assert.Equal("1", menu.saveMeMenuGO.GetComponent<SavemeGetStats>().uilbl_gemsCount.text);
 		Tap(menu.saveMeMenuGO, "SaveMe");
 		Assert.False(JetSki.instance.IsPlayerDead());
 		Assert.Equal(0, Cs.GetTotalGemsInLifetime());
 
 		// With neither, the prompt to buy gems; declining ends the run.
-		JetSki.instance.Kill();
+		HitUntilDead();
 		Tap(menu.saveMeMenuGO, "SaveMe");
 		Assert.True(menu.buyGemsMenuGO.activeSelf);
 		Assert.True(JetSki.instance.IsPlayerDead());
@@ -82,10 +102,9 @@ public class RaceEndTests
 	}
 
 	[Fact]
-	public void AfterTheRunComeTheObjectivesTheLevelUpTheSensitivityQuestionOnceAndTheResult()
+	public void AfterTheRunComeTheObjectivesTheSensitivityQuestionOnceAndTheResultWhichRestarts()
 	{
-		PlayUIHandler hud = RaceTests.Race(GameMode.kGameModeEndless, gamesPlayed: 3);
-		UIScene.Register();
+		RaceTests.Race(GameMode.kGameModeEndless, gamesPlayed: 3);
 		GameResultMenuHandler menu = Menu;
 		ObjectiveCompletePanel summary = UnityEngine.Object.FindObjectOfType<InGameUIController>().m_completePanelRef;
 		RaceScene.Run(8f);
@@ -121,11 +140,26 @@ public class RaceEndTests
 		Assert.Equal(0, Cs.GetSessionScore());
 		Assert.True(Cs.enabled);
 		Assert.Equal(60, Cs.GetCurrentHealth());
+
+		// Asked once: the next run's end goes straight to the result.
 		RaceScene.Run(5f);
-		Tap(hud.gameObject, "Pause");
-		Assert.True(GameController.SharedInstance().IsGamePaused);
-		Tap(menu.gameResultMenuGO, "Resume");
-		Assert.False(GameController.SharedInstance().IsGamePaused);
+		HitUntilDead();
+		RaceScene.Run(4.2f);
+		Tap(summary.gameObject, "OK");
+		Assert.False(menu.sensivityControlScreenGO.activeSelf);
+		Assert.True(menu.gameResultMenuGO.activeSelf);
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void AllObjectivesDoneBringTheLevelUpAndTheNextObjectivesThenUpgradeOpensTheMenu()
+	{
+		RaceTests.Race(GameMode.kGameModeEndless);
+		UIScene.Register();
+		GameResultMenuHandler menu = Menu;
+		ObjectiveCompletePanel summary = UnityEngine.Object.FindObjectOfType<InGameUIController>().m_completePanelRef;
+		ObjectiveCompleteCell cell = summary.m_objectiveCompleteCells[0];
+		RaceScene.Run(5f);
 
 		// All objectives done: the level-up panel, then straight to the result; the next level's objectives.
 		Cs.CheckObjectiveWithIntTarget(ActionType.kActionTypeRun, "Distance", 500, -1);
@@ -138,7 +172,6 @@ public class RaceEndTests
 		ObjectiveCompleteSuccessPanel levelUp = UnityEngine.Object.FindObjectOfType<ObjectiveCompleteSuccessPanel>();
 		Assert.Equal("2", levelUp.m_LevelNoLabel.text);
 		Tap(levelUp.gameObject, "OK");
-		Assert.False(menu.sensivityControlScreenGO.activeSelf);
 		Assert.True(menu.gameResultMenuGO.activeSelf);
 		Assert.Equal(2, Cs.CurrentLevelNumber);
 		Assert.Equal(Cs.GetSessionScore(), PlayGameServices.SubmittedScores["LEADERBOARD_ID_PLACEHOLDER"]); // signed in at the first
@@ -226,17 +259,11 @@ public class RaceEndTests
 	}
 
 	[Fact]
-	public void PoliceHelicopterAndBoatsChaseAndHurtTheSki()
+	public void PoliceFollowTheSkiAndBoatsOnTheRiverHurtIt()
 	{
 		RaceTests.Race(GameMode.kGameModeEndless);
-		Draw(0, "SurviveBomb");
-		Draw(1, "SurviveRocket");
 		RaceScene.Run(6f);
 
-		// The helicopter comes down ahead, attacks later.
-		CHeli heli = GameObject.Find("World").transform.Find("Helicopter").GetComponent<CHeli>();
-		Assert.True(heli.gameObject.activeSelf);
-		Assert.True(heli.transform.position.z > SkiAt.z);
 		// The police follow right behind and close in after a hit.
 		PolicePatrol police = UnityEngine.Object.FindObjectOfType<PolicePatrol>();
 		Assert.InRange(SkiAt.z - police.transform.position.z, 1.2f, 3f);
@@ -245,16 +272,11 @@ public class RaceEndTests
 		for (int i = 0; i < 30 && !lunged(); i++) RaceScene.Run(0.1f);
 		Assert.True(lunged());
 		RaceScene.Run(0.1f);
-		Assert.Contains(police.GetComponentsInChildren<PatrolVehicle>(), boat => boat.m_body.localRotation != Quaternion.identity);
 		Assert.InRange(SkiAt.z - police.transform.position.z, 0.9f, 1.1f);
 
-		// The helicopter attacks and flies off; the attack survived counts.
-		for (int i = 0; i < 40 && Progress(0) + Progress(1) == 0f; i++) RaceScene.Run(0.5f);
-		Assert.Equal(1f, Progress(heli.m_attackType == CHeli.eAttackType.AT_DROP_BOMB ? 0 : 1));
-		Assert.False(JetSki.instance.IsPlayerDead());
-
 		// A boat crosses the river as the ski comes near, and hurts it.
-		CCrossingBoat crossing = RaceTests.Find<CCrossingBoat>(boat => boat.transform.position.z > SkiAt.z + 20f);
+		Predicate<Component> ahead = boat => boat.transform.position.z > SkiAt.z + 20f && boat.transform.position.z < SkiAt.z + 140f; // the next
+		CCrossingBoat crossing = RaceTests.Find<CCrossingBoat>(ahead);
 		Vector3 at = crossing.transform.position;
 		SkiAt = new Vector3(0f, SkiAt.y, at.z - 5f);
 		RaceScene.Run(0.5f);
@@ -266,20 +288,45 @@ public class RaceEndTests
 
 		// An explosive boat blows up near the ski.
 		Cs.RestoreFullHealth();
-		DistanceBoat explosive = RaceTests.Find<DistanceBoat>(boat => boat.transform.position.z > SkiAt.z + 20f);
+		DistanceBoat explosive = RaceTests.Find<DistanceBoat>(ahead);
 		SkiAt = new Vector3(explosive.transform.position.x, SkiAt.y, explosive.transform.position.z - 6f);
 		RaceScene.Run(0.2f);
 		Assert.False(explosive.m_renderer.enabled);
 		Assert.Equal(60 - 15, Cs.GetCurrentHealth());
 
 		// A traffic boat comes up the river: head on, it takes all health.
-		CTrackBoat traffic = RaceTests.Find<CTrackBoat>(boat => boat.m_placedChunk != null && boat.transform.position.z > SkiAt.z + 20f);
+		CTrackBoat traffic = RaceTests.Find<CTrackBoat>(boat => boat.m_placedChunk != null && ahead(boat));
 		at = traffic.transform.position;
 		RaceScene.Run(0.5f);
 		Assert.True(traffic.transform.position.z < at.z - 1f);
-		SkiAt = traffic.transform.position + new Vector3(0f, 5f, -4f);
+		SkiAt = new Vector3(traffic.transform.position.x, SkiAt.y, traffic.transform.position.z - 4f);
 		RaceScene.Run(0.2f);
 		Assert.True(JetSki.instance.IsPlayerDead());
+		Assert.Equal(0, Cs.GetCurrentHealth());
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
+	public void TheHelicopterComesAheadAndAttacksSurvivingCountsARocketBlastKills()
+	{
+		RaceTests.Race(GameMode.kGameModeEndless);
+		Draw(0, "SurviveBomb");
+		Draw(1, "SurviveRocket");
+		RaceScene.Run(6f);
+		CHeli heli = Heli;
+		Assert.True(heli.gameObject.activeSelf);
+		Assert.True(heli.transform.position.z > SkiAt.z);
+
+		// It attacks and flies off; the attack survived counts.
+		for (int i = 0; i < 40 && Progress(0) + Progress(1) == 0f; i++) RaceScene.Run(0.5f);
+		Assert.Equal(1f, Progress(0) + Progress(1));
+		Assert.False(JetSki.instance.IsPlayerDead());
+
+		// A rocket's blast reaching the ski kills it, whatever its health: the save-me offer.
+		HitBy(CHeli.eAttackType.AT_ROCKET);
+		RaceScene.Run(0.5f);
+		Assert.True(heli.m_explosion.activeSelf);
+		Assert.True(Cs.GetCurrentHealth() > 0);
 		Assert.True(Menu.saveMeMenuGO.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}

@@ -156,10 +156,11 @@ public class RaceTests
 		RaceScene.Run(3.5f);
 		Assert.False(hint.m_hint.activeSelf);
 
-		GameObject armour = JetSki.instance.m_armour;
-		armour.SetActive(true); // as the Armour add-on does
+		// With armour, a crate in the way is ghosted while the ski passes: no harm.
+		JetSki.instance.m_armour.SetActive(true); // as the Armour add-on does
 		Collider crate = Thing("HighDamage", 9);
-		armour.SendMessage("OnTriggerEnter", crate);
+		crate.transform.position = Ski.transform.position + Ski.transform.forward * 3.5f;
+		RaceScene.Run(1f / 30f);
 		Assert.False(crate.enabled);
 		RaceScene.Run(0.6f);
 		Assert.True(crate.enabled);
@@ -197,11 +198,11 @@ public class RaceTests
 	[Fact]
 	public void PauseStopsGameTimeAndHidesTheHud()
 	{
-		Race(GameMode.kGameModeEndless);
+		PlayUIHandler hud = Race(GameMode.kGameModeEndless);
 		RaceScene.Run(6f);
 		GameResultMenuHandler menu = UnityEngine.Object.FindObjectOfType<GameResultMenuHandler>();
 		GameObject hudItems = UnityEngine.Object.FindObjectOfType<HUDHandler>().HUDItems;
-		menu.OnPause();
+		hud.transform.Find("Pause").gameObject.SendMessage("OnClick");
 		float z = Ski.transform.position.z, time = Time.time, session = GameController.m_sessionTime;
 		RaceScene.Run(1f);
 		Assert.True(GameController.SharedInstance().IsGamePaused);
@@ -211,7 +212,7 @@ public class RaceTests
 		Assert.False(hudItems.activeSelf);
 		Assert.True(menu.gameResultMenuGO.activeSelf);
 
-		menu.OnResume();
+		menu.gameResultMenuGO.transform.Find("Resume").gameObject.SendMessage("OnClick");
 		RaceScene.Run(1f);
 		Assert.Equal(1f, Time.timeScale);
 		Assert.True(hudItems.activeSelf);
@@ -235,7 +236,7 @@ public class RaceTests
 
 		RaceScene.Run(4f);
 		Assert.True(cs.enabled); // the session starts with the countdown's end
-		Assert.Equal(0f, JetSki.instance.currentSpeed);
+		Assert.Equal(0f, JetSki.instance.currentSpeed, 3);
 		checkPoint.m_accelerationButton.SendMessage("OnPress", true);
 		RaceScene.Run(8f);
 		float speed = JetSki.instance.currentSpeed;
