@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using Facebook;
 using UnityEngine;
 
 /// <summary>The start: plays the engine's part headless, builds the scenes the game loads and runs frames.</summary>
@@ -10,6 +11,9 @@ public static class Program
 	{
 		Engine.LogToConsole = false;
 		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("jetski").FullName;
+		// The player's Facebook account, as the service would give it on sign-in: the player and two friends with their scores.
+		FacebookService.User = new FacebookUser("100000000000001", "Player", "", "Player", "", "en_US");
+		FacebookService.Friends.AddRange(new[] { new FacebookUser("100000000000002", "Alex", 12000), new FacebookUser("100000000000003", "Sam", 8000) });
 		UIScene.Register(StoreUI.Build);
 		UIScene.Tour();
 

@@ -1,17 +1,13 @@
 // Stand-in for the Facebook service behind FacebookInterface (sign-in, profile, scores, wall posts, app requests): it holds
-// a signed-in user and a friends list with scores, set by the host or a test, and records the posts and invites.
+// a signed-in user and a friends list with scores, none until the host or a test sets them, and records the posts and invites.
 using System.Collections.Generic;
 
 namespace Facebook
 {
 	public static class FacebookService
 	{
-		public static FacebookUser User = new FacebookUser("100000000000001", "Player", "", "Player", "", "en_US");
-		public static List<FacebookUser> Friends = new List<FacebookUser>
-		{
-			new FacebookUser("100000000000002", "Alex", 12000),
-			new FacebookUser("100000000000003", "Sam", 8000)
-		};
+		public static FacebookUser User;
+		public static List<FacebookUser> Friends = new List<FacebookUser>();
 		public static bool IsLoggedIn;
 		public static readonly List<string> Posts = new List<string>();
 		public static int Invites;
