@@ -333,6 +333,7 @@ public static class RaceScene
 		Buttons(result.gameObject, result.saveMeMenuGO, "OnSaveMe");
 		Buttons(result.gameObject, result.buyGemsMenuGO, "OnAcceptBuyGems", "OnDeclinBuyGems");
 		Buttons(result.gameObject, result.gameResultMenuGO, "OnResume", "OnRestart", "OnHome", "OnUpgrade");
+		Buttons(result.gameResultMenuGO, result.gameResultMenuGO, "OnFacebookBtnClick"); // the tweet button ShareGameStates wires itself
 		foreach (GameObject screen in new[] { result.gameResultMenuGO, result.saveMeMenuGO, result.buyGemsMenuGO, result.sensivityControlScreenGO })
 			screen.SetActive(false);
 

@@ -91,13 +91,16 @@ public class SocialTests
 	}
 
 	/// <summary>
-	/// The challenge race: the test's bonus is scored during the countdown, then the ski is hit as it starts and the
-	/// save-me offer runs out; the race's end takes the score into the challenge and opens the menu's result page.
+	/// The challenge race: the test's score (40 coins and the bonus that makes it up) is scored during the countdown, then the
+	/// ski is hit as it starts and the save-me offer runs out; the race's end takes the score into the challenge and opens
+	/// the menu's result page.
 	/// </summary>
 	static FacebookSendChallengeResultPage Race(int score)
 	{
-		Assert.Equal(GameMode.kGameModeChallenge, ControlSystem.SharedInstance().Mode);
-		ControlSystem.SharedInstance().AddBonusScore(score);
+		ControlSystem cs = ControlSystem.SharedInstance();
+		Assert.Equal(GameMode.kGameModeChallenge, cs.Mode);
+		cs.UpdateSessionCoins(40); // 36 of the score, at level 1
+		cs.AddBonusScore(score - 36);
 		GameObject countdown = UnityEngine.Object.FindObjectOfType<CommonScreenHandler>().countdownScreen.GetComponentInChildren<UILabel>().gameObject;
 		while (countdown.activeSelf) Engine.Step();
 		JetSki.instance.Kill();
@@ -183,11 +186,15 @@ public class SocialTests
 		FacebookSendChallenge race = Shown<FacebookSendChallenge>();
 		Assert.Equal(new[] { "Finn", "  score 500" }, new[] { race.m_requestSenderCell.m_nameLabel.text, race.m_requestSenderCell.m_scoreLabel.text });
 
+		ControlSystem cs = ControlSystem.SharedInstance();
+		int coins = cs.GetTotalCoinsInLifetime(), games = cs.GetTotalGamesPlayed();
 		Tap(race.m_buttonRace);
 		FacebookSendChallengeResultPage result = Race(score);
 		Assert.Equal(outcome, result.m_gameStateLabel.text);
 		Assert.Equal(won == 1, result.m_fbShareGO.activeSelf);
 		Tap(result.m_backButton);
+		Assert.Equal(new[] { won, lost }, new[] { ChallengeFriendManager.GlobalRef.totalGamesWon, ChallengeFriendManager.GlobalRef.totalGamesLost });
+		Assert.Equal(new[] { coins + 40, games + 1 }, new[] { cs.GetTotalCoinsInLifetime(), cs.GetTotalGamesPlayed() }); // the race counted once
 
 		// The challenge is over: no longer received, and the totals, read back from the store, reach the profile.
 		FacebookFriendChallenge page = OpenChallenges(Shown<MainMenuPage>());
@@ -224,6 +231,14 @@ public class SocialTests
 
 		Tap(history.GetComponentInChildren<FacebookHistoryAlertOK>().gameObject);
 		Assert.False(history.gameObject.activeSelf);
+
+		// Challenged again, the pair's document is updated, not added to.
+		string id = ChallengeFriendManager.SharedInstance().sendingDict[m_friend.m_id].documentID;
+		Tap(cell.m_playBtn);
+		Tap(Shown<FacebookSendChallenge>().m_buttonRace);
+		Tap(Race(800).m_facebookResultAlertGO.transform.Find("Yes").gameObject);
+		ChallengeData again = Assert.Single(Fetch(m_friend, m_me).acceptRequestList);
+		Assert.Equal(new object[] { id, 800 }, new object[] { again.documentID, again.challengeScore });
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -231,34 +246,25 @@ public class SocialTests
 	public void RaceResultIsSharedFromTheResultScreen()
 	{
 		NewWorld();
-		SignIn(m_me);
-		ControlSystem cs = ControlSystem.SharedInstance();
-		Engine.Step();
-		cs.Mode = GameMode.kGameModeEndless;
-		cs.OnSessionStart();
-		cs.AddBonusScore(1234);
-		Engine.Run(0.5f);
+		FacebookService.IsLoggedIn = false;
+		RaceTests.Race(GameMode.kGameModeEndless);
+		RaceScene.Run(6f);
+		JetSki.instance.Kill();
+		RaceScene.Run(4.5f);
+		Tap(UnityEngine.Object.FindObjectOfType<ObjectiveCompletePanel>().transform.Find("OK").gameObject);
+		GameObject screen = UnityEngine.Object.FindObjectOfType<GameResultMenuHandler>().gameResultMenuGO;
+		ShareGameStates share = screen.GetComponent<ShareGameStates>();
+		string score = ControlSystem.SharedInstance().GetSessionScore().ToString();
 
-		// The share buttons as the result screen (another part) holds them.
-		GameObject screen = new GameObject("ResultScreen");
-		screen.SetActive(false);
-		ShareGameStates share = SceneKit.Fill(screen.AddComponent<ShareGameStates>());
-		screen.SetActive(true);
-		Engine.Step();
-		share.OnFacebookBtnClick();
-		Tap(share.m_twitterEndlessBtn);
-		Engine.Run(0.5f);
-		Assert.Contains("1234", Assert.Single(FacebookService.Posts));
-		Assert.Contains("1234", Assert.Single(TwitterService.Tweets));
-		Assert.True(share.fb_Posted_EndlessMode.gameObject.activeSelf && share.twitter_Posted_EndlessMode.gameObject.activeSelf);
+		// Signed in on the way, then posted.
+		Tap(screen.transform.Find("FacebookBtnClick").gameObject);
+		Assert.True(FacebookService.IsLoggedIn);
+		Assert.Contains(score, Assert.Single(FacebookService.Posts));
+		Assert.True(share.fb_Posted_EndlessMode.gameObject.activeSelf);
 
-		// Shown again, the tweet button is back; offline, sharing shows the connection failure.
-		screen.SetActive(false);
-		screen.SetActive(true);
-		Assert.False(share.twitter_Posted_EndlessMode.gameObject.activeSelf);
+		// Offline, sharing shows the connection failure.
 		Engine.Reachability = NetworkReachability.NotReachable;
-		share.OnFacebookBtnClick();
-		Engine.Step();
+		Tap(screen.transform.Find("FacebookBtnClick").gameObject);
 		Assert.True(share.m_internetConnectionnFailScreen.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
@@ -304,6 +310,11 @@ public class SocialTests
 		Assert.Equal("3 Mia 0", Row(global.m_myScoreViewGO));
 		Tap(global.m_buttonDaily);
 		Assert.Equal(new[] { "1 Ann 9000", "2 Mia 0" }, Rows(Shown<LeaderBoardDaily>()));
+
+		// Offline: the alert instead.
+		Engine.Reachability = NetworkReachability.NotReachable;
+		Tap(OpenMenu().m_buttonLeaderboard);
+		Assert.Equal("unable to connect", Shown<UIAlert>().m_alertTitle.text);
 		Assert.Empty(Engine.Errors);
 	}
 
