@@ -196,7 +196,8 @@ public class ShareGameStates : MonoBehaviour
 	}       
 	
 	/// <summary>
-	/// The endless-mode button waits one second before the Twitter flow starts.
+	/// The endless-mode button waits one second of real time before the Twitter flow starts: the
+	/// result screen shows with the game paused.
 	/// </summary>
 	public void OnTwitterBtnPress (GameObject gameObj)
 	{
@@ -211,7 +212,9 @@ public class ShareGameStates : MonoBehaviour
 	
 	IEnumerator OnTwitterBtn ()
 	{
-		yield return new WaitForSeconds (1f);
+		float startAt = Time.realtimeSinceStartup + 1f;
+		while (Time.realtimeSinceStartup < startAt)
+			yield return null;
 		OnTwitterBtnClick ();
 		yield return null;
 	}

@@ -261,6 +261,10 @@ public class SocialTests
 		Assert.True(FacebookService.IsLoggedIn);
 		Assert.Contains(score, Assert.Single(FacebookService.Posts));
 		Assert.True(share.fb_Posted_EndlessMode.gameObject.activeSelf);
+		Tap(share.m_twitterEndlessBtn); // tweets a second later, the game paused
+		Engine.Run(0.5f);
+		Assert.Contains(score, Assert.Single(TwitterService.Tweets));
+		Assert.True(share.twitter_Posted_EndlessMode.gameObject.activeSelf);
 
 		// Offline, sharing shows the connection failure.
 		Engine.Reachability = NetworkReachability.NotReachable;
