@@ -25,6 +25,10 @@ public static class Program
 			Console.WriteLine("Objective: " + string.Format((string)objective["title"], objective["numericTarget"]));
 		}
 		RaceScene.Register();
+		// The main menu's endless button sets the mode and loads the race at the end of the frame.
+		UnityEngine.Random.InitState(7);
+		UIScene.Shown<UIConstants.MainMenuPage>().m_buttonEndless.SendMessage("OnClick");
+		Engine.Step();
 		RaceScene.Tour();
 		foreach (string error in Engine.Errors) Console.WriteLine("Error: " + error);
 		return Engine.Errors.Count == 0 ? 0 : 1;

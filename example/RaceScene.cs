@@ -383,17 +383,14 @@ public static class RaceScene
 
 	#region Host
 	/// <summary>
-	/// A short endless race, as after the menu: the countdown, then the distance, score, coins and health printed as they
+	/// A short endless race, once the menu's endless button has loaded it: the countdown, then the distance, score, coins and health printed as they
 	/// change (the score and distance each 100 m), with the banners the HUD shows and the helicopter's attacks, until the
 	/// crates wreck the ski; then the run's end: the save-me offer left to run out, the objectives and the result screen.
 	/// </summary>
 	public static void Tour()
 	{
-		ControlSystem.SharedInstance().Mode = GameMode.kGameModeEndless;
 		PlayerPrefs.SetString("cIsCollectItemsScreenShown", bool.TrueString); // the tutorials were seen before
 		PlayerPrefs.SetString("cIsAvoidItemsScreenShown", bool.TrueString);
-		UnityEngine.Random.InitState(7);
-		Engine.LoadScene("ChunkTestBed");
 		PlayUIHandler hud = UnityEngine.Object.FindObjectOfType<PlayUIHandler>();
 		UILabel countdown = UnityEngine.Object.FindObjectOfType<CommonScreenHandler>().countdownScreen.GetComponentInChildren<UILabel>();
 		UILabel banner = hud.m_uiNotification.m_objectiveUINotification.m_text, eventBanner = hud.m_uiNotification.m_powerUpUINotification.m_text;
