@@ -226,13 +226,13 @@ public class CS_ObjectivesHandler : CS_ComponentBaseClass
 	}
 
 	/// <summary>
-	/// The target as the player sees it: numericTarget times the level multiplier, to the nearest
-	/// multiple of 5 (e.g. 40 x 1.3 = 52 gives 50).
+	/// The target as the player sees it on the objective cells: numericTarget times the level
+	/// multiplier, to the nearest multiple of 5 (e.g. 40 x 1.3 = 52 gives 50).
 	/// </summary>
 	private int GetTarget(Dictionary<string, object> objective)
 	{
 		float target = (int)objective ["numericTarget"] * ControlSystem.SharedInstance ().GetCurrentLevelUpMultiplier ();
-		return Mathf.RoundToInt (Convert.ToInt32 (target) / 5.0f) * 5;
+		return Utility.ClosestMultiple<int> (Convert.ToInt32 (target), 5);
 	}
 
 	private Dictionary<string, object> DrawNextObjective()
