@@ -5,7 +5,7 @@ using UIConstants;
 
 /// <summary>
 /// The menu scene "UI" as the game loads it, built from code: the UI root with its screen anchors, the title strip, the
-/// top bar, the UI handler, every menu page (each hides itself in Init) and, last, MenuController, so that the pages have
+/// top bar, the UI handler, every menu page (each hides itself in Init; the main menu holds the sponsor's logo) and, last, MenuController, so that the pages have
 /// registered before it opens the first one. Empty references are blank placeholders.
 /// </summary>
 public static class UIScene
@@ -44,6 +44,7 @@ public static class UIScene
 		SceneKit.Make<UIHandler>("UIHandler", root);
 
 		MainMenuPage main = Page<MainMenuPage>(root, eMainStripTypes.MST_DISABLE);
+		SceneKit.Make("SponsorLogo", main.transform, typeof(MeshRenderer), typeof(Sponsor));
 		Page<OptionsPage>(root, eMainStripTypes.MST_LARGE_CENTER);
 
 		AboutPage about = Page<AboutPage>(root, eMainStripTypes.MST_LARGE_CENTER);
@@ -86,7 +87,7 @@ public static class UIScene
 		EnoughCoinAlert coinAlert = Page<EnoughCoinAlert>(root, eMainStripTypes.MST_BIG_CENTER);
 		coinAlert.m_coinpanel = main.m_coinpanel;
 		coinAlert.m_panelGems = main.m_panelGems;
-		UIEventListener.Get(coinAlert.backButton).onClick += button => coinAlert.RequestPageOnBackButton(); // wired in the scene
+		Wire(coinAlert.backButton, coinAlert.gameObject, "RequestPageOnBackButton");
 		Page<ExitGameAlart>(root, eMainStripTypes.MST_BIG_CENTER);
 		ChallengePages(root, main);
 

@@ -319,7 +319,7 @@ public class AdsInterface : MonoBehaviour
             }
         }//end if (m_AdDstrbtnSlot == null)
 
-        List<object> adOrder = inResponseDict.ContainsKey("ad_order") ? inResponseDict["ad_order"] as List<object> : null;
+        List<object> adOrder = inResponseDict["ad_order"] as List<object>;
         if (adOrder != null)
         {
             int adSlot = 0;

@@ -150,9 +150,6 @@ public class ControlSystem : MonoBehaviour
 	#region LifeCycle
 	void Awake()
 	{
-		// Set first, so a SharedInstance() call during the handlers' set-up finds this instance.
-		m_globalRef			= this;
-
 		// Setup store keeper
 		string path			= string.Empty;
 

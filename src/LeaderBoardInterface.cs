@@ -4,8 +4,8 @@ using System.Collections.Generic;
 using System.Text;
 
 /// <summary>
-/// Loads the three leaderboards: friends (from the Facebook scores), daily and global (from the game server, after
-/// sending the player's best score). Rows are { "rank", "score", "name" }; the server's names are Base64. OnLoaded is
+/// Loads the three leaderboards: friends (from the Facebook scores) and daily and global (from the game server), each
+/// after sending the player's best score there. Rows are { "rank", "score", "name" }; the server's names are Base64. OnLoaded is
 /// raised for each list as it arrives.
 /// </summary>
 public class LeaderBoardInterface : MonoBehaviour
@@ -64,6 +64,11 @@ public class LeaderBoardInterface : MonoBehaviour
 	{
 		FacebookInterface facebook = FacebookInterface.SharedInstance();
 		FacebookUser me = facebook.isSessionValid() ? facebook.getCurrentUser() : null;
+		long highScore = ControlSystem.SharedInstance().GetHighestScoreInLifetime();
+		if (me != null)
+		{
+			facebook.submitMyScore(highScore, null);
+		}
 		facebook.getFriendsScore(delegate(object packedData)
 		{
 			Dictionary<string, object> dict = packedData as Dictionary<string, object>;
@@ -82,7 +87,6 @@ public class LeaderBoardInterface : MonoBehaviour
 
 		string playerID = me != null ? me.m_id : SystemInfo.deviceUniqueIdentifier;
 		string encodedName = Convert.ToBase64String(Encoding.UTF8.GetBytes(me != null ? me.m_name : "player"));
-		long highScore = ControlSystem.SharedInstance().GetHighestScoreInLifetime();
 		ServerInterface server = ServerInterface.SharedInstance();
 		server.getLeaderBoard(eRequestMessageType.GetLeaderboard, playerID, encodedName, highScore, delegate(ServerResponse response)
 		{

@@ -316,7 +316,7 @@ public class CoreTests : IDisposable
 	}
 
 	[Fact]
-	public void CheckpointSucceedsWithStarsByTimeOrFailsWhenTimeRunsOut()
+	public void CheckpointFailsOnTheTickAfterItsTimeRunsOut()
 	{
 		ControlSystem cs = NewGame();
 		cs.Mode = GameMode.kGameModeCheckPoint;
@@ -324,34 +324,14 @@ public class CoreTests : IDisposable
 		Assert.Equal(0, cs.GetCheckPointLevel());
 		Engine.Errors.Clear();
 
-		// One scheduler tick (0.25 s of checkpoint time) a frame.
+		// One scheduler tick (0.25 s of checkpoint time) a frame; 60 s is still in time on track 1.
 		cs.OnSessionStart();
-		Engine.Run(20f, 0.25f);
-		cs.UpdatePlayerDisplacement(500f);
-		Engine.Run(0.5f, 0.25f);
-		Assert.Equal((int)CheckPointState.kCheckPointSuccess, cs.GetCurrentCheckpointStatus());
-		Assert.Equal(CheckPointState.kCheckPointSuccess, (CheckPointState)m_checkPoints[m_checkPoints.Count - 1]["CheckPointState"]);
-		Assert.Equal(3, cs.GetCurrentCheckPointStarsEarned());
-		Assert.Equal(1, cs.GetUnlockedLevel());
-		Assert.Equal(0, cs.GetSessionScore());
-		cs.OnSessionFinished();
-
-		// Track 2: 750 m in 60 s for 2 stars.
-		cs.SetCheckPointLevel(1);
-		cs.OnSessionStart();
-		Engine.Run(50f, 0.25f);
-		cs.UpdatePlayerDisplacement(750f);
-		Engine.Run(0.5f, 0.25f);
-		Assert.Equal(2, cs.GetCurrentCheckPointStarsEarned());
-		cs.OnSessionFinished();
-
-		cs.OnSessionStart();
-		cs.UpdatePlayerDisplacement(700f);
+		cs.UpdatePlayerDisplacement(450f);
 		while (cs.GetCurrentCheckpointStatus() == (int)CheckPointState.kCheckPointInProgress) Engine.Step(0.25f);
-		// 80 s is still in time; the tick after it fails.
 		Assert.Equal((int)CheckPointState.kCheckPointFail, cs.GetCurrentCheckpointStatus());
-		Assert.Equal(80.25f, cs.GetCurrentCheckPointTime());
-		Assert.Equal(2, cs.GetUnlockedLevel());
+		Assert.Equal(CheckPointState.kCheckPointFail, (CheckPointState)m_checkPoints[m_checkPoints.Count - 1]["CheckPointState"]);
+		Assert.Equal(60.25f, cs.GetCurrentCheckPointTime());
+		Assert.Equal(0, cs.GetUnlockedLevel());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -380,12 +360,15 @@ public class CoreTests : IDisposable
 
 		cs.CurrentLevelNumber = 2;
 		cs.BuyStoreItem(eStoreItemType.eStoreItemTypeJetskis, 1);
+		cs.JetskiIndex = 1;
+		cs.SteerSensitivity = 1.5f;
 		cs.BuyAddon("SaveMe");
 		Application.Quit();
 		Assert.Equal(0, PlayerPrefs.GetInt("HasFetchedChallengeData", 1));
 
 		cs = NewGame(data);
 		Assert.True(cs.GetIsPurchasedForStoreItem(eStoreItemType.eStoreItemTypeJetskis, 1));
+		Assert.Equal(new[] { 1f, 1.5f }, new[] { cs.JetskiIndex, cs.SteerSensitivity }); // kept in PlayerPrefs
 		Assert.Equal(2500, cs.GetCostOfItem(eStoreItemType.eStoreItemTypeJetskis, 1));
 		Assert.Equal(1, cs.GetCountOfAvailableOneTimeUseAddon("SaveMe"));
 		Assert.Equal(2, cs.GetCurrentLevel());

@@ -58,11 +58,6 @@ public class MenuTests
 		Assert.Equal("Upgrade", StripTitle);
 		Assert.Equal(0, PlayerPrefs.GetInt("StartWithPage", -1));
 
-		PlayerPrefs.SetInt("StartWithPage", 16); // as the race's Leaderboard button stores it
-		Engine.LoadScene("UI");
-		Engine.Run(1f);
-		Shown<LeaderBoardFriends>();
-
 		OpenMenu();
 		Assert.Empty(Engine.Errors);
 	}

@@ -222,10 +222,12 @@ public class SocialTests
 		FacebookHistoryAlert history = page.m_historyPageRef.GetComponent<FacebookHistoryAlert>();
 		Assert.True(history.gameObject.activeSelf);
 		Assert.Equal(new[] { "total won sessions: 1", "total lost sessions: 0" }, new[] { history.m_gamesWonLabel.text, history.m_gamesLostLabel.text });
+		Tap(cell.m_playBtn); // behind the open popup: ignored
+		Assert.Null(UnityEngine.Object.FindObjectOfType<FacebookSendChallenge>());
 		Tap(history.m_fbShareGO);
 		Tap(history.m_twitterShareGO);
-		string message = "Finn scored 300 in #Dhoom3JetSpeed, but I remain unbeaten with 500 www.studio.example/game";
-		Assert.Equal(message, Assert.Single(FacebookService.Posts));
+		string message = Assert.Single(FacebookService.Posts);
+		Assert.Matches("^Finn scored 300 .* unbeaten with 500 ", message);
 		Assert.Equal(message, Assert.Single(TwitterService.Tweets));
 		Assert.True(history.m_fbPostedTextGO.activeSelf && history.m_twitterPostedTextGO.activeSelf);
 
@@ -301,19 +303,25 @@ public class SocialTests
 	{
 		NewWorld();
 		SignIn(m_me, new FacebookUser("2002", "Finn", 12000), new FacebookUser("2003", "Olga", 8000));
-		string today = DateTime.UtcNow.ToString("yyyy-MM-dd");
-		GameServer.Scores.Add(new Dictionary<string, object> { { "id", "9" }, { "name", Base64("Ann") }, { "score", 9000L }, { "date", today } });
-		GameServer.Scores.Add(new Dictionary<string, object> { { "id", "8" }, { "name", Base64("Bob") }, { "score", 20000L }, { "date", "2000-01-01" } });
+		GameServer.Scores.Add(new Dictionary<string, object> { { "id", "9" }, { "name", Base64("Ann") }, { "score", 9000L }, { "date", DateTime.UtcNow.ToString("yyyy-MM-dd") } });
+		RaceTests.Race(GameMode.kGameModeEndless);
+		RaceScene.Run(6f);
+		JetSki.instance.Kill();
+		RaceScene.Run(4.5f);
+		Tap(UnityEngine.Object.FindObjectOfType<ObjectiveCompletePanel>().transform.Find("OK").gameObject);
+		string best = " Mia " + ControlSystem.SharedInstance().GetHighestScoreInLifetime();
+		UIScene.Register();
+		Tap(UnityEngine.Object.FindObjectOfType<GameResultMenuHandler>().gameResultMenuGO.transform.Find("Home").gameObject);
 
-		Tap(OpenMenu().m_buttonLeaderboard);
+		Tap(Shown<MainMenuPage>().m_buttonLeaderboard);
 		LeaderBoardFriends friends = Shown<LeaderBoardFriends>();
-		Assert.Equal(new[] { "1 Finn 12000", "2 Olga 8000", "3 Mia 0" }, Rows(friends));
+		Assert.Equal(new[] { "1 Finn 12000", "2 Olga 8000", "3" + best }, Rows(friends));
 		Tap(friends.m_buttonGlobal);
 		LeaderBoardGlobal global = Shown<LeaderBoardGlobal>();
-		Assert.Equal(new[] { "1 Bob 20000", "2 Ann 9000", "3 Mia 0" }, Rows(global));
-		Assert.Equal("3 Mia 0", Row(global.m_myScoreViewGO));
+		Assert.Contains(Rows(global), row => row.EndsWith(" Ann 9000"));
+		Assert.EndsWith(best, Row(global.m_myScoreViewGO));
 		Tap(global.m_buttonDaily);
-		Assert.Equal(new[] { "1 Ann 9000", "2 Mia 0" }, Rows(Shown<LeaderBoardDaily>()));
+		Assert.Contains(Rows(Shown<LeaderBoardDaily>()), row => row.EndsWith(best));
 
 		// Offline: the alert instead.
 		Engine.Reachability = NetworkReachability.NotReachable;

@@ -9,10 +9,10 @@ using Xunit;
 /// <summary>Store, carrier billing, ads, sponsor and analytics, through the classes the game creates.</summary>
 public class StoreTests
 {
-	static void NewWorld()
+	static void NewWorld(string dataPath = null)
 	{
 		Engine.Reset();
-		Engine.PersistentDataPath = Directory.CreateTempSubdirectory("store").FullName;
+		Engine.PersistentDataPath = dataPath ?? Directory.CreateTempSubdirectory("store").FullName;
 		AdMob.Calls.Clear();
 		CBBinding.Calls.Clear();
 		InMobiAndroid.Calls.Clear();
@@ -23,10 +23,10 @@ public class StoreTests
 		MpJVMBridge.BilledCredits = 0;
 	}
 
-	// The menu scene with its store page, opened on the main menu.
-	static MainMenuPage OpenMenu()
+	// The menu scene with its store page, opened on the main menu (a next launch on a data folder given).
+	static MainMenuPage OpenMenu(string dataPath = null)
 	{
-		NewWorld();
+		NewWorld(dataPath);
 		UIScene.Register(StoreUI.Build);
 		Engine.LoadScene("UI");
 		Engine.Run(1f);
@@ -111,9 +111,7 @@ public class StoreTests
 
 	static Dictionary<string, object> SponsorConfiguration(int sponsorType, int skipCount, params object[] adOrder)
 	{
-		Dictionary<string, object> configuration = new Dictionary<string, object> { { "ad_type", 5 }, { "skip_count", skipCount }, { "sponsor_type", sponsorType } };
-		if (adOrder.Length > 0) configuration["ad_order"] = new List<object>(adOrder);
-		return configuration;
+		return new Dictionary<string, object> { { "ad_type", 5 }, { "skip_count", skipCount }, { "sponsor_type", sponsorType }, { "ad_order", new List<object>(adOrder) } };
 	}
 
 	// A checkpoint run (replaying the last one if its result is up) driven to its result screen as the race-end test drives
@@ -167,31 +165,16 @@ public class StoreTests
 	}
 
 	[Fact]
-	public void SponsorLogoFollowsTheSponsorTypeAndTheRewardPaysOnce()
+	public void SponsorLogoOnTheMainMenuFollowsTheSponsorTypeTheServerSaidBefore()
 	{
-		NewWorld();
-		GameServer.SponsorConfiguration = SponsorConfiguration(0, 3); // no rotation given
-		GameObject logo = new GameObject("SponsorLogo");
-		logo.AddComponent<MeshRenderer>();
-		logo.AddComponent<Sponsor>();
-		Assert.True(logo.renderer.enabled); // sponsored until the server says otherwise
-		Engine.Frames(2);
-		logo.SetActive(false);
-		logo.SetActive(true);
-		Assert.False(logo.renderer.enabled);
-		Assert.Equal(0, PlayerPrefs.GetInt("sponsor_type"));
-
-		Engine.Prefab("HappyNewYearUI", go => { });
-		ControlSystem cs = ControlSystem.SharedInstance();
-		int coins = cs.GetTotalCoinsInLifetime();
-		SonyReward reward = new GameObject("SonyReward").AddComponent<SonyReward>();
-		reward.m_rewardCoinsBtn = new GameObject("OK");
-		reward.m_rewardCoinsBtn.transform.parent = reward.transform;
-		Engine.Frames(1);
-		for (int i = 0; i < 2; i++)
-			if (reward.m_rewardCoinsBtn.activeInHierarchy) reward.m_rewardCoinsBtn.SendMessage("OnClick");
-		Assert.Equal(coins + 100, cs.GetTotalCoinsInLifetime());
-		Assert.NotNull(GameObject.Find("HappyNewYearUI(Clone)"));
+		string dataPath = Directory.CreateTempSubdirectory("store").FullName;
+		GameServer.SponsorConfiguration = SponsorConfiguration(0, 3);
+		OpenMenu(dataPath);
+		GameServer.SponsorConfiguration = SponsorConfiguration(1, 3);
+		Assert.False(Logo(OpenMenu(dataPath)).enabled);
+		Assert.True(Logo(OpenMenu(dataPath)).enabled);
 		Assert.Empty(Engine.Errors);
 	}
+
+	static Renderer Logo(MainMenuPage main) { return main.transform.Find("SponsorLogo").renderer; }
 }

@@ -9,13 +9,11 @@ namespace UIConstants
 
 
         /// <summary>
-        /// The cell is selected before the sent-challenge page is requested, so that page can read
-        /// the selection.
+        /// The cell's selection requests the sent-challenge page itself, unless the history popup is open.
         /// </summary>
         void OnClick()
         {
             m_challangeFriendGridCell.OnSelected();
-            MenuHandler.GetInstance().RequestState(UIPageBase.eMenuStates.MS_FACEBOOKSENTCHALLENGE_PAGE);
         }
     }
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 public static class GameServer
 {
-	/// <summary>The sponsor configuration served ("ad_type", "skip_count", "sponsor_type", optional "ad_order"); none until given.</summary>
+	/// <summary>The sponsor configuration served ("ad_type", "skip_count", "sponsor_type", "ad_order"); none until given.</summary>
 	public static Dictionary<string, object> SponsorConfiguration;
 	/// <summary>Leaderboard rows: "id", "name" (Base64, as the game sends it), "score" (long), "date" (yyyy-MM-dd, UTC).</summary>
 	public static readonly List<Dictionary<string, object>> Scores = new List<Dictionary<string, object>>();

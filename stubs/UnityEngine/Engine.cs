@@ -58,7 +58,7 @@ namespace UnityEngine
 			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Time.Reset();
 			Input.Reset();
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.Unload();
 		}
 		static void MarkDestroyed(GameObject go)
 		{

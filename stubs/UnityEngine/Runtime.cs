@@ -1,6 +1,9 @@
-// Stand-in for Unity's engine (UnityEngine): Time, Input, Application, PlayerPrefs, Debug, Resources, Screen and SystemInfo.
+// Stand-in for Unity's engine (UnityEngine): Time, Input, Application, PlayerPrefs (a file in the data folder), Debug, Resources, Screen and SystemInfo.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Text.Json;
 
 namespace UnityEngine
 {
@@ -89,21 +92,47 @@ namespace UnityEngine
 	}
 
 	/// <summary>Kept in memory for the life of the process.</summary>
+	/// <summary>Kept in a file in the data folder, as on the device: a next launch on the same folder reads them back.</summary>
 	public static class PlayerPrefs
 	{
 		static readonly Dictionary<string, object> s_values = new Dictionary<string, object>();
+		static string s_path;
+		static Dictionary<string, object> Values
+		{
+			get
+			{
+				if (s_path == Engine.PersistentDataPath) return s_values;
+				s_path = Engine.PersistentDataPath;
+				s_values.Clear();
+				if (File.Exists(FileName()))
+					foreach (string[] e in JsonSerializer.Deserialize<string[][]>(File.ReadAllText(FileName())))
+						s_values[e[0]] = e[1] == "int" ? int.Parse(e[2]) : e[1] == "float" ? float.Parse(e[2], CultureInfo.InvariantCulture) : (object)e[2];
+				return s_values;
+			}
+		}
+		static string FileName() { return Path.Combine(s_path, "PlayerPrefs.json"); }
+		static void Set(string key, object value)
+		{
+			Values[key] = value;
+			List<string[]> entries = new List<string[]>();
+			foreach (KeyValuePair<string, object> e in s_values)
+				entries.Add(new[] { e.Key, e.Value is int ? "int" : e.Value is float ? "float" : "string", Convert.ToString(e.Value, CultureInfo.InvariantCulture) });
+			File.WriteAllText(FileName(), JsonSerializer.Serialize(entries));
+		}
+		/// <summary>As when the app ends: the next use reads the data folder's file again.</summary>
+		internal static void Unload() { s_path = null; }
+
 		public static int GetInt(string key) { return GetInt(key, 0); }
-		public static int GetInt(string key, int defaultValue) { object v; return s_values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
-		public static void SetInt(string key, int value) { s_values[key] = value; }
+		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is int ? (int)v : defaultValue; }
+		public static void SetInt(string key, int value) { Set(key, value); }
 		public static float GetFloat(string key) { return GetFloat(key, 0f); }
-		public static float GetFloat(string key, float defaultValue) { object v; return s_values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
-		public static void SetFloat(string key, float value) { s_values[key] = value; }
+		public static float GetFloat(string key, float defaultValue) { object v; return Values.TryGetValue(key, out v) && v is float ? (float)v : defaultValue; }
+		public static void SetFloat(string key, float value) { Set(key, value); }
 		public static string GetString(string key) { return GetString(key, ""); }
-		public static string GetString(string key, string defaultValue) { object v; return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		public static void SetString(string key, string value) { s_values[key] = value; }
-		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_values.Remove(key); }
-		public static void DeleteAll() { s_values.Clear(); }
+		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
+		public static void SetString(string key, string value) { Set(key, value); }
+		public static bool HasKey(string key) { return Values.ContainsKey(key); }
+		public static void DeleteAll() { Values.Clear(); File.Delete(FileName()); }
 		public static void Save() { }
 	}
 
