@@ -40,7 +40,6 @@ namespace UnityEngine
 		public static NetworkReachability Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 		public static string LoadedScene = "";
 		public static bool QuitRequested;
-		public static readonly List<string> OpenedUrls = new List<string>();
 
 		#region Host
 		/// <summary>Destroys the whole world and forgets scenes, assets, time, input and PlayerPrefs.</summary>
@@ -53,7 +52,7 @@ namespace UnityEngine
 			s_objects.Clear(); s_behaviours.Clear(); s_bodies.Clear(); s_invokes.Clear(); s_coroutines.Clear(); s_destroys.Clear();
 			s_scenes.Clear(); s_assets.Clear();
 			s_pendingScene = null; s_fixedAccumulator = 0f;
-			Errors.Clear(); OpenedUrls.Clear();
+			Errors.Clear();
 			LoadedScene = ""; QuitRequested = false;
 			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
 			Time.Reset();
@@ -403,10 +402,6 @@ namespace UnityEngine
 		internal static void CancelInvoke(MonoBehaviour mb, string method)
 		{
 			s_invokes.RemoveAll(i => i.m_target == (object)mb && (method == null || i.m_method == method));
-		}
-		internal static bool IsInvoking(MonoBehaviour mb, string method)
-		{
-			return s_invokes.Exists(i => i.m_target == (object)mb && i.m_method == method);
 		}
 		static void RunInvokes()
 		{

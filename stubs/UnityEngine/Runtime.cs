@@ -40,11 +40,8 @@ namespace UnityEngine
 		static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration;
-		public static int touchCount { get { return 0; } }
 
 		public static void Press(KeyCode key) { s_queued.Add(key); }
-		public static void Hold(KeyCode key, bool held) { if (held) s_held.Add(key); else s_held.Remove(key); }
-		public static void SetAxis(string name, float value) { s_axes[name] = value; }
 		internal static void BeginFrame()
 		{
 			s_down.Clear();
@@ -63,8 +60,6 @@ namespace UnityEngine
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
 		public static bool GetKey(KeyCode key) { return s_down.Contains(key) || s_held.Contains(key); }
-		public static bool GetKey(string name) { return GetKey(Parse(name)); }
-		public static bool GetKeyUp(KeyCode key) { return false; }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButtonUp(int button) { return s_up.Contains(KeyCode.Mouse0 + button) && !s_held.Contains(KeyCode.Mouse0 + button); }
@@ -80,12 +75,10 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get { return Engine.Platform; } }
 		public static string bundleIdentifier { get { return Engine.BundleIdentifier; } }
 		public static NetworkReachability internetReachability { get { return Engine.Reachability; } }
-		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate;
 		public static string loadedLevelName { get { return Engine.LoadedScene; } }
 		public static void LoadLevel(string name) { Engine.RequestScene(name); }
 		public static void Quit() { Engine.Quit(); }
-		public static void OpenURL(string url) { Engine.OpenedUrls.Add(url); }
 	}
 
 	/// <summary>Kept in memory for the life of the process.</summary>
@@ -102,24 +95,17 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { object v; return s_values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { s_values[key] = value; }
 		public static bool HasKey(string key) { return s_values.ContainsKey(key); }
-		public static void DeleteKey(string key) { s_values.Remove(key); }
 		public static void DeleteAll() { s_values.Clear(); }
 		public static void Save() { }
 	}
 
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
 		public static void LogWarning(object message) { Write("warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("warning: ", message); }
 		public static void LogError(object message) { Engine.Errors.Add("" + message); Write("error: ", message); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception e) { LogError(e.GetType().Name + ": " + e.Message + "\n" + e.StackTrace); }
-		public static void DrawLine(Vector3 a, Vector3 b) { }
 		public static void DrawLine(Vector3 a, Vector3 b, Color c) { }
-		public static void DrawRay(Vector3 a, Vector3 d) { }
 		public static void DrawRay(Vector3 a, Vector3 d, Color c) { }
 		static void Write(string kind, object message) { if (Engine.LogToConsole) Console.WriteLine("  [log] " + kind + message); }
 	}
@@ -138,11 +124,10 @@ namespace UnityEngine
 		public TextAsset() : this(new byte[0]) { }
 		internal TextAsset(byte[] bytes) { m_bytes = bytes; }
 		public string text { get { return System.Text.Encoding.UTF8.GetString(m_bytes); } }
-		public byte[] bytes { get { return m_bytes; } }
 	}
 
 	public struct Resolution { public int width, height, refreshRate; }
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+	public static class SleepTimeout { public const int NeverSleep = -1; }
 
 	public static class Screen
 	{
