@@ -1,19 +1,16 @@
-// Stands in for NGUI: UIEventListener, the delegates a tap on an object fires (NGUI's OnClick/OnPress messages).
+// Stands in for NGUI: UIEventListener, the delegate a tap on an object fires (NGUI's OnClick message).
 using UnityEngine;
 
 public class UIEventListener : MonoBehaviour
 {
 	public delegate void VoidDelegate(GameObject go);
-	public delegate void BoolDelegate(GameObject go, bool state);
 
 	public VoidDelegate onClick;
-	public BoolDelegate onPress;
 
 	// As NGUI: an object whose collider is off receives no touch.
 	bool isColliderEnabled { get { return collider == null || collider.enabled; } }
 
 	void OnClick() { if (isColliderEnabled && onClick != null) onClick(gameObject); }
-	void OnPress(bool isPressed) { if (isColliderEnabled && onPress != null) onPress(gameObject, isPressed); }
 
 	public static UIEventListener Get(GameObject go)
 	{
