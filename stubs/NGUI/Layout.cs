@@ -1,5 +1,4 @@
 // Stands in for NGUI: UIGrid, UIScrollView, SpringPanel and NGUITools, moving transforms as the scripts ask.
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>Lays its active children out in cells, at Start and in the next Update after it is enabled.</summary>
@@ -8,10 +7,8 @@ public class UIGrid : MonoBehaviour
 	public enum Arrangement { Horizontal, Vertical }
 
 	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine;
 	public float cellWidth = 200f;
 	public float cellHeight = 200f;
-	public bool hideInactive = true;
 
 	public bool repositionNow { set { if (value) enabled = true; } }
 
@@ -29,22 +26,14 @@ public class UIGrid : MonoBehaviour
 
 	public void Reposition()
 	{
-		List<Transform> children = new List<Transform>();
-		for (int i = 0; i < transform.childCount; i++)
+		int i = 0;
+		for (int c = 0; c < transform.childCount; c++)
 		{
-			Transform t = transform.GetChild(i);
-			if (!hideInactive || t.gameObject.activeSelf) children.Add(t);
-		}
-		int x = 0, y = 0;
-		foreach (Transform t in children)
-		{
+			Transform t = transform.GetChild(c);
+			if (!t.gameObject.activeSelf) continue;
 			float z = t.localPosition.z;
-			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * x, -cellHeight * y, z) : new Vector3(cellWidth * y, -cellHeight * x, z);
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
+			t.localPosition = arrangement == Arrangement.Horizontal ? new Vector3(cellWidth * i, 0f, z) : new Vector3(0f, -cellHeight * i, z);
+			i++;
 		}
 	}
 }
