@@ -5,8 +5,8 @@ using UnityEngine;
 /// <summary>
 /// The race scene "ChunkTestBed" as the game loads it, built from code: the game controller with the four jet-ski
 /// prefabs, the chunk manager with its pools (chunks, track element sets, boats, power-ups, structures, effects), the
-/// police patrol, the helicopter, the camera rig and the HUD (play HUD, checkpoint HUD, countdown, objectives, save-me
-/// offer, result screens). The river runs along +z between walls, its water at y = -3, the height the game's fixed numbers
+/// police patrol, the helicopter, the camera rig and the HUD (play HUD, checkpoint HUD, countdown, tutorials, objectives,
+/// save-me offer, result screens). The river runs along +z between walls, its water at y = -3, the height the game's fixed numbers
 /// are set for (the boats ride at -3.5, the helicopter's rocket strikes at -2.6); a chunk is 120 long with five lanes 3
 /// apart. As the engine has no physics, Contacts() plays the physics' part for the jet ski: it delivers the
 /// trigger and collision messages of the boxes it touches.
@@ -227,7 +227,10 @@ public static class RaceScene
 
 	/// <summary>
 	/// The police patrol (three boats behind the ski: it must wake before the game controller spawns the ski) and the
-	/// helicopter with its bomb and rocket, which "HelicopterAttack" sends in.
+	/// helicopter with its bomb and rocket, which "HelicopterAttack" sends in. The helicopter comes in 80 m ahead of the ski
+	/// and, flying slower than it, drops its bomb about 40 m ahead of it a second after coming down to 6 m (a bomb falls at
+	/// a fifth of the ski's speed: the ski meets it about 38 m on), or sets its rocket's target 5 m ahead (trailing, the
+	/// target lands about 1 m ahead): either reaches a ski that keeps its lane.
 	/// </summary>
 	static void BuildDangers(Transform world)
 	{
@@ -255,8 +258,11 @@ public static class RaceScene
 		SceneKit.Fill(heli);
 		heli.m_heightRange = new Vector2(6f, 12f);
 		heli.m_dropDownSpeed = heli.m_goUpSpeed = 4f;
-		heli.m_attackWaitTimeBomb = heli.m_attackWaitTimeRocket = new Vector2(2f, 3f);
+		heli.m_distanceFromBike = 80f;
+		heli.m_attackWaitTimeBomb = Vector2.one;
+		heli.m_attackWaitTimeRocket = new Vector2(2f, 3f);
 		heli.m_postAttackWaitTime = heli.m_rockectTargetLaneChangeInterval = new Vector2(1f, 2f);
+		heli.m_RocketDistance = 5f;
 		heli.m_rocketSpeed = 15f;
 		SceneKit.Make<HelicopterAttack>("HelicopterAttack", world);
 	}
@@ -280,7 +286,7 @@ public static class RaceScene
 		blink.nitroBtn = play.m_rightNitroButton;
 		blink.nitroFillSprite = play.m_rightNitroSprite;
 		play.m_rightNitroButton.gameObject.AddComponent<BoxCollider>();
-		UIEventListener.Get(play.m_rightNitroButton.gameObject).onClick += button => play.UseNitro(); // wired in the scene
+		UIScene.Wire(play.m_rightNitroButton.gameObject, play.gameObject, "UseNitro");
 		controller.m_inGameUIHandler = play;
 
 		// The checkpoint HUD, shown in checkpoint mode only: its items come with the countdown's end.
@@ -298,7 +304,7 @@ public static class RaceScene
 		PlayUIHandlerChPt checkPointPlay = SceneKit.Fill(checkPoint.AddComponent<PlayUIHandlerChPt>());
 		checkPointPlay.m_uiNotification = Notification(checkPoint.transform);
 		checkPointPlay.m_hudItems.SetActive(false);
-		// Its result screens: success (time, coins, stars; next, replay, home) and fail (replay, home, upgrade).
+		// Its result screens: success (time, coins, stars; next, replay, home) and fail (replay, home, upgrade); both also lead to the leaderboards (below).
 		CheckPointResultMenuHandler checkPointResult = SceneKit.Fill(checkPoint.AddComponent<CheckPointResultMenuHandler>());
 		GameResultGetStatsCheckpoint stats = SceneKit.Fill(checkPointResult.checkPointResultMenuGO.AddComponent<GameResultGetStatsCheckpoint>());
 		for (int i = 0; i < 3; i++) stats.m_stars.Add(SceneKit.Make<UISprite>("Star" + i, stats.transform));
@@ -314,6 +320,10 @@ public static class RaceScene
 		SceneKit.Make<UILabel>("Countdown", screens.countdownScreen.transform);
 		foreach (GameObject screen in new[] { screens.avoidItemsScreen, screens.collectItemsScreen, screens.checkpointTutorialScreen, screens.ObjectiveHudGO, screens.m_exitConfirmationScreen, screens.m_restartConfirmationScreen })
 			screen.SetActive(false);
+		// A new player's tutorials, each closed by its button.
+		Button(screens.gameObject, screens.collectItemsScreen, "Close", "DisableCollectItemsScreen");
+		Button(screens.gameObject, screens.avoidItemsScreen, "Close", "DisableAvoidItemsScreen");
+		Button(screens.gameObject, screens.checkpointTutorialScreen, "Close", "DisableCheckpointTutorialScreen");
 		HudObjectivesGetStats objectives = SceneKit.Fill(screens.ObjectiveHudGO.AddComponent<HudObjectivesGetStats>());
 		for (int i = 0; i < 3; i++)
 		{
@@ -322,18 +332,23 @@ public static class RaceScene
 			objectives.m_objectives.Add(cell);
 		}
 
-		// The pause/result screen (score, coins, distance, sharing), the save-me offer with the gems owned, the buy-gems
-		// prompt and the sensitivity question; their buttons wired to the handler's public methods.
+		// The pause/result screen (score, coins, distance, sharing with its connection-fail popup), the save-me offer with the
+		// gems owned, the buy-gems prompt and the sensitivity question; their buttons wired to the handlers' public methods.
+		// The result screens' Leaderboard buttons go to the common screen handler.
 		GameResultMenuHandler result = SceneKit.Fill(SceneKit.Make<GameResultMenuHandler>("GameResultMenuHandler", root));
 		result.saveMeTimerBar.gameObject.AddComponent<UISprite>().width = 200;
 		SceneKit.Fill(result.saveMeMenuGO.AddComponent<SavemeGetStats>());
 		SceneKit.Fill(result.gameResultMenuGO.AddComponent<GameResultGetStats>());
-		SceneKit.Fill(result.gameResultMenuGO.AddComponent<ShareGameStates>());
+		ShareGameStates share = SceneKit.Fill(result.gameResultMenuGO.AddComponent<ShareGameStates>());
 		Buttons(result.gameObject, play.gameObject, "OnPause");
 		Buttons(result.gameObject, result.saveMeMenuGO, "OnSaveMe");
 		Buttons(result.gameObject, result.buyGemsMenuGO, "OnAcceptBuyGems", "OnDeclinBuyGems");
 		Buttons(result.gameObject, result.gameResultMenuGO, "OnResume", "OnRestart", "OnHome", "OnUpgrade");
 		Buttons(result.gameResultMenuGO, result.gameResultMenuGO, "OnFacebookBtnClick"); // the tweet button ShareGameStates wires itself
+		Button(result.gameResultMenuGO, share.m_internetConnectionnFailScreen, "OK", "OnConfirmConnectionFail");
+		share.m_internetConnectionnFailScreen.SetActive(false);
+		foreach (GameObject screen in new[] { result.gameResultMenuGO, checkPointResult.checkPointResultMenuGO, checkPointResult.checkPointResultFailedGO })
+			Button(screens.gameObject, screen, "Leaderboard", "GotoLeaderBoardScreeen");
 		foreach (GameObject screen in new[] { result.gameResultMenuGO, result.saveMeMenuGO, result.buyGemsMenuGO, result.sensivityControlScreenGO })
 			screen.SetActive(false);
 
@@ -355,7 +370,12 @@ public static class RaceScene
 	/// <summary>Buttons under a screen, named after their handlers ("OnHome" gives "Home"), each tap sending its handler to the target.</summary>
 	static void Buttons(GameObject target, GameObject screen, params string[] handlers)
 	{
-		foreach (string handler in handlers) UIScene.Wire(SceneKit.Make(handler.Substring(2), screen.transform), target, handler);
+		foreach (string handler in handlers) Button(target, screen, handler.Substring(2), handler);
+	}
+
+	static void Button(GameObject target, GameObject screen, string name, string handler)
+	{
+		UIScene.Wire(SceneKit.Make(name, screen.transform), target, handler);
 	}
 
 	/// <summary>The banner: an icon and a text that slide in and fade (tweens idle until played), and the milestone text.</summary>
@@ -383,31 +403,44 @@ public static class RaceScene
 
 	#region Host
 	/// <summary>
-	/// A short endless race, once the menu's endless button has loaded it: the countdown, then the distance, score, coins and health printed as they
-	/// change (the score and distance each 100 m), with the banners the HUD shows and the helicopter's attacks, until the
-	/// crates wreck the ski; then the run's end: the save-me offer left to run out, the objectives and the result screen.
+	/// A new player's first endless race, once the menu's endless button has loaded it: the countdown, then the distance,
+	/// score, coins and health printed as they change (the score and distance each 100 m), with the tutorials (each closed
+	/// by its button as it comes), the banners the HUD shows and the helicopter's attacks (the nitro taken under one when it
+	/// is full), until the ski is wrecked; then the run's end: the save-me offer left to run out, the objectives and the
+	/// result screen.
 	/// </summary>
 	public static void Tour()
 	{
-		PlayerPrefs.SetString("cIsCollectItemsScreenShown", bool.TrueString); // the tutorials were seen before
-		PlayerPrefs.SetString("cIsAvoidItemsScreenShown", bool.TrueString);
 		PlayUIHandler hud = UnityEngine.Object.FindObjectOfType<PlayUIHandler>();
-		UILabel countdown = UnityEngine.Object.FindObjectOfType<CommonScreenHandler>().countdownScreen.GetComponentInChildren<UILabel>();
+		CommonScreenHandler screens = UnityEngine.Object.FindObjectOfType<CommonScreenHandler>();
+		UILabel countdown = screens.countdownScreen.GetComponentInChildren<UILabel>();
 		UILabel banner = hud.m_uiNotification.m_objectiveUINotification.m_text, eventBanner = hud.m_uiNotification.m_powerUpUINotification.m_text;
-		GameObject heli = GameObject.Find("World").transform.Find("Helicopter").gameObject;
+		CHeli heli = GameObject.Find("World").transform.Find("Helicopter").GetComponent<CHeli>();
 		string shown = "", lastCountdown = "";
 		string[] said = { "", "" };
 		int lastHundred = -1;
 		for (int frame = 0; frame < 30 * 90; frame++)
 		{
-			bool heliWasLive = heli.activeSelf;
+			bool heliWasLive = heli.gameObject.activeSelf;
 			Run(1f / 30f);
-			if (heli.activeSelf && !heliWasLive)
-				Console.WriteLine("Helicopter: " + (heli.GetComponent<CHeli>().m_attackType == CHeli.eAttackType.AT_DROP_BOMB ? "bomb" : "rocket"));
+			if (heli.gameObject.activeSelf && !heliWasLive)
+				Console.WriteLine("Helicopter: " + (heli.m_attackType == CHeli.eAttackType.AT_DROP_BOMB ? "bomb" : "rocket"));
+			// Under an attack, the nitro when it is full (the ski takes it only when not in a jump).
+			if (heli.m_state == CHeli.eHeliStates.HS_ATTACK && hud.m_rightNitroButton.isEnabled && !ControlSystem.SharedInstance().IsNitroActive())
+			{
+				hud.m_rightNitroButton.SendMessage("OnClick");
+				if (ControlSystem.SharedInstance().IsNitroActive()) Console.WriteLine("Nitro under the attack");
+			}
 			if (countdown.gameObject.activeInHierarchy)
 			{
 				if (countdown.text != lastCountdown) Console.WriteLine("Countdown: " + (lastCountdown = countdown.text));
 				continue;
+			}
+			foreach (GameObject tutorial in new[] { screens.collectItemsScreen, screens.avoidItemsScreen })
+			{
+				if (!tutorial.activeSelf) continue;
+				Console.WriteLine("Tutorial: " + tutorial.name + ", closed");
+				tutorial.transform.Find("Close").gameObject.SendMessage("OnClick");
 			}
 			int distance = ControlSystem.SharedInstance().GetSessionDistanceCovered();
 			string state = "coins " + hud.m_coinLabel.text + ", health " + ControlSystem.SharedInstance().GetCurrentHealth();

@@ -32,6 +32,12 @@ public class CJS_TriggerObserver : MonoBehaviour
 	{
 		GameObject obj = other.gameObject;
 		
+		// Once the run has ended (its coins added to the wallet), nothing more is picked up.
+		if(!ControlSystem.SharedInstance().enabled)
+		{
+			return;
+		}
+
 		// Power-ups are hidden before being reported, so they cannot trigger a second time while
 		// still overlapping.
 		if(obj.tag == "MegaCoins" || obj.tag == "ScoreMultiplier" || obj.tag == "CoinMagnet")

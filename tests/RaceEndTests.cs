@@ -25,23 +25,6 @@ public class RaceEndTests
 			RaceTests.Ski.SendMessage("OnCollisionEnter", new Collision(RaceTests.Thing("HighDamage", 9).gameObject));
 	}
 
-	/// <summary>
-	/// Lets the helicopter's attacks of the other kind pass (the ski kept whole); in one of this kind the ski keeps in the
-	/// way, under the falling bomb or on the rocket's target, until it is hit.
-	/// </summary>
-	static void HitBy(CHeli.eAttackType attack)
-	{
-		CHeli heli = Heli;
-		for (int i = 0; i < 1800 && !JetSki.instance.IsPlayerDead(); i++)
-		{
-			bool bomb = attack == CHeli.eAttackType.AT_DROP_BOMB, rocketFired = heli.m_rocket.activeSelf && heli.m_rocket.transform.parent == heli.m_rocketTarget.transform;
-			Transform aim = heli.m_attackType != attack ? null : bomb ? (heli.m_bomb.rigidbody.isKinematic ? null : heli.m_bomb.transform) : rocketFired ? heli.m_rocketTarget.transform : null;
-			if (aim != null) SkiAt = new Vector3(aim.position.x, SkiAt.y, aim.position.z);
-			else Cs.RestoreFullHealth(); // the crates on the way do not end the run first
-			RaceScene.Run(1f / 30f);
-		}
-	}
-
 	static Dictionary<string, object> Objective(int slot) { return (Dictionary<string, object>)Cs.GetCurrentObjectives()[slot]; }
 	static float Progress(int slot) { return Convert.ToSingle(Objective(slot)["inProgressTargetData"]); }
 
@@ -77,11 +60,10 @@ public class RaceEndTests
 		RaceScene.Run(1f);
 		Assert.True(SkiAt.z > z + 5f);
 
-		// A bomb dropped on it: saved with a gem.
+		// With a gem: saved with it.
 		Cs.SetTotalGems(1);
-		HitBy(CHeli.eAttackType.AT_DROP_BOMB);
+		HitUntilDead();
 		RaceScene.Run(0.5f);
-		Assert.True(Heli.m_bomb.GetComponent<Bomb>().hasHitPlayer);
 		Assert.True(menu.saveMeMenuGO.activeSelf);
 		Assert.Equal("1", menu.saveMeMenuGO.GetComponent<SavemeGetStats>().uilbl_gemsCount.text);
 		Tap(menu.saveMeMenuGO, "SaveMe");
@@ -102,18 +84,20 @@ public class RaceEndTests
 	}
 
 	[Fact]
-	public void AfterTheRunComeTheObjectivesTheSensitivityQuestionOnceAndTheResultWhichRestarts()
+	public void AfterTheRunComeTheObjectivesTheSensitivityQuestionOnceAndTheResultWhichRestartsOrOpensTheLeaderboards()
 	{
 		RaceTests.Race(GameMode.kGameModeEndless, gamesPlayed: 3);
+		UIScene.Register();
 		GameResultMenuHandler menu = Menu;
 		ObjectiveCompletePanel summary = UnityEngine.Object.FindObjectOfType<InGameUIController>().m_completePanelRef;
 		RaceScene.Run(8f);
 
-		// The offer runs out: slow motion, then the summary of the objectives.
+		// The offer runs out: slow motion, the run over (a coin the ski drifts onto counts no more), then the summary of the objectives.
 		HitUntilDead();
 		RaceScene.Run(2.2f);
 		Assert.False(menu.saveMeMenuGO.activeSelf);
 		Assert.Equal(0.25f, Time.timeScale);
+		RaceTests.Ski.SendMessage("OnTriggerEnter", RaceTests.Find<CTrackElement>(e => e.tag == "Coin").collider);
 		RaceScene.Run(2f);
 		Assert.True(summary.gameObject.activeSelf);
 		ObjectiveCompleteCell cell = summary.m_objectiveCompleteCells[0];
@@ -121,14 +105,14 @@ public class RaceEndTests
 		Assert.Equal((500 - Mathf.RoundToInt(Progress(0))) + " to go", cell.m_remainingLabel.text);
 		Assert.False(cell.m_checkmark.enabled);
 
-		// The fourth game asks about the steering's sensitivity, then the result shows the run's figures.
+		// The fourth game asks about the steering's sensitivity, then the result shows the run's figures, its coins those the wallet got.
 		Tap(summary.gameObject, "OK");
 		Assert.True(menu.sensivityControlScreenGO.activeSelf);
 		menu.sensitivitynoGO.SendMessage("OnClick");
 		RaceScene.Run(1f);
 		GameResultGetStats result = menu.gameResultMenuGO.GetComponent<GameResultGetStats>();
 		Assert.True(result.gameObject.activeSelf);
-		Assert.Equal(new[] { Cs.GetSessionScore().ToString(), Cs.GetSessionCoins().ToString(), Cs.GetSessionDistanceCovered().ToString() },
+		Assert.Equal(new[] { Cs.GetSessionScore().ToString(), Cs.GetTotalCoinsInLifetime().ToString(), Cs.GetSessionDistanceCovered().ToString() },
 			new[] { result.uilbl_Score.text, result.uilbl_Coins.text, result.uilbl_Distance.text });
 		Assert.True(Cs.GetSessionDistanceCovered() > 50);
 
@@ -141,13 +125,15 @@ public class RaceEndTests
 		Assert.True(Cs.enabled);
 		Assert.Equal(60, Cs.GetCurrentHealth());
 
-		// Asked once: the next run's end goes straight to the result.
+		// Asked once: the next run's end goes straight to the result; its Leaderboard button opens the menu's leaderboards.
 		RaceScene.Run(5f);
 		HitUntilDead();
 		RaceScene.Run(4.2f);
 		Tap(summary.gameObject, "OK");
 		Assert.False(menu.sensivityControlScreenGO.activeSelf);
 		Assert.True(menu.gameResultMenuGO.activeSelf);
+		Tap(menu.gameResultMenuGO, "Leaderboard");
+		Assert.NotNull(UnityEngine.Object.FindObjectOfType<LeaderBoardFriends>());
 		Assert.Empty(Engine.Errors);
 	}
 
@@ -309,9 +295,9 @@ public class RaceEndTests
 	}
 
 	[Fact]
-	public void TheHelicopterComesAheadAndAttacksSurvivingCountsARocketBlastKills()
+	public void TheHelicopterComesAheadAndItsAttacksReachTheSkiOnItsLaneUnlessOnTheNitro()
 	{
-		RaceTests.Race(GameMode.kGameModeEndless);
+		PlayUIHandler hud = RaceTests.Race(GameMode.kGameModeEndless);
 		Draw(0, "SurviveBomb");
 		Draw(1, "SurviveRocket");
 		RaceScene.Run(6f);
@@ -319,16 +305,25 @@ public class RaceEndTests
 		Assert.True(heli.gameObject.activeSelf);
 		Assert.True(heli.transform.position.z > SkiAt.z);
 
-		// It attacks and flies off; the attack survived counts.
-		for (int i = 0; i < 40 && Progress(0) + Progress(1) == 0f; i++) RaceScene.Run(0.5f);
-		Assert.Equal(1f, Progress(0) + Progress(1));
+		// Its first attack, a rocket: the blast lands on the ski, which lives through it on the nitro; the attack survived counts.
+		for (int i = 0; i < 300 && heli.m_state != CHeli.eHeliStates.HS_ATTACK; i++) RaceScene.Run(1f / 30f);
+		Assert.Equal(CHeli.eAttackType.AT_ROCKET, heli.m_attackType);
+		hud.m_rightNitroButton.SendMessage("OnClick");
+		for (int i = 0; i < 300 && !heli.m_explosion.activeSelf; i++) RaceScene.Run(1f / 30f);
+		Assert.InRange(Vector3.Distance(heli.m_explosion.transform.position, SkiAt), 0f, heli.m_rocketExplosionDistance);
+		RaceScene.Run(5.5f);
+		Assert.Equal(1f, Progress(1));
 		Assert.False(JetSki.instance.IsPlayerDead());
 
-		// A rocket's blast reaching the ski kills it, whatever its health: the save-me offer.
-		HitBy(CHeli.eAttackType.AT_ROCKET);
-		RaceScene.Run(0.5f);
-		Assert.True(heli.m_explosion.activeSelf);
+		// The next, a bomb dropped ahead of the ski keeping its lane, lands on it: dead whatever its health, the save-me offer.
+		for (int i = 0; i < 900 && !JetSki.instance.IsPlayerDead(); i++)
+		{
+			Cs.RestoreFullHealth(); // the crates on the way do not end the run first
+			RaceScene.Run(1f / 30f);
+		}
+		Assert.True(heli.m_bomb.GetComponent<Bomb>().hasHitPlayer);
 		Assert.True(Cs.GetCurrentHealth() > 0);
+		RaceScene.Run(0.5f);
 		Assert.True(Menu.saveMeMenuGO.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}

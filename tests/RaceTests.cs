@@ -44,9 +44,11 @@ public class RaceTests
 	}
 
 	[Fact]
-	public void ARaceStartsWithTheChosenJetSkiAfterTheCountdown()
+	public void AFirstRaceStartsWithTheChosenJetSkiAfterTheCountdownThenShowsTheTutorials()
 	{
 		PlayUIHandler hud = Race(GameMode.kGameModeEndless, 2);
+		PlayerPrefs.DeleteKey("cIsCollectItemsScreenShown"); // a new player's
+		PlayerPrefs.DeleteKey("cIsAvoidItemsScreenShown");
 		GameObject ski = GameController.SharedInstance().GetCurrentJetSki();
 		Assert.Equal("JetSki2(Clone)", ski.name);
 		Assert.Same(ski, GameObject.FindGameObjectWithTag("Player"));
@@ -63,6 +65,22 @@ public class RaceTests
 		RaceScene.Run(3f);
 		Assert.False(Countdown.gameObject.activeSelf);
 		Assert.True(JetSki.instance.currentSpeed > 5f);
+
+		// Four seconds on, the collect-items tutorial pauses the race; its button closes it, the avoid-items one follows.
+		Ski.SendMessage("OnTriggerEnter", Thing(Tags.cHeliAvoidEnterTrigger, 0)); // the helicopter kept away
+		RaceScene.Run(4f);
+		Assert.True(Screens.collectItemsScreen.activeSelf);
+		Assert.Equal(0f, Time.timeScale);
+		Screens.collectItemsScreen.transform.Find("Close").gameObject.SendMessage("OnClick");
+		Assert.False(Screens.collectItemsScreen.activeSelf);
+		RaceScene.Run(3f);
+		Assert.True(Screens.avoidItemsScreen.activeSelf);
+		float z = Ski.transform.position.z;
+		Screens.avoidItemsScreen.transform.Find("Close").gameObject.SendMessage("OnClick");
+		RaceScene.Run(0.5f);
+		Assert.False(Screens.avoidItemsScreen.activeSelf);
+		Assert.True(Ski.transform.position.z > z + 5f);
+		Assert.Empty(Engine.Errors);
 	}
 
 	[Fact]
@@ -70,6 +88,8 @@ public class RaceTests
 	{
 		PlayUIHandler hud = Race(GameMode.kGameModeEndless);
 		UILabel banner = hud.m_uiNotification.m_objectiveUINotification.m_text;
+		RaceScene.Run(1f);
+		Ski.SendMessage("OnTriggerEnter", Thing(Tags.cHeliAvoidEnterTrigger, 0)); // the helicopter kept away
 		for (int i = 0; i < 80 && banner.text != "500 M"; i++) RaceScene.Run(0.5f);
 		ControlSystem cs = ControlSystem.SharedInstance();
 		Vector3 position = JetSki.instance.Trans.position;

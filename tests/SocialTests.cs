@@ -266,10 +266,12 @@ public class SocialTests
 		Assert.Contains(score, Assert.Single(TwitterService.Tweets));
 		Assert.True(share.twitter_Posted_EndlessMode.gameObject.activeSelf);
 
-		// Offline, sharing shows the connection failure.
+		// Offline, sharing shows the connection failure, which its OK closes.
 		Engine.Reachability = NetworkReachability.NotReachable;
 		Tap(screen.transform.Find("FacebookBtnClick").gameObject);
 		Assert.True(share.m_internetConnectionnFailScreen.activeSelf);
+		Tap(share.m_internetConnectionnFailScreen.transform.Find("OK").gameObject);
+		Assert.False(share.m_internetConnectionnFailScreen.activeSelf);
 		Assert.Empty(Engine.Errors);
 	}
 
