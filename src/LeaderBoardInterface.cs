@@ -5,8 +5,8 @@ using System.Text;
 
 /// <summary>
 /// Loads the three leaderboards: friends (from the Facebook scores) and daily and global (from the game server), each
-/// after sending the player's best score there. Rows are { "rank", "score", "name" }; the server's names are Base64. OnLoaded is
-/// raised for each list as it arrives.
+/// after sending the player's best score there. Rows are { "rank", "score", "name" }; the server's names are Base64.
+/// OnLoaded is raised for each list as it arrives.
 /// </summary>
 public class LeaderBoardInterface : MonoBehaviour
 {

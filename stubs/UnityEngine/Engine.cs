@@ -42,7 +42,7 @@ namespace UnityEngine
 		public static bool QuitRequested;
 
 		#region Host
-		/// <summary>Destroys the whole world and forgets scenes, assets, time, input and PlayerPrefs.</summary>
+		/// <summary>Destroys the whole world and forgets scenes, assets, time and input; PlayerPrefs are read again from the data folder.</summary>
 		public static void Reset()
 		{
 			// As when a play session ends: OnDisable/OnDestroy run, so static events let go of the old world.
@@ -219,7 +219,7 @@ namespace UnityEngine
 					}
 					else
 					{
-						StopCoroutines(mb, co => true);
+						StopCoroutines(mb);
 						if (mb.enabled && mb.m_awoken) Call(mb, "OnDisable", null, false);
 					}
 				}
@@ -287,7 +287,7 @@ namespace UnityEngine
 			{
 				s_behaviours.Remove(mb);
 				s_invokes.RemoveAll(i => i.m_target == mb);
-				StopCoroutines(mb, co => true);
+				StopCoroutines(mb);
 			}
 			if (c is Rigidbody) s_bodies.Remove((Rigidbody)c);
 		}
@@ -378,7 +378,7 @@ namespace UnityEngine
 		{
 			if (FindMethod(target.GetType(), name, withArg) == null) return false;
 			IEnumerator routine = CallMethod(target, name, value, withArg) as IEnumerator;
-			if (routine != null && !target.m_destroyed) StartCoroutine(target, routine, name);
+			if (routine != null && !target.m_destroyed) StartCoroutine(target, routine);
 			return true;
 		}
 
@@ -416,17 +416,17 @@ namespace UnityEngine
 			}
 		}
 
-		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			Coroutine c = new Coroutine { m_owner = owner, m_routine = routine, m_methodName = methodName };
+			Coroutine c = new Coroutine { m_owner = owner, m_routine = routine };
 			s_coroutines.Add(c);
 			StepCoroutine(c);
 			return c;
 		}
-		internal static void StopCoroutines(MonoBehaviour owner, Predicate<Coroutine> which)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (Coroutine c in s_coroutines.ToArray())
-				if (c.m_owner == (object)owner && which(c)) { c.m_done = true; s_coroutines.Remove(c); }
+				if (c.m_owner == (object)owner) { c.m_done = true; s_coroutines.Remove(c); }
 		}
 		static void StepCoroutine(Coroutine c)
 		{
@@ -443,7 +443,7 @@ namespace UnityEngine
 			}
 			object wait = c.m_routine.Current;
 			if (wait is WaitForSeconds) c.m_resumeAt = Time.time + ((WaitForSeconds)wait).m_Seconds;
-			else if (wait is IEnumerator) wait = StartCoroutine(c.m_owner, (IEnumerator)wait, null);
+			else if (wait is IEnumerator) wait = StartCoroutine(c.m_owner, (IEnumerator)wait);
 			c.m_waitFor = wait;
 		}
 		static void Finish(Coroutine c)

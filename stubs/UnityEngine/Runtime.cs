@@ -38,9 +38,6 @@ namespace UnityEngine
 	{
 		static readonly HashSet<KeyCode> s_queued = new HashSet<KeyCode>();
 		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> s_held = new HashSet<KeyCode>();
-		static readonly HashSet<KeyCode> s_up = new HashSet<KeyCode>();
-		static readonly Dictionary<string, float> s_axes = new Dictionary<string, float>();
 		public static Vector3 mousePosition;
 		public static Vector3 acceleration;
 
@@ -49,11 +46,10 @@ namespace UnityEngine
 		{
 			s_down.Clear();
 			s_down.UnionWith(s_queued);
-			s_up.UnionWith(s_queued);
 			s_queued.Clear();
 		}
-		internal static void EndFrame() { s_down.Clear(); s_up.Clear(); }
-		internal static void Reset() { s_queued.Clear(); s_down.Clear(); s_held.Clear(); s_up.Clear(); s_axes.Clear(); mousePosition = Vector3.zero; }
+		internal static void EndFrame() { s_down.Clear(); }
+		internal static void Reset() { s_queued.Clear(); s_down.Clear(); mousePosition = Vector3.zero; }
 
 		static KeyCode Parse(string name)
 		{
@@ -62,11 +58,11 @@ namespace UnityEngine
 		}
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKeyDown(string name) { return GetKeyDown(Parse(name)); }
-		public static bool GetKey(KeyCode key) { return s_down.Contains(key) || s_held.Contains(key); }
+		public static bool GetKey(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetMouseButtonDown(int button) { return GetKeyDown(KeyCode.Mouse0 + button); }
 		public static bool GetMouseButton(int button) { return GetKey(KeyCode.Mouse0 + button); }
-		public static bool GetMouseButtonUp(int button) { return s_up.Contains(KeyCode.Mouse0 + button) && !s_held.Contains(KeyCode.Mouse0 + button); }
-		public static float GetAxis(string name) { float v; return s_axes.TryGetValue(name, out v) ? v : 0f; }
+		public static bool GetMouseButtonUp(int button) { return GetKeyDown(KeyCode.Mouse0 + button); } // a press is let go in its frame
+		public static float GetAxis(string name) { return 0f; }
 	}
 
 	public enum RuntimePlatform { OSXEditor, OSXPlayer, WindowsPlayer, WindowsEditor, IPhonePlayer, Android, LinuxPlayer }
@@ -84,7 +80,6 @@ namespace UnityEngine
 		public static void Quit() { Engine.Quit(); }
 	}
 
-	/// <summary>Kept in memory for the life of the process.</summary>
 	/// <summary>Kept in a file in the data folder, as on the device: a next launch on the same folder reads them back.</summary>
 	public static class PlayerPrefs
 	{
