@@ -102,6 +102,9 @@ public class Bomb : MonoBehaviour
 		m_transform.position = Vector3.zero;
 		m_transform.localPosition = new Vector3(0.0f, -0.09649456f, 0.0f);
 		m_explosion.SetActive(false);
+		// Cleared here too: after a hit the explosion's cleanup may hide the bomb before its landing
+		// cleanup runs.
+		hasHitPlayer = false;
 		gameObject.SetActive(false);
 	}
 }

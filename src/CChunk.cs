@@ -217,9 +217,8 @@ public class CChunk : MonoBehaviour
 
 		m_transform = transform;
 		m_gameObject = gameObject;
-		// Sized for five lanes; GetNearestLane compares all five slots, so a chunk with fewer
-		// lanes leaves stale zeros that can win the comparison, and more than five lanes overflows
-		// the array.
+		// Sized for five lanes; GetNearestLane compares only the chunk's own lanes, and more than
+		// five lanes overflows the array.
 		m_distanceToLanes = new float[5] ;
 		m_chunkSpawnTrigger = m_transform.Find("Triggers/ChunkSpawnTrigger");
 		if(m_chunkSpawnTrigger == null)
@@ -506,9 +505,9 @@ public class CChunk : MonoBehaviour
 		if( ControlSystem.SharedInstance().Mode == GameMode.kGameModeCheckPoint)
 		{
 			float checkPointDistance = ControlSystem.SharedInstance().GetCurrentCheckPointTargetDistance();
-			// Both ends are inclusive, so a checkpoint exactly on a boundary adds a marker to both
-			// adjacent chunks.
-			if(checkPointDistance>= m_distanceTillThisChunk && checkPointDistance <= m_distanceTillThisChunk+m_chunkDistance)
+			// The start is inclusive and the end exclusive, so a checkpoint exactly on a boundary
+			// gets its marker from the next chunk.
+			if(checkPointDistance>= m_distanceTillThisChunk && checkPointDistance < m_distanceTillThisChunk+m_chunkDistance)
 			{
 				AddCheckPointMarker(checkPointDistance);
 			}
@@ -613,7 +612,7 @@ public class CChunk : MonoBehaviour
 		// calbulate the disatnces
 		int index = 0;
 		// Linear scan keeping the lowest distance; ties keep the earlier, lower-numbered lane.
-		for(int i = 0 ; i < m_distanceToLanes.Length -1 ; i ++)
+		for(int i = 0 ; i < m_waypointsList.Count -1 ; i ++)
 		{
 			if(m_distanceToLanes[index] > m_distanceToLanes[i+1])
 			{

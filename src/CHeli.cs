@@ -269,7 +269,7 @@ public class CHeli : MonoBehaviour
         {
 
             Transform t2 = m_currentChunk.GetWayPoints(1)[m_currentLanePoint];
-            Quaternion rot = Quaternion.LookRotation(t2.position);
+            Quaternion rot = Quaternion.LookRotation(t2.position - m_transform.position);
             Vector3 dir2 = m_jetSki.Trans.position - m_transform.position;
             m_transform.rotation = Quaternion.Slerp(m_transform.rotation, rot, Time.deltaTime);
         }
@@ -452,8 +452,8 @@ public class CHeli : MonoBehaviour
         m_rocketTarget.SetActive(false);
         m_rocketTarget.transform.parent = transform;
         m_rocket.transform.parent = m_rocketParentTrans;
-        m_transform.localRotation = Quaternion.identity;
-        m_transform.position = Vector3.zero;
+        m_rocketTarget.transform.localRotation = Quaternion.identity;
+        m_rocketTarget.transform.position = Vector3.zero;
         m_rocketTarget.transform.parent = transform;
         m_rocket.transform.localPosition = m_rocketInitLocalPos;
         m_rocket.transform.localRotation = m_rocketInitLocalRot;

@@ -79,6 +79,7 @@ public class CJS_LifeSaver : MonoBehaviour {
 		
 		m_jetski.ApplyStartVelocityAfterDelay(m_jetski.GetTopSpeed() * 0.1f, 0.2f);
 		
+		if( m_helicopterAttack ) 
 			m_helicopterAttack.KillHelicopter();
 		
 		// Saving consumes one SaveMe add-on.

@@ -47,8 +47,8 @@ public class CS_HealthHandler : CS_ComponentBaseClass
         int damage = 0;
         if (damageString == kHeadonDamage)
         {
-            // A head-on hit removes the full maximum health, so it always brings health to zero.
-            damage = GetMaxHealth();
+            // A head-on hit removes all the current health, so it always brings health to zero.
+            damage = GetHealthSystemParameterValue("CurrentHealth");
         }
         else
         {

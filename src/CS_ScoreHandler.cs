@@ -333,15 +333,13 @@ public class CS_ScoreHandler : CS_ComponentBaseClass
 	private void CalculateScore()
 	{
 		float newDistance = (CurrentSessionScore.DistanceCovered - m_currentSessionLastRecodedDistanceValue);
-		// CoinsCollected already includes the multiplier, so an active multiplier counts coins
-		// twice in the score.
+		// CoinsCollected already includes the multiplier.
 		int newCoins = (CurrentSessionScore.CoinsCollected - m_currentSessionLastRecodedCoinsValue);
 		int newBonus = (CurrentSessionScore.Bonus - m_currentSessionLastRecodedBonusValue);
 
-		// Score adds 0.9 × level × (new distance + new coins × multiplier) plus new bonus, all
-		// counted since the last frame. Example: level 2, 10 m, 1 coin, multiplier 1 and bonus 5
-		// gives 0.9×2×11+5 = 24.8.
-		CurrentSessionScore.Score += ((0.9f) * CurrentLevelNumber * (newDistance + newCoins * m_coinMultiplier) + newBonus );
+		// Score adds 0.9 × level × (new distance + new coins) plus new bonus, all counted since the
+		// last frame. Example: level 2, 10 m, 1 coin and bonus 5 gives 0.9×2×11+5 = 24.8.
+		CurrentSessionScore.Score += ((0.9f) * CurrentLevelNumber * (newDistance + newCoins) + newBonus );
 		
 	}
 

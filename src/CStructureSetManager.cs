@@ -106,22 +106,24 @@ public class CStructureSetManager : MonoBehaviour
 		m_buildTypeDict = new Dictionary< int, List<string> >();
 		LoadStructurePatternData();
 		InitializePool(m_structurePrefabArray, m_structureDict, m_maxStructureCopies, m_buildTypeDict);
-		InitializePool(m_bridgePrefabArray, m_bridgeDict, m_maxBridgeCopies);
+		InitializePool(m_bridgePrefabArray, m_bridgeDict, m_maxBridgeCopies, m_buildTypeDict);
 	}
 
 	public CStructure AddStructure(CStructure.eStructureType inStructureType, Vector3 inPosition, Quaternion inRotation)
 	{
 		string structName = GetStructureName(inStructureType );
+		// Bridges (type 0) are pooled apart from the buildings.
+		Dictionary<string, object> prefabDict = m_structureDict.ContainsKey(structName) ? m_structureDict : m_bridgeDict;
 		
 		// Placement height is always forced to y = 1, whatever the marker height.
 		inPosition.y = 1;
 		
-		GameObject go = (GameObject)(ObjectPoolManager.CreatePooled((m_structureDict[structName] as GameObject), inPosition, inRotation));
+		GameObject go = (GameObject)(ObjectPoolManager.CreatePooled((prefabDict[structName] as GameObject), inPosition, inRotation));
 		
 		CStructure cStr = go.GetComponent<CStructure>();
 		if(cStr == null)
 		{
-			Debug.LogError("GetStructure Error! CStructure not found not found for Structure "+ structName + " " + (m_structureDict[structName] as GameObject).name);
+			Debug.LogError("GetStructure Error! CStructure not found not found for Structure "+ structName + " " + (prefabDict[structName] as GameObject).name);
 		}
 		return cStr;
 	}

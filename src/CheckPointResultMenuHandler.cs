@@ -130,6 +130,9 @@ public class CheckPointResultMenuHandler : MonoBehaviour
         // Advances the zero-based checkpoint index by one, then resets the session.
         gameData.SetCheckPointLevel(gameData.GetCheckPointLevel() + 1);
         GameController.SharedInstance().ResetGame();
+        JetSkiSoundController playerSndCtrl = FindObjectOfType(typeof(JetSkiSoundController)) as JetSkiSoundController;
+        // Undoes the mute applied in ShowResultScreen, as ReplayLevel does.
+        playerSndCtrl.MuteAllBikeSound(false);
         m_playUIHandler.HideHUDItems();
     }
 

@@ -146,10 +146,12 @@ public class CommonScreenHandler : MonoBehaviour {
 	}
 	void Update()
 	{
-		// Clears every saved pref, so all tutorials show again.
+		// Clears the tutorials' saved flags, so all tutorials show again.
 		if(Input.GetKeyDown("c"))
 		{
-			PlayerPrefs.DeleteAll();
+			PlayerPrefs.DeleteKey("cIsCollectItemsScreenShown");
+			PlayerPrefs.DeleteKey("cIsAvoidItemsScreenShown");
+			PlayerPrefs.DeleteKey("cIsCheckpointTutorialScreenShown");
 		}
 		if(Input.GetKeyDown(KeyCode.Escape)){
 			if(this.m_exitConfirmationScreen.activeSelf||this.m_restartConfirmationScreen.activeSelf){

@@ -20,11 +20,11 @@ public class FloatingTextDriver : MonoBehaviour {
 		{
 			transform.localScale = new Vector3(-m_scaleXvalue,-m_scaleyvalue,1);
 		}
-		else if (transform.localScale.x <0 && transform.localScale.y >0) 
+		else if (transform.localScale.x <0 && transform.localScale.y >=0) 
 		{
 			transform.localScale = new Vector3(-m_scaleXvalue,m_scaleyvalue,1);
 		}
-		else if (transform.localScale.x >0 && transform.localScale.y <0) 
+		else if (transform.localScale.x >=0 && transform.localScale.y <0) 
 		{
 			transform.localScale = new Vector3(m_scaleXvalue,-m_scaleyvalue,1);
 		}

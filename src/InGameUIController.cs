@@ -482,8 +482,8 @@ public class InGameUIController : MonoBehaviour
 			
 			DisplayNotification(notifyText);
 	
-			if(distanceCovered > 1000) m_nextDistanceTarget += 1000;
-			else if(distanceCovered > 500) m_nextDistanceTarget = 1000;
+			if(distanceCovered >= 1000) m_nextDistanceTarget += 1000;
+			else if(distanceCovered >= 500) m_nextDistanceTarget = 1000;
 		}
 	}
 }

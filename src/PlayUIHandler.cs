@@ -19,6 +19,7 @@ public class PlayUIHandler : MonoBehaviour {
 	public UINotification m_uiNotification;
 	
 	void Start() {
+		m_notifier = m_uiNotification.gameObject;
 		SetScore(0);
 	}
 	

@@ -191,10 +191,13 @@ public class CoreTests : IDisposable
 		cs.OnSessionStart();
 		cs.OnCollision(Thing(10, "MegaCoins"));
 		Assert.Equal(50, cs.GetSessionCoins());
+		Engine.Run(0.5f);
 
 		cs.OnCollision(Thing(10, "ScoreMultiplier"));
 		cs.OnCollision(Thing(12, "Coin"));
 		Assert.Equal(52, cs.GetSessionCoins());
+		Engine.Run(0.5f);
+		Assert.Equal(0.9f * 52, (float)Last(ControlSystemNotificationType.kCSNScoreUpdate)["SessionScore"], 3); // the doubled coin counts once
 		Engine.Run(10.5f);
 		cs.OnCollision(Thing(12, "Coin"));
 		Assert.Equal(53, cs.GetSessionCoins());

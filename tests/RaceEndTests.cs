@@ -238,6 +238,7 @@ public class RaceEndTests
 		// Next: the second track, from the start.
 		Tap(success.gameObject, "uiBtn_Next");
 		Assert.False(success.gameObject.activeSelf);
+		Assert.False(RaceTests.Ski.GetComponent<AudioSource>().mute); // the engine heard again
 		Assert.Equal(1, Cs.GetCheckPointLevel());
 		Assert.Equal(2f, SkiAt.z, 1);
 		Engine.Run(90f, 0.25f);
@@ -300,6 +301,8 @@ public class RaceEndTests
 		PlayUIHandler hud = RaceTests.Race(GameMode.kGameModeEndless);
 		Draw(0, "SurviveBomb");
 		Draw(1, "SurviveRocket");
+		Cs.SetTotalCoins(1000);
+		Cs.BuyAddon("SaveMe");
 		RaceScene.Run(6f);
 		CHeli heli = Heli;
 		Assert.True(heli.gameObject.activeSelf);
@@ -325,6 +328,11 @@ public class RaceEndTests
 		Assert.True(Cs.GetCurrentHealth() > 0);
 		RaceScene.Run(0.5f);
 		Assert.True(Menu.saveMeMenuGO.activeSelf);
+
+		// Saved, the ski rides on; once the blast is cleared the bomb carries no hit into its next drop.
+		Tap(Menu.saveMeMenuGO, "SaveMe");
+		RaceScene.Run(6f);
+		Assert.False(heli.m_bomb.GetComponent<Bomb>().hasHitPlayer);
 		Assert.Empty(Engine.Errors);
 	}
 

@@ -81,6 +81,12 @@ public class RaceTests
 		RaceScene.Run(0.5f);
 		Assert.False(Screens.avoidItemsScreen.activeSelf);
 		Assert.True(Ski.transform.position.z > z + 5f);
+
+		// The c key brings the tutorials back for the next race, and keeps the other settings.
+		Input.Press(KeyCode.C);
+		RaceScene.Run(0.1f);
+		Assert.False(PlayerPrefs.HasKey("cIsAvoidItemsScreenShown"));
+		Assert.Equal((int)ControlType.kControlAccelerometer, PlayerPrefs.GetInt("CONTROLSTATUS", -1));
 		Assert.Empty(Engine.Errors);
 	}
 

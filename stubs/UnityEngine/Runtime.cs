@@ -102,6 +102,10 @@ namespace UnityEngine
 		static void Set(string key, object value)
 		{
 			Values[key] = value;
+			Write();
+		}
+		static void Write()
+		{
 			List<string[]> entries = new List<string[]>();
 			foreach (KeyValuePair<string, object> e in s_values)
 				entries.Add(new[] { e.Key, e.Value is int ? "int" : e.Value is float ? "float" : "string", Convert.ToString(e.Value, CultureInfo.InvariantCulture) });
@@ -119,7 +123,7 @@ namespace UnityEngine
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteAll() { Values.Clear(); File.Delete(FileName()); }
+		public static void DeleteKey(string key) { Values.Remove(key); Write(); }
 	}
 
 	public static class Debug
