@@ -218,7 +218,7 @@ public class AdsInterface : MonoBehaviour
             m_resultScreenEnteredCount++;
             Debug.Log("m_resultScreenEnteredCount ads+++++++++++++++" + m_resultScreenEnteredCount);
             Debug.Log("m_resultScreenSkipCount ads+++++++++++++++" + m_resultScreenSkipCount);
-            if (m_resultScreenEnteredCount == m_resultScreenSkipCount)
+            if (m_resultScreenSkipCount > 0 && m_resultScreenEnteredCount >= m_resultScreenSkipCount)
             {
                 m_resultScreenEnteredCount = 0;
                 StartCoroutine(ShowInterstitial(0));
@@ -314,8 +314,9 @@ public class AdsInterface : MonoBehaviour
                     int rAdType = Convert.ToInt32(tokens[i]);
                     m_AdDstrbtnSlot[i] = rAdType;
                 }
-                m_currentAdSlot = r_selectedSlot;
-                selectedAdType = m_AdDstrbtnSlot[r_selectedSlot];
+                // A slot shown last before the app paused is saved as 10; it wraps to 0 as CanShowAd wraps it.
+                m_currentAdSlot = r_selectedSlot % 10;
+                selectedAdType = m_AdDstrbtnSlot[m_currentAdSlot];
             }
         }//end if (m_AdDstrbtnSlot == null)
 

@@ -165,6 +165,22 @@ public class StoreTests
 	}
 
 	[Fact]
+	public void RotationPausedAfterItsTenthSlotGoesOnFromTheFirstOnTheNextLaunch()
+	{
+		string dataPath = Directory.CreateTempSubdirectory("store").FullName;
+		GameServer.SponsorConfiguration = SponsorConfiguration(1, 1, 0, 0, 0, 0, 0, 0, 0, 0, 0, 5);
+		RaceTests.Race(GameMode.kGameModeCheckPoint, 0, ControlType.kControlTouch, dataPath: dataPath);
+		ResultScreen(); // the rotation passes the empty slots to the tenth, AdMob's
+		Assert.Equal(new[] { "requestInterstital" }, AdMob.Calls);
+		Engine.Pause(true);
+
+		RaceTests.Race(GameMode.kGameModeCheckPoint, 0, ControlType.kControlTouch, dataPath: dataPath);
+		ResultScreen();
+		Assert.Equal(new[] { "requestInterstital" }, AdMob.Calls);
+		Assert.All(Engine.Errors, error => Assert.Equal("CheckPoint", error));
+	}
+
+	[Fact]
 	public void SponsorLogoOnTheMainMenuFollowsTheSponsorTypeTheServerSaidBefore()
 	{
 		string dataPath = Directory.CreateTempSubdirectory("store").FullName;
