@@ -35,7 +35,7 @@ public static class UIScene
 		anchors[(int)UIAnchor.Side.Right].transform.localPosition = new Vector3(Screen.width / 2, 0, 0);
 
 		MainStrip strip = SceneKit.Fill(SceneKit.Make("MainStrip", root, typeof(UIPanel), typeof(TweenAlpha), typeof(MainStrip)).GetComponent<MainStrip>());
-		strip.m_scaleSpeed = 1000f; // a few pixels of height a frame (at 1 the height never moves)
+		strip.m_scaleSpeed = 1000f; // a few pixels of height a frame
 		TweenAlpha fade = strip.GetComponent<TweenAlpha>();
 		fade.from = 0f;
 		fade.to = 1f;

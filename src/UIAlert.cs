@@ -51,8 +51,7 @@ public class UIAlert : UIPageBase
     public void RequestPageOnBackButton()
     {
         AudioManager.SharedInstance.PlaySFX("Button");
-        // OK and Escape both go to m_nextState. Only the one-button ShowAlert sets it, so the
-        // two-button form keeps the previously stored state.
+        // OK and Escape both go to m_nextState, the state the last ShowAlert was given.
         MenuHandler.GetInstance().RequestState(m_nextState);
     }
     public override void OnEnter()
@@ -77,11 +76,12 @@ public class UIAlert : UIPageBase
     }
 
     /// <summary>
-    /// Two-button form: OK sits at x -200 and cancel at +200. This form does not change
-    /// m_nextState.
+    /// Two-button form: OK sits at x -200 and cancel at +200. The return state for OK defaults to
+    /// MS_FIRST, as in the one-button form.
     /// </summary>
-    public void ShowAlert(string title, string discription, string okBtnText, string cancelBtnText)
+    public void ShowAlert(string title, string discription, string okBtnText, string cancelBtnText, eMenuStates menustate = eMenuStates.MS_FIRST)
     {
+        m_nextState = menustate;
 
         m_alertTitle.text = title;
         m_alertDiscription.text = discription;

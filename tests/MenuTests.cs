@@ -154,8 +154,12 @@ public class MenuTests
 		Assert.True(upgrade.m_equippedButton.activeSelf);
 
 		// Too few coins: for an upgrade, then for a boat; Yes opens the store on the coin panel.
+		MainStrip strip = MenuHandler.GetInstance().GetMainStrip();
+		strip.m_scaleSpeed = 1f; // the strip's default speed, under a pixel a frame
 		Tap(upgrade.m_buttonAcceleration);
 		Shown<EnoughCoinAlert>();
+		Engine.Run(8f); // the title strip grows from the upgrade page's placement to the alert's
+		Assert.Equal(400, strip.m_bg.height);
 		Escape();
 		Tap(Shown<UpgradePage>().m_buttonChangeBoatRight);
 		Tap(upgrade.m_buttonBuyBoat);
@@ -200,6 +204,9 @@ public class MenuTests
 		Assert.Equal("Cover X m distance 0", objectives.m_objectiveLable[0].text);
 		Tap(objectives.m_objective1Button);
 		Assert.Equal("Collect X coins 3", objectives.m_objectiveLable[0].text);
+		objectives.m_level = 3; // a page set for level 3: its third slot holds a medium objective
+		Tap(objectives.m_objective3Button);
+		Assert.Equal("Use Nitro X times 7 ", objectives.m_objectiveLable[2].text);
 		Escape();
 
 		// About scrolls by itself after 5 s and returns to the options at the end.

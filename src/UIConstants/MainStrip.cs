@@ -132,18 +132,18 @@ namespace UIConstants
 
             delta = Time.deltaTime * m_scaleSpeed;
             // Height stops once the gap is no larger than one frame's step, and the snap below
-            // closes the remainder. With m_scaleSpeed at 1 and 60 fps the step truncates to 0, so
-            // height never changes until the snap.
+            // closes the remainder. A step under one pixel (m_scaleSpeed at 1 and 60 fps) moves one
+            // pixel, so the height still reaches its target.
             if (Mathf.Abs(scale.y) > delta)
             {
                 complete = false;
                 if (scale.y < 0.001f)
                 {
-                    m_bg.height -= (int)delta;
+                    m_bg.height -= Mathf.Max(1, (int)delta);
                 }
                 else
                 {
-                    m_bg.height += (int)delta;
+                    m_bg.height += Mathf.Max(1, (int)delta);
                 }
             }
 

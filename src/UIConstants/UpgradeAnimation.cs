@@ -54,9 +54,9 @@ namespace UIConstants
 		
 		private void OnClickAcceleration (GameObject button)
 		{
-			// A tap is ignored while another bar is still growing, so only one bar animates at a
-			// time.
-			if (!b_inprogress) {
+			// A tap is ignored while another bar is still growing or the boat is changing, so only
+			// one bar animates at a time and it is saved under the boat it was tapped on.
+			if (!b_inprogress && !b_bikeChangeInProgress) {
 				m_Progressbar = m_progressbarAcceleration;
 				// The new length is the stored length plus 25, capped at 175. For example, a
 				// stored 150 animates to 175, but a stored 175 would give 200, so the flag stays
@@ -71,7 +71,7 @@ namespace UIConstants
 		
 		private void OnClickTopSpeed (GameObject button)
 		{
-			if (!b_inprogress) {
+			if (!b_inprogress && !b_bikeChangeInProgress) {
 				m_Progressbar = m_progressbarTopspeed;
 				m_updatedbarlength = PlayerPrefs.GetInt ("TopspeedBarLength"+activeboat) + m_lengthtobeIncrease;
 				m_barMaxlength = 175;
@@ -83,7 +83,7 @@ namespace UIConstants
 		
 		private void OnClickHandling (GameObject button)
 		{
-			if (!b_inprogress) {
+			if (!b_inprogress && !b_bikeChangeInProgress) {
 				m_Progressbar = m_progressbarHandling;
 				m_updatedbarlength = PlayerPrefs.GetInt ("HandlingBarLength"+activeboat) + m_lengthtobeIncrease;
 				m_barMaxlength = 175;
@@ -95,7 +95,7 @@ namespace UIConstants
 		
 		private void OnClickNitro (GameObject button)
 		{
-			if (!b_inprogress) {
+			if (!b_inprogress && !b_bikeChangeInProgress) {
 				m_Progressbar = m_progressbarNitro;
 				m_updatedbarlength = PlayerPrefs.GetInt ("NitroBarLength"+activeboat) + m_lengthtobeIncrease;
 				m_barMaxlength = 175;
@@ -107,7 +107,7 @@ namespace UIConstants
 		
 		private void OnClickChangeBoatLeft (GameObject button)
 		{
-			if (!b_bikeChangeInProgress) {
+			if (!b_bikeChangeInProgress && !b_inprogress) {
 				b_bikeChangeInProgress = true;
 				ChangeBoatWithleftButton ();
 			}
@@ -115,7 +115,7 @@ namespace UIConstants
 		
 		private void OnClickChangeBoatRight (GameObject button)
 		{
-			if (!b_bikeChangeInProgress) {
+			if (!b_bikeChangeInProgress && !b_inprogress) {
 				b_bikeChangeInProgress = true;
 				ChangeBoatWithRightButton ();
 			}

@@ -50,9 +50,8 @@ namespace UIConstants
 		
 		public override void Update()
 		{
-			// GetKey is true on every frame the key is held, so the request repeats for as long as
-			// it is held.
-			if(Input.GetKey(KeyCode.Escape))
+			// Once per press: holding the key does not repeat the request.
+			if(Input.GetKeyDown(KeyCode.Escape))
 			{
 				RequestPageOnBackButton();
 			}
@@ -190,8 +189,9 @@ namespace UIConstants
 		{
 			for (int j=0; j<numofMediumButton; ++j)
 			{
-				// Resets 10 to 6 so the increment gives 7, which makes medium indices cycle 7-10.
-				if(m_counteasylevel==10)
+				// Resets 10, or an easy index left by another slot, to 6 so the increment gives 7,
+				// which makes medium indices cycle 7-10.
+				if(m_counteasylevel==10 || m_counteasylevel<6)
 				{
 					m_counteasylevel=6;
 				}
