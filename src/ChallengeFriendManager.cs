@@ -519,6 +519,8 @@ public class ChallengeFriendManager : MonoBehaviour
             // win in gamesWon, and a tie changes neither tally.
             if (aData.challengeScore == myScore)
             {
+                aData.lastGamePlyrScore = aData.challengeScore;
+                aData.lastGameOppScore = myScore;
                 aData.lastGameState = eLastGameState.eLastGameState_Draw;
             }
             else if (aData.challengeScore > myScore)

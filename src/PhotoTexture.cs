@@ -81,6 +81,8 @@ public class PhotoTexture : MonoBehaviour {
 	void OnBecameInvisible(){
 		if(!string.IsNullOrEmpty(photoID)){
 			StopAllCoroutines();
+			// The download is dropped, so the next time the widget shows it is fetched again.
+			m_hasStartedFetchingTexture = false;
 		}
 	}
 
@@ -99,6 +101,9 @@ public class PhotoTexture : MonoBehaviour {
 	
 	void OnDestroy(){
 		StopAllCoroutines();
+		if(m_uiTexture != null){
+			Destroy(m_uiTexture.material);
+		}
 	}
 	
 	public void Refresh(){

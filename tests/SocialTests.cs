@@ -208,6 +208,23 @@ public class SocialTests
 	}
 
 	[Fact]
+	public void ChallengesReceivedByTheLastPlayerAreNotListedForTheNext()
+	{
+		NewWorld();
+		Play(m_friend, m_me, eChallengeMode.eChallengeMode_Send, 500);
+		SignIn(m_me); // Finn's challenge is listed, then, with no friends, the invite alert opens
+		Tap(OpenMenu().m_buttonChallenge);
+		Engine.Run(2f);
+		Tap(Shown<sendchallengefrdAlart>().m_buttonNo);
+
+		SignIn(new FacebookUser("2003", "Olga", 0), m_friend); // another player on the device, with none received
+		FacebookFriendChallenge page = OpenChallenges(Shown<MainMenuPage>());
+		Assert.True(page.m_noChallangesRecived.activeSelf);
+		Assert.Empty(Names(page.m_acceptFriendGrid));
+		Assert.Empty(Engine.Errors);
+	}
+
+	[Fact]
 	public void HistoryShowsTheRecordAgainstAFriendAndSharesAWin()
 	{
 		NewWorld();
@@ -324,6 +341,9 @@ public class SocialTests
 		Assert.EndsWith(best, Row(global.m_myScoreViewGO));
 		Tap(global.m_buttonDaily);
 		Assert.Contains(Rows(Shown<LeaderBoardDaily>()), row => row.EndsWith(best));
+		FacebookService.Friends.RemoveAt(1); // one friend fewer: the next list is a row shorter
+		Tap(Shown<LeaderBoardDaily>().m_buttonFriend);
+		Assert.Equal(new[] { "1 Finn 12000", "2" + best }, Rows(friends));
 
 		// Offline: the alert instead.
 		Engine.Reachability = NetworkReachability.NotReachable;

@@ -314,9 +314,8 @@ namespace UIConstants
             }
 
 
-            // GetKey fires on every frame while Escape is held, not just once. The history and
-            // login flags stop it from leaving the page then.
-            if (Input.GetKey(KeyCode.Escape))
+            // The history and login flags stop Escape from leaving the page while they are up.
+            if (Input.GetKeyDown(KeyCode.Escape))
             {
                 if (m_isHistoryBackPressed == false && m_isShowingLoginAlert == false)
                 {
@@ -371,9 +370,9 @@ namespace UIConstants
 				
 				if(m_acceptCgrid.transform.childCount > 3  && m_panelacceptchallenge.transform.gameObject != null)
 				{
-					// The both-arrows band starts at 150 for received challenges but at 125 for
-					// sent ones.
-					if(m_panelacceptchallenge.transform.localPosition.y > m_initialposYacceptchallenge + 150)
+					// The both-arrows band starts at 125, as for sent challenges, so one step up
+					// (135) shows Down.
+					if(m_panelacceptchallenge.transform.localPosition.y > m_initialposYacceptchallenge + 125f)
 					{
 					if(m_panelacceptchallenge.transform.localPosition.y < m_initialposYacceptchallenge+135*((m_acceptCgrid.transform.childCount)-3)-10)
 						{
@@ -602,15 +601,12 @@ namespace UIConstants
         {
             Debug.Log("FacebookFriendChallenge: UpdateAcceptingListView");
             List<ChallengeData> dict = ChallengeFriendManager.SharedInstance().acceptRequestList;
-            // When the list is empty or null, the old cells are not destroyed and only the "none"
-            // message shows.
+            //Destroy the cells that were in the grid previously, also when the list is now empty or null
+            foreach (Transform child in m_acceptFriendGrid.transform)
+                GameObject.Destroy(child.gameObject);
             if (dict != null && dict.Count > 0)
             {
                 m_acceptingList = new List<ChallengeFriendGridCell>();
-
-                //Destroy the cells that were in the grid previously
-                foreach (Transform child in m_acceptFriendGrid.transform)
-                    GameObject.Destroy(child.gameObject);
 
 
                 for (int i = 0; i < dict.Count; i++)

@@ -62,6 +62,15 @@ namespace UIConstants{
 			    m_userRankView.DisplayThisUserRankData();
 		    }
 		
+		    // Rows left from a longer earlier list are hidden.
+		    for(int i = m_LeaderBoardEntryList.Count; i < m_gridElementList.Count; i++)
+		    {
+			    if(m_gridElementList[i] != null)
+			    {
+				    m_gridElementList[i].SetActive(false);
+			    }
+		    }
+		
 		    // The template is hidden after cloning; each row activates itself in
 		    // DisplayThisUserRankData.
 		    m_userRankViewGO.SetActive(false);

@@ -42,9 +42,7 @@ namespace UIConstants {
 		public override void Update ()
 		{
 			base.Update ();
-			// GetKey fires on every frame the key is held, so this can request the main menu more
-			// than once.
-			if (Input.GetKey (KeyCode.Escape)) {
+			if (Input.GetKeyDown (KeyCode.Escape)) {
 			
 				OnClickButtonNo (null);
 			}
