@@ -24,14 +24,14 @@ public class CheckPointStatistics : MonoBehaviour
 
             int stars = (int)Convert.ToDecimal(challengeCell["Stars"]);
             // Zero stars is shown as the goal (Distance within TimeHigh). Otherwise the text shows
-            // TimeTaken and the stars earned. Seconds are not padded here, so 65 reads "1:5".
+            // TimeTaken and the stars earned. Seconds are padded to two digits, so 65 reads "1:05".
             if (stars == 0)
             {
                 int distance = (int)Convert.ToDecimal(challengeCell["Distance"]);
                 int timeHigh = (int)Convert.ToDecimal(challengeCell["TimeHigh"]);
                 int minutes = timeHigh / 60;
                 int seconds = timeHigh % 60;
-                cellLabel = string.Format("Reach {0}m in {1}:{2} min", distance.ToString(), minutes.ToString(), seconds.ToString());
+                cellLabel = string.Format("Reach {0}m in {1}:{2} min", distance.ToString(), minutes.ToString(), seconds.ToString("00"));
 
             }
             else
@@ -39,7 +39,7 @@ public class CheckPointStatistics : MonoBehaviour
                 int timetaken = (int)Convert.ToDecimal(challengeCell["TimeTaken"]);
                 int minutes = timetaken / 60;
                 int seconds = timetaken % 60;
-                cellLabel = string.Format("Completed in {0}:{1} min and earned {2} stars", minutes.ToString(), seconds.ToString(), stars.ToString());
+                cellLabel = string.Format("Completed in {0}:{1} min and earned {2} stars", minutes.ToString(), seconds.ToString("00"), stars.ToString());
             }
             }
             else

@@ -95,7 +95,7 @@ public class FlurryInterface {
             string eventName=FlurryKeys.cEventName_checkPoint;
             // There is no separator: checkpoint "3" gives "Race: Checkpoint3".
             eventName += checkpointNo;
-            LogEventoFlurry(eventName, FlurryDict);
+            LogEventoFlurry(eventName, eventdata);
       
     }
 
@@ -320,17 +320,20 @@ public class FlurryInterface {
         // frame rate must be passed as a float.
         float currentFPS = (float)data;
         string fpsRange = string.Empty;
-        // Bands are inclusive whole-number bounds: 14.0 lands in "11-15".
+        // Each band runs from just above the one below to its whole-number top: 14.0 and 10.5 land in
+        // "11-15", and a rate above 30 in "Greater than 30".
         if (currentFPS >= 0f && currentFPS <= 10f) {
             fpsRange = "0-10";
-        } else if (currentFPS >= 11f && currentFPS <= 15f) {
+        } else if (currentFPS > 10f && currentFPS <= 15f) {
             fpsRange = "11-15";
-        } else if (currentFPS >= 16f && currentFPS <= 20f) {
+        } else if (currentFPS > 15f && currentFPS <= 20f) {
             fpsRange = "16-20";
-        } else if (currentFPS >= 21f && currentFPS <= 25f) {
+        } else if (currentFPS > 20f && currentFPS <= 25f) {
             fpsRange = "21-25";
-        } else if (currentFPS >= 26f && currentFPS <= 30f) {
-            fpsRange = "25-30";
+        } else if (currentFPS > 25f && currentFPS <= 30f) {
+            fpsRange = "26-30";
+        } else if (currentFPS > 30f) {
+            fpsRange = "Greater than 30";
         }
         FlurryDict.Add(fpsRange, SystemInfo.deviceModel);
         string eventName = GetEventNameFromEvent(eventType);

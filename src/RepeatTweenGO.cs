@@ -22,7 +22,8 @@ public class RepeatTweenGO : MonoBehaviour
 
 	void OnDisable ()
 	{
-		// Stops any punch still running on this object.
+		// Stops the loop, which the next enable starts again, and any punch still running on this object.
+		StopAllCoroutines ();
 		iTween.Stop (this.gameObject);
 	}
 
