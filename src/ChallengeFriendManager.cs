@@ -302,9 +302,8 @@ public class ChallengeFriendManager : MonoBehaviour
 		for(int i=0 ; i < list.Length ; i++)
 		{
 			FacebookUser fbUserEntry = list[i];
-			string fid = fbUserEntry.m_id;
 			// The current user is skipped in case they appear among the friends.
-			if(fid != myFBUser.m_id)
+			if(fbUserEntry.m_id != myFBUser.m_id)
 			{
 				ChallengeData cData = new ChallengeData(fbUserEntry.m_name,fbUserEntry.m_id );
 				DebugUtility.Log("FACEBOOK: FD " + i+": "+ fbUserEntry.m_name + " " +fbUserEntry.m_id);			        
@@ -350,15 +349,15 @@ public class ChallengeFriendManager : MonoBehaviour
 			DebugUtility.Log ("GetChallenges eChallengeMode_Send");
 			// Sent challenges are documents where the player id matches. Received challenges match
 			// on the opponent id.
-			Query query1 = QueryBuilder.Build("pFBID",(System.Object)inFBID ,Operator.EQUALS);
-			storageService.FindDocumentsByQuery("DHOOM3JETSPEEDDB", "challengeCollection", query1,m_senderGetRequestCallBack);
+			Query query = QueryBuilder.Build("pFBID",inFBID ,Operator.EQUALS);
+			storageService.FindDocumentsByQuery("DHOOM3JETSPEEDDB", "challengeCollection", query,m_senderGetRequestCallBack);
 			
 		}
 		else if(inChallengeState == eChallengeMode.eChallengeMode_Accept)
 		{
 			DebugUtility.Log ("GetChallenges eChallengeMode_Accept");
-			Query query1 = QueryBuilder.Build("oFBID",(System.Object)inFBID ,Operator.EQUALS);
-			storageService.FindDocumentsByQuery("DHOOM3JETSPEEDDB", "challengeCollection", query1,m_receiverGetRequestCallBack);
+			Query query = QueryBuilder.Build("oFBID",inFBID ,Operator.EQUALS);
+			storageService.FindDocumentsByQuery("DHOOM3JETSPEEDDB", "challengeCollection", query,m_receiverGetRequestCallBack);
 		}
 	}
 
@@ -381,8 +380,8 @@ public class ChallengeFriendManager : MonoBehaviour
 			                                                {
 				FacebookUser myFBUser = FacebookInterface.SharedInstance().getCurrentUser();	
 				DebugUtility.Log("AcceptChallengeIndicator : LOGGED2 getMyDetails " + myFBUser.m_id);
-				Query query1 = QueryBuilder.Build("oFBID",(System.Object)myFBUser.m_id ,Operator.EQUALS);
-				storageService.FindDocumentsByQuery("DHOOM3JETSPEEDDB", "challengeCollection", query1,m_checkAcceptDataResponseCallBack);
+				Query query = QueryBuilder.Build("oFBID",myFBUser.m_id ,Operator.EQUALS);
+				storageService.FindDocumentsByQuery("DHOOM3JETSPEEDDB", "challengeCollection", query,m_checkAcceptDataResponseCallBack);
                 if (checkWithAcessFlag)
                 {
                     // The flag is written as soon as the query is issued, not when it finishes.
