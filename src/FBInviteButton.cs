@@ -6,8 +6,7 @@ public class FBInviteButton : MonoBehaviour {
 	void Update () {
 	// The check runs every frame, so the button hides as soon as the flag is set to 1, even
 	// mid-session.
-	int tempint =PlayerPrefs.GetInt ("HasInvitedFreinds", 0);
-	if (tempint==1) {
+	if (PlayerPrefs.GetInt ("HasInvitedFreinds", 0)==1) {
 		gameObject.SetActive (false);		
 	}
 	}

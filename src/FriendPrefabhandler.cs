@@ -9,10 +9,10 @@ public class FriendPrefabhandler : MonoBehaviour {
 	void Start () {
 		for (int i=0; i<10; i++) {
 
-			GameObject Mywood = (GameObject)(Instantiate (Resources.Load ("Friends/FRIEND", typeof(GameObject))));
-			Mywood.transform.parent = gameObject.transform;
-			Mywood.transform.localPosition = new Vector3 (0f, 10f, 0f);
-			Mywood.transform.localScale = new Vector3 (1f, 1f, 1f);
+			GameObject friend = (GameObject)(Instantiate (Resources.Load ("Friends/FRIEND", typeof(GameObject))));
+			friend.transform.parent = gameObject.transform;
+			friend.transform.localPosition = new Vector3 (0f, 10f, 0f);
+			friend.transform.localScale = new Vector3 (1f, 1f, 1f);
 						
 		}
 

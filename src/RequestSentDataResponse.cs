@@ -23,12 +23,12 @@ public class RequestSentDataResponse :  App42CallBack
 		result = obj.ToString();
 		if(obj is Storage)
 		{
-			Storage self = (Storage)obj;
+			Storage storage = (Storage)obj;
 			
-			DebugUtility.Log ("RequestSentDataResponse : "+self);
-			IList<Storage.JSONDocument> jsonDocList = self.GetJsonDocList(); 
+			DebugUtility.Log ("RequestSentDataResponse : "+storage);
+			IList<Storage.JSONDocument> jsonDocList = storage.GetJsonDocList(); 
             Dictionary<string, ChallengeData> sendingDict = ChallengeFriendManager.GlobalRef.sendingDict;
-			for (int i = 0; i < self.GetJsonDocList().Count; i++)
+			for (int i = 0; i < storage.GetJsonDocList().Count; i++)
 			{
 				Debug.Log("RequestSentDataResponse - ObjectId is : "+jsonDocList[i].GetDocId());	
                 Dictionary<string, object> dict = MiniJSON.Json.Deserialize(jsonDocList[i].GetJsonDoc()) as Dictionary<string, object>;
@@ -98,9 +98,9 @@ public class RequestSentDataResponse :  App42CallBack
                 else
                 {
                     Debug.Log("playerFBID " + playerFBID);
-                    foreach (string st in sendingDict.Keys)
+                    foreach (string key in sendingDict.Keys)
                     {
-                        Debug.Log("fList " + st);
+                        Debug.Log("fList " + key);
 
                     }
 
