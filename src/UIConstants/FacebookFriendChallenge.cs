@@ -29,7 +29,7 @@ namespace UIConstants
         private float m_initialposY ;
         private float SpringPanely;
         private int m_totalelement;
-        private bool flag = false;
+        private bool m_isScrolling = false;
         public GameObject m_panel ;
         public GameObject m_sendCgrid;
         public GameObject m_acceptCgrid;
@@ -102,10 +102,10 @@ namespace UIConstants
 
         protected override void RegisterButtons()
         {
-            UIEventListener.Get(this.m_sendChallengebuttonUp).onClick += new UIEventListener.VoidDelegate(this.OnClickendChallengebuttonUp);
-            UIEventListener.Get(this.m_sendChallengebuttonDown).onClick += new UIEventListener.VoidDelegate(this.OnClickmsendChallengebuttonDown);
-            UIEventListener.Get(this.m_acceptChallengebuttonUp).onClick += new UIEventListener.VoidDelegate(this.OnClickacceptChallengebuttonUp);
-            UIEventListener.Get(this.m_acceptChallengebuttonDown).onClick += new UIEventListener.VoidDelegate(this.OnClickacceptChallengebuttonDown);
+            UIEventListener.Get(m_sendChallengebuttonUp).onClick += OnClickendChallengebuttonUp;
+            UIEventListener.Get(m_sendChallengebuttonDown).onClick += OnClickmsendChallengebuttonDown;
+            UIEventListener.Get(m_acceptChallengebuttonUp).onClick += OnClickacceptChallengebuttonUp;
+            UIEventListener.Get(m_acceptChallengebuttonDown).onClick += OnClickacceptChallengebuttonDown;
             
         }
 
@@ -114,12 +114,12 @@ namespace UIConstants
             // Each scroll step is 135 units, one row. The panel can rise until it is (rows - 4) ×
             // 135 + 10 above its start. For example, 6 rows allow 280. The flag blocks new steps
             // until the spring tween calls EnableClickButton.
-            if (m_panel.transform.localPosition.y < (m_initialposY + (m_totalelement * 135) + 10 )&& flag  == false)
+            if (m_panel.transform.localPosition.y < (m_initialposY + (m_totalelement * 135) + 10 )&& m_isScrolling  == false)
             {
                 SpringPanely = m_panel.transform.localPosition.y;
                 SpringPanely += 135;
                 SpringPanel.Begin (m_panel,new Vector3(10, SpringPanely, 0), 10).onFinished =  EnableClickButton;
-                flag = true ;
+                m_isScrolling = true ;
             }
 		}
 		
@@ -127,34 +127,34 @@ namespace UIConstants
         {
             // Down is allowed while the panel sits more than 10 below… above start minus 10, so it
             // can return to its starting position.
-            if (m_panel.transform.localPosition.y > m_initialposY - (10)&& flag  == false)
+            if (m_panel.transform.localPosition.y > m_initialposY - (10)&& m_isScrolling  == false)
             {
                 SpringPanely = m_panel.transform.localPosition.y;
                 SpringPanely -= 135;
                 SpringPanel.Begin(m_panel, new Vector3(10, SpringPanely, 0), 10).onFinished = EnableClickButton;
-                flag = true;
+                m_isScrolling = true;
             }
         }
 
         private void OnClickacceptChallengebuttonUp(GameObject button)
 		{
-            if (m_panelacceptchallenge.transform.localPosition.y < (m_initialposYacceptchallenge + (m_totalelementacceptchallenge * 135) + 10) && flag == false)
+            if (m_panelacceptchallenge.transform.localPosition.y < (m_initialposYacceptchallenge + (m_totalelementacceptchallenge * 135) + 10) && m_isScrolling == false)
             {
                 SpringPanely = m_panelacceptchallenge.transform.localPosition.y;
                 SpringPanely += 135;
                 SpringPanel.Begin(m_panelacceptchallenge, new Vector3(10, SpringPanely, 0), 10).onFinished = EnableClickButton;
-                flag = true;
+                m_isScrolling = true;
             }
         }
 		
 		private void OnClickacceptChallengebuttonDown(GameObject button)
         {
-            if (m_panelacceptchallenge.transform.localPosition.y > m_initialposYacceptchallenge - (10) && flag == false)
+            if (m_panelacceptchallenge.transform.localPosition.y > m_initialposYacceptchallenge - (10) && m_isScrolling == false)
             {
                 SpringPanely = m_panelacceptchallenge.transform.localPosition.y;
                 SpringPanely -= 135;
                 SpringPanel.Begin(m_panelacceptchallenge, new Vector3(10, SpringPanely, 0), 10).onFinished = EnableClickButton;
-                flag = true;
+                m_isScrolling = true;
             }
         }
 
@@ -224,7 +224,7 @@ namespace UIConstants
 
         private void EnableClickButton()
         {
-            flag = false;
+            m_isScrolling = false;
         }
 
         public override void OnEnter()
@@ -490,7 +490,7 @@ namespace UIConstants
                 }
                 // -1 means the friend has no entry in the received list, so only this player's own
                 // record is used.
-                int index = this.GetAccepterIndex(data.playerFBID);
+                int index = GetAccepterIndex(data.playerFBID);
                 bool hasProcessedMyData = false;
                 if (index == -1)
                 {
@@ -507,7 +507,7 @@ namespace UIConstants
                     ChallengeData oppData = accepterList[index];
 
                     //Compare the last updated time and take the latest data always
-                    bool isMineLaster = this.isMineIsLatestTime(data.lastUpdatedDate, oppData.lastUpdatedDate);
+                    bool isMineLaster = isMineIsLatestTime(data.lastUpdatedDate, oppData.lastUpdatedDate);
                     // One side's wins are the other side's losses. For example, 3 won + 2 lost by
                     // the opponent gives 5 wins.
                     cell.totalGamesWon = data.gamesWon + oppData.gamesLost;
@@ -600,18 +600,18 @@ namespace UIConstants
         private void UpdateAcceptingListView()
         {
             Debug.Log("FacebookFriendChallenge: UpdateAcceptingListView");
-            List<ChallengeData> dict = ChallengeFriendManager.SharedInstance().acceptRequestList;
+            List<ChallengeData> requestList = ChallengeFriendManager.SharedInstance().acceptRequestList;
             //Destroy the cells that were in the grid previously, also when the list is now empty or null
             foreach (Transform child in m_acceptFriendGrid.transform)
                 GameObject.Destroy(child.gameObject);
-            if (dict != null && dict.Count > 0)
+            if (requestList != null && requestList.Count > 0)
             {
                 m_acceptingList = new List<ChallengeFriendGridCell>();
 
 
-                for (int i = 0; i < dict.Count; i++)
+                for (int i = 0; i < requestList.Count; i++)
                 {
-                    ChallengeData data = dict[i];
+                    ChallengeData data = requestList[i];
                     // Only pending challenges get a row. If all are non-pending, the list stays
                     // empty and the "none" message shows.
                     if (data.gameState == eChallengeGameState.eChallengeGameState_Pending)
