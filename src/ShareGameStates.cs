@@ -300,9 +300,9 @@ public class ShareGameStates : MonoBehaviour
 	/// </summary>
 	IEnumerator IsNetworkReachable(System.Action<bool> completionHandler ){
 		
-		ServerInterface reference = ServerInterface.SharedInstance();
-		yield return reference.StartCoroutine(reference.checkIfNetworkIsAvailable());
-		if(!reference.m_IsNetworkAvailable){
+		ServerInterface server = ServerInterface.SharedInstance();
+		yield return server.StartCoroutine(server.checkIfNetworkIsAvailable());
+		if(!server.m_IsNetworkAvailable){
 			completionHandler(false);
 			yield break;
 		}

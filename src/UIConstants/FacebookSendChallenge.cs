@@ -40,20 +40,20 @@ namespace UIConstants
 			{
 				// Lifetime counters kept in PlayerPrefs; the count before incrementing is the one
 				// bucketed for Flurry, so the first send reports the range for 0.
-				int count1 = PlayerPrefs.GetInt("FBAcceptSend");
-				PlayerPrefs.SetInt("FBAcceptSend", count1 + 1);
+				int sendCount = PlayerPrefs.GetInt("FBAcceptSend");
+				PlayerPrefs.SetInt("FBAcceptSend", sendCount + 1);
 				// FlurryDict is shared, so it is cleared before each event to avoid stale keys.
 				FlurryInterface.FlurryDict.Clear ();
 
-				FlurryInterface.FlurryDict.Add("Send",FlurryInterface.SharedInstance.GetRange(count1));
+				FlurryInterface.FlurryDict.Add("Send",FlurryInterface.SharedInstance.GetRange(sendCount));
 				FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.FacebookChallenge,FlurryInterface.FlurryDict);
 			}
             else if (challengeFriendManager.currentChallangeMode == eChallengeMode.eChallengeMode_Accept)
 			{
-				int count2 = PlayerPrefs.GetInt("FBAcceptChallenge");
-				PlayerPrefs.SetInt ("FBAcceptChallenge", count2 + 1);
+				int acceptCount = PlayerPrefs.GetInt("FBAcceptChallenge");
+				PlayerPrefs.SetInt ("FBAcceptChallenge", acceptCount + 1);
 				FlurryInterface.FlurryDict.Clear ();
-				FlurryInterface.FlurryDict.Add("Accept",FlurryInterface.SharedInstance.GetRange(count2));
+				FlurryInterface.FlurryDict.Add("Accept",FlurryInterface.SharedInstance.GetRange(acceptCount));
 				FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.FacebookChallenge,FlurryInterface.FlurryDict);
 
 			}
