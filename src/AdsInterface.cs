@@ -236,8 +236,8 @@ public class AdsInterface : MonoBehaviour
         if (m_rotationBasedAdSelection && m_AdDstrbtnSlot != null)
         {
             Debug.Log("** AdsInterface " + m_adsType + " current slot " + m_currentAdSlot + " no of slots " + m_AdDstrbtnSlot.Length + " " + inAdType);
-            eAdsType curlotAd = (eAdsType)m_AdDstrbtnSlot[m_currentAdSlot];
-            if (curlotAd == inAdType)
+            eAdsType currentSlotAd = (eAdsType)m_AdDstrbtnSlot[m_currentAdSlot];
+            if (currentSlotAd == inAdType)
                 return true;
             else
                 return false;
@@ -254,7 +254,7 @@ public class AdsInterface : MonoBehaviour
         {
             for (int i = 0; i < 10; ++i)
             {
-                if (m_AdDstrbtnSlot[i] == 4)
+                if (m_AdDstrbtnSlot[i] == (int)eAdsType.InMobi)
                 {
                     return true;
                 }
@@ -280,7 +280,6 @@ public class AdsInterface : MonoBehaviour
 
     void ConfigAdDistribution(Dictionary<string, object> inResponseDict)
     {
-        int  selectedSlot = 0;
         int  selectedAdType = -1;
         Debug.Log("ConfigAdDistribution ----------------- START");
 
@@ -323,25 +322,24 @@ public class AdsInterface : MonoBehaviour
         List<object> adOrder = inResponseDict["ad_order"] as List<object>;
         if (adOrder != null)
         {
-            int adSlot = 0;
-            int[] temp = new int[10];
+            int[] serverSlots = new int[10];
             for (int i = 0; i < 10; ++i)
             {
-                temp[i] = 0;
+                serverSlots[i] = 0;
             }
             for (int i = 0; i < adOrder.Count; ++i)
             {
                 int adType = Convert.ToInt32(adOrder[i]);
-                temp[i] = adType;
+                serverSlots[i] = adType;
             }
 
 
             bool bChanged = false;
             for (int i = 0; i < 10; ++i)
             {
-                if (temp[i] != m_AdDstrbtnSlot[i])
+                if (serverSlots[i] != m_AdDstrbtnSlot[i])
                 {
-                    m_AdDstrbtnSlot[i] = temp[i];
+                    m_AdDstrbtnSlot[i] = serverSlots[i];
                     bChanged = true;
                 }
             }
@@ -370,7 +368,7 @@ public class AdsInterface : MonoBehaviour
         {
             for (int i = 0; i < 10; ++i)
             {
-                if (m_AdDstrbtnSlot[i] == 3)
+                if (m_AdDstrbtnSlot[i] == (int)eAdsType.Chartboost)
                     return true;
             }
         }
@@ -385,20 +383,20 @@ public class AdsInterface : MonoBehaviour
             m_currentAdSlot = 0;
         }
 
-        int       argCount = 0;
-        eAdsType curlotAd = (eAdsType)m_AdDstrbtnSlot[m_currentAdSlot];
-        while ((int)curlotAd == 0 && argCount < 10)
+        int       slotsTried = 0;
+        eAdsType currentSlotAd = (eAdsType)m_AdDstrbtnSlot[m_currentAdSlot];
+        while (currentSlotAd == eAdsType.Invalid && slotsTried < 10)
         {
             m_currentAdSlot += 1;
             if (m_currentAdSlot >= 10)
             {
                 m_currentAdSlot = 0;
             }
-            curlotAd = (eAdsType)m_AdDstrbtnSlot[m_currentAdSlot];
-            ++argCount;
+            currentSlotAd = (eAdsType)m_AdDstrbtnSlot[m_currentAdSlot];
+            ++slotsTried;
         }
 
-        return curlotAd;
+        return currentSlotAd;
     }
 
 
@@ -425,8 +423,7 @@ public class AdsInterface : MonoBehaviour
 
     bool Load(string fileName, ref Dictionary<string, object> copyToHash)
     {
-        string path     =   string.Empty;
-        path            =   Application.persistentDataPath + "/";
+        string path     =   Application.persistentDataPath + "/";
 
         string filePath = path + fileName;
 
@@ -439,8 +436,7 @@ public class AdsInterface : MonoBehaviour
 
     public void     Store(string fileName, Dictionary<string, object> sourceHash)
     {
-        string path     =   string.Empty;
-        path            =   Application.persistentDataPath + "/";
+        string path     =   Application.persistentDataPath + "/";
 
         string filePath = path + fileName;
         XmlParser.SharedInstance().writeToDisk(filePath, sourceHash, false);
@@ -480,9 +476,9 @@ public class AdsInterface : MonoBehaviour
 
             for (int i = 0; i < timingList.Count; ++i)
             {
-                String t2                   =   timingList[i].ToString();
-                float  t1                   =   (float)Convert.ToDecimal(t2);
-                m_levelTimings.Add(t1);
+                String timingText           =   timingList[i].ToString();
+                float  timing               =   (float)Convert.ToDecimal(timingText);
+                m_levelTimings.Add(timing);
             }
         }
     }
