@@ -29,10 +29,10 @@ public class FlurryInterface {
             if (m_flurryDict == null) {
                 m_flurryDict = new Dictionary<string, string>();
             }
-            return FlurryInterface.m_flurryDict;
+            return m_flurryDict;
         }
         set {
-            FlurryInterface.m_flurryDict = value;
+            m_flurryDict = value;
         }
     }
 

@@ -15,7 +15,7 @@ public class SonyReward : MonoBehaviour
 	/// Saves the done flag and adds m_rewardCoins to the lifetime total, e.g. 2400 becomes 2500
 	/// with the default 100. Then it hides this UI and loads the next one.
 	/// </summary>
-	void OnRewardOK(GameObject obj){
+	void OnRewardOK(GameObject button){
 		
 
 		PlayerPrefs.SetInt("doneWithSonyAd",1);
