@@ -104,7 +104,7 @@ public class StorePage : UIPageBase {
     /// True while a SpringPanel scroll is animating. It blocks further up/down clicks until
     /// EnableClickButton clears it in onFinished.
     /// </summary>
-    private bool flag = false;
+    private bool m_isScrolling = false;
     private PurchaseState m_currentPurchaseState = PurchaseState.Default;
     /// <summary>
     /// The setter also writes to the top bar label, which Start assigns, so it must not be set
@@ -147,9 +147,9 @@ public class StorePage : UIPageBase {
         }
         // The coin and gem labels belong to the TopBar in the scene, so this page shows its totals
         // there.
-        TopBar Topbaobj= (TopBar)FindObjectOfType(typeof(TopBar));
-        m_coinsLabel = Topbaobj.m_coinslabel;
-        m_gemsLabel = Topbaobj.m_gemslabel;
+        TopBar topBar= (TopBar)FindObjectOfType(typeof(TopBar));
+        m_coinsLabel = topBar.m_coinslabel;
+        m_gemsLabel = topBar.m_gemslabel;
         Init (eMenuStates.MS_STORE_PAGE, "Store");
         ControlSystem.OnControlSystemUpdate += UIUpdate;
 
@@ -311,30 +311,30 @@ public class StorePage : UIPageBase {
         // Moves the panel up 160 while it sits at most m_totalelement * 170 above its start. With
         // m_totalelement 1 and a start y of 0: 0 goes to 160, 160 goes to 320, and at 320 the
         // button is blocked.
-        if (m_panel.transform.localPosition.y <= m_initialposY + (m_totalelement * 170) && flag == false) {
+        if (m_panel.transform.localPosition.y <= m_initialposY + (m_totalelement * 170) && m_isScrolling == false) {
             print ("m_initialposY" + ((m_totalelement * 160) + m_initialposY));
             SpringPanely = m_panel.transform.localPosition.y;
             print ("m_panel.transform.position.y" + m_panel.transform.position.y);
             SpringPanely += 160;
 			// x is pinned at 10 while y animates. onFinished re-enables the arrows.
 			SpringPanel.Begin (m_panel, new Vector3 (10, SpringPanely, 0), 10).onFinished = EnableClickButton;
-            flag = true;
+            m_isScrolling = true;
         }
     }
 
     void OnClickButtonDown (GameObject button) {
         // Moves the panel down 160 while it is more than 10 below the start offset allows, for
         // example from 320 back to 160.
-        if (m_panel.transform.localPosition.y > m_initialposY - 10 && flag == false) {
+        if (m_panel.transform.localPosition.y > m_initialposY - 10 && m_isScrolling == false) {
             SpringPanely = m_panel.transform.localPosition.y;
             SpringPanely -= 160;
 			SpringPanel.Begin (m_panel, new Vector3 (10, SpringPanely, 0), 10).onFinished = EnableClickButton;
-            flag = true;
+            m_isScrolling = true;
         }
     }
 
     void EnableClickButton () {
-        flag = false;
+        m_isScrolling = false;
     }
 
     void OnDestroy () {
@@ -492,39 +492,27 @@ public class StorePage : UIPageBase {
 IAP.requestProductData(Constants.CInapp_Ios_ProductIds, Constants.CInapp_Android_ProductIds, delegate(List<IAPProduct> productList) {
             m_listingInfoLoaded = true;
             for (int i = 0; i < productList.Count; i++) {
-                string productTemp = string.Empty;
-                productTemp = "com.garvitra.dhoomjetspeed.";
-                string tmpagePrice = string.Empty;
-                if (productList[i].productId == productTemp + m_coinPack1Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_coinPack1Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_coinPack2Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_coinPack2Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_coinPack3Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_coinPack3Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_coinPack4Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_coinPack4Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_coinPack5Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_coinPack5Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_gemsPack1Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_gemsPack1Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_gemsPack2Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_gemsPack2Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_gemsPack3Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_gemsPack3Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_gemsPack4Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_gemsPack4Price.text = tmpagePrice;
-                } else if (productList[i].productId == productTemp + m_gemsPack5Btn.name) {
-                    tmpagePrice = productList[i].price;
-                    m_gemsPack5Price.text = tmpagePrice;
+                string productIdPrefix = "com.garvitra.dhoomjetspeed.";
+                if (productList[i].productId == productIdPrefix + m_coinPack1Btn.name) {
+                    m_coinPack1Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_coinPack2Btn.name) {
+                    m_coinPack2Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_coinPack3Btn.name) {
+                    m_coinPack3Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_coinPack4Btn.name) {
+                    m_coinPack4Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_coinPack5Btn.name) {
+                    m_coinPack5Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_gemsPack1Btn.name) {
+                    m_gemsPack1Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_gemsPack2Btn.name) {
+                    m_gemsPack2Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_gemsPack3Btn.name) {
+                    m_gemsPack3Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_gemsPack4Btn.name) {
+                    m_gemsPack4Price.text = productList[i].price;
+                } else if (productList[i].productId == productIdPrefix + m_gemsPack5Btn.name) {
+                    m_gemsPack5Price.text = productList[i].price;
                 }
             }
         });
@@ -540,10 +528,10 @@ IAP.requestProductData(Constants.CInapp_Ios_ProductIds, Constants.CInapp_Android
 
 IEnumerator IsNetworkReachable(Action<bool> completionHandler){
 
-    ServerInterface reference = ServerInterface.SharedInstance();
+    ServerInterface server = ServerInterface.SharedInstance();
     // Waits for ServerInterface's own check to finish, then reads the flag that check set.
-    yield return reference.StartCoroutine(reference.checkIfNetworkIsAvailable());
-        if (!reference.m_IsNetworkAvailable)
+    yield return server.StartCoroutine(server.checkIfNetworkIsAvailable());
+        if (!server.m_IsNetworkAvailable)
         {
             completionHandler(false);
             yield break;
