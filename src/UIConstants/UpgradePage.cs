@@ -105,8 +105,8 @@ namespace UIConstants
 
 			// A width-to-height ratio between 1.3 and 1.5 selects the iPad zoom; for example
 			// 1024x768 gives 1.33, while 1136x640 gives 1.78 and uses the default zoom.
-			float ipadOrIphone = (float)Screen.width / (float)Screen.height;
-			if (ipadOrIphone > 1.3f && ipadOrIphone < 1.5f) {
+			float aspectRatio = (float)Screen.width / Screen.height;
+			if (aspectRatio > 1.3f && aspectRatio < 1.5f) {
 				curZoomPosition = zoomInPositionIPad;
 			} else {
 				curZoomPosition = zoomInPosition;
@@ -433,7 +433,7 @@ namespace UIConstants
 		public override void OnEnter ()
 		{
 			base.OnEnter ();
-			bool isBuyed = false;
+			bool boatShown = false;
 			m_onclickbackbutton = false;
 			tweenPos_Camera.enabled = false;
 			tweenPos_Camera.to = curZoomPosition;
@@ -443,10 +443,10 @@ namespace UIConstants
 			for (int i = 0; i < 4; i++) {
 				if (m_boats [i].active == true) {
 					activeboat = i;
-					isBuyed = true;	
+					boatShown = true;	
 				}
 			}
-			if (isBuyed == false) {
+			if (boatShown == false) {
 				activeboat = ControlSystem.SharedInstance ().JetskiIndex;
 				m_boats [activeboat].SetActive (true);
 				
@@ -862,7 +862,7 @@ namespace UIConstants
 			ControlSystem cs = ControlSystem.SharedInstance ();
 			// Levels are read as 0..4, so the bar is level/4 of 175; for example, level 3 gives
 			// 131.25, which rounds to 131.
-			float fraction = (float)cs.GetCurrentLevelForJetSkiAtIndex (activeboat, type) / 4f;
+			float fraction = cs.GetCurrentLevelForJetSkiAtIndex (activeboat, type) / 4f;
 			float barLength = fraction * m_barMaxlength;
 			return Mathf.RoundToInt (barLength);
 		}
@@ -871,7 +871,7 @@ namespace UIConstants
 		private int CalculateBarWidthForNitro ()
 		{
 			ControlSystem cs = ControlSystem.SharedInstance ();
-			float fraction = (float)cs.GetNitroLevelForJetSkiAtIndex (activeboat) / 4f;
+			float fraction = cs.GetNitroLevelForJetSkiAtIndex (activeboat) / 4f;
 
 			float barLength = fraction * m_barMaxlength;
 			return Mathf.RoundToInt (barLength);
@@ -890,12 +890,12 @@ namespace UIConstants
 			
 				// Every refresh logs an analytics event, including page entry and boat changes,
 				// and not only purchases. The shared dictionary is cleared before each use.
-				int jetSkiLevel = ControlSystem.SharedInstance ().GetCurrentLevel ();
+				int playerLevel = ControlSystem.SharedInstance ().GetCurrentLevel ();
 				string flurryEventName = "Upgrade Jet Ski " + activeboat.ToString ();
-				int prickNumber = (int)Mathf.Round ((cs.GetCurrentLevelForJetSkiAtIndex (activeboat, type)));
-				string upgradeName = type.ToString ().Replace ("kUpgrade", string.Empty) + prickNumber.ToString ();
+				int upgradeLevel = (int)Mathf.Round (cs.GetCurrentLevelForJetSkiAtIndex (activeboat, type));
+				string upgradeName = type.ToString ().Replace ("kUpgrade", string.Empty) + upgradeLevel.ToString ();
 				FlurryInterface.FlurryDict.Clear ();
-				FlurryInterface.FlurryDict.Add (upgradeName, "Level " + jetSkiLevel.ToString ());
+				FlurryInterface.FlurryDict.Add (upgradeName, "Level " + playerLevel.ToString ());
 				FlurryInterface.SharedInstance.LogEventWithParameters (flurryEventName, FlurryInterface.FlurryDict);
 			}
 		}
@@ -912,12 +912,12 @@ namespace UIConstants
 				string upgradeBy = string.Format ("Upgrade {0}%", cs.GetNextLevelNitroBoostInPercent (activeboat));
 				script.SetUpgradeBy (upgradeBy);
             
-				int jetSkiLevel = ControlSystem.SharedInstance ().GetCurrentLevel ();
+				int playerLevel = ControlSystem.SharedInstance ().GetCurrentLevel ();
 				string flurryEventName = "Upgrade Jet Ski " + activeboat.ToString ();
-				int prickNumber = (int)Mathf.Round ((cs.GetNitroLevelForJetSkiAtIndex (activeboat)));
-				string upgradeName = "Nitro" + prickNumber.ToString ();
+				int upgradeLevel = (int)Mathf.Round (cs.GetNitroLevelForJetSkiAtIndex (activeboat));
+				string upgradeName = "Nitro" + upgradeLevel.ToString ();
 				FlurryInterface.FlurryDict.Clear ();
-				FlurryInterface.FlurryDict.Add (upgradeName, "Level " + jetSkiLevel.ToString ());
+				FlurryInterface.FlurryDict.Add (upgradeName, "Level " + playerLevel.ToString ());
 				FlurryInterface.SharedInstance.LogEventWithParameters (flurryEventName, FlurryInterface.FlurryDict);
 			}
 		}
