@@ -39,7 +39,7 @@ namespace UIConstants
 			Init (eMenuStates.MS_UPGRADE_PAGE, "Upgrade");
 			activeboat=PlayerPrefs.GetInt("CurrentSelectedBoat");
 			
-			UpdateBoat1ProgressBar();
+			UpdateBoatProgressBars();
 		}
 		
 		protected override void RegisterButtons ()
@@ -164,7 +164,7 @@ namespace UIConstants
 			}
 		}
 		
-		public void UpdateBoat1ProgressBar () 
+		public void UpdateBoatProgressBars () 
 		{
 			// A boat with no stored key reads 0, so its bars start empty.
 			m_progressbarAcceleration.width = PlayerPrefs.GetInt("AccelerationBarLength"+activeboat);
@@ -202,7 +202,7 @@ namespace UIConstants
 			PlayerPrefs.SetInt("CurrentSelectedBoat",activeboat-1);
 			activeboat=PlayerPrefs.GetInt("CurrentSelectedBoat");
 			b_bikeChangeInProgress = false;
-			UpdateBoat1ProgressBar();
+			UpdateBoatProgressBars();
 		}
 		
 		public void ChangeBoatWithRightButton()
@@ -231,7 +231,7 @@ namespace UIConstants
 			PlayerPrefs.SetInt("CurrentSelectedBoat",activeboat+1);
 			activeboat=PlayerPrefs.GetInt("CurrentSelectedBoat");
 			b_bikeChangeInProgress = false;
-			UpdateBoat1ProgressBar();
+			UpdateBoatProgressBars();
 		}
 	}
 }
