@@ -99,7 +99,7 @@ public class CCrossingBoat : CTrackElement
 		RaycastHit hit;
 		
 		
-		int layerMask = 1 << 8;
+		int layerMask = 1 << Tags.cChunksLayer;
 		if( Physics.Raycast(origin, dir, out hit, 100, layerMask) )
 		{
 			GameObject go = hit.collider.gameObject;
@@ -192,7 +192,7 @@ public class CCrossingBoat : CTrackElement
 		float retVal= 1;  
 		Ray ray = new Ray(m_transform.position + Vector3.up * 10, Vector3.down);
 		RaycastHit hit;
-		int layer = 1 << 8; 
+		int layer = 1 << Tags.cChunksLayer; 
 		if (Physics.Raycast (ray,out hit , 100 , layer))
 		{
 			retVal = hit.point.y + retVal;		

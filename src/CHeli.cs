@@ -613,7 +613,7 @@ public class CHeli : MonoBehaviour
         RaycastHit rayHit;
         // Casts 100 units down from 10 units above, against layer 8 only. The result is the hit
         // height plus 1, or 1 if nothing is hit.
-        if (Physics.Raycast(ray, out rayHit, 100.0f, 1 << 8))
+        if (Physics.Raycast(ray, out rayHit, 100.0f, 1 << Tags.cChunksLayer))
         {
             waterLevel = rayHit.point.y + waterLevel;
         }

@@ -17,7 +17,7 @@ public class CJS_Armour : MonoBehaviour {
 
 		Debug.Log("CJS_Armour OnTriggerEnter");
 
-		if (other.gameObject.layer == 9)
+		if (other.gameObject.layer == Tags.cObstacleLayer)
 		{
 			StartCoroutine(HandleObstacle(other.gameObject));
 		}

@@ -26,7 +26,7 @@ public class CJS_CollisionHandler : MonoBehaviour {
 			m_healthbarNotification.ShowNotification();
 		}
 		//this could be just a physical trigger, so we dont want to check overall collision
-		if( col.gameObject.layer  == 9  ) {
+		if( col.gameObject.layer  == Tags.cObstacleLayer  ) {
 			//restore gui 
 			BroadcastMessage("CancelNearMiss",null,SendMessageOptions.DontRequireReceiver);
 			// The obstacle collider must have a parent. Colliders under one parent count once, but
@@ -52,7 +52,7 @@ public class CJS_CollisionHandler : MonoBehaviour {
 			}
 		}
 		//check for bomb 
-		else if( col.gameObject.layer == 18 ) {
+		else if( col.gameObject.layer == Tags.cBombLayer ) {
 			// Layer 18 objects must carry a Bomb.
 			Bomb pred_bomb = col.gameObject.GetComponent<Bomb>();
 			pred_bomb.Explode();

@@ -19,7 +19,7 @@ public class CJS_NearMissDetector : MonoBehaviour {
 	/// </summary>
 	void OnTriggerEnter( Collider other ) {
 		
-		if( other.gameObject.layer == 9 && !m_jetski.IsInvinsible())
+		if( other.gameObject.layer == Tags.cObstacleLayer && !m_jetski.IsInvinsible())
 		{
             m_isNearMiss = true;
 		}
@@ -29,7 +29,7 @@ public class CJS_NearMissDetector : MonoBehaviour {
 		
 		// One flag serves all obstacles, so with two overlapping, the first exit counts and clears
 		// it.
-		if( m_isNearMiss && other.gameObject.layer == 9 && !m_jetski.IsBlinking() 
+		if( m_isNearMiss && other.gameObject.layer == Tags.cObstacleLayer && !m_jetski.IsBlinking() 
 			&& !m_jetski.IsPlayerDead())
 		{
 			ControlSystem.SharedInstance().OnNearMiss( other.gameObject);

@@ -73,7 +73,7 @@ public class CJS_SideWallSlider : MonoBehaviour
 
         RaycastHit hit;
         // Only layer 8 objects tagged Wall are handled.
-        if (Physics.Raycast(m_transform.position, sidewallDirection, out hit, m_sidewallDistance, 1 << 8))
+        if (Physics.Raycast(m_transform.position, sidewallDirection, out hit, m_sidewallDistance, 1 << Tags.cChunksLayer))
         {
             if (hit.collider.gameObject.tag == "Wall")
             {

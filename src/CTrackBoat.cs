@@ -271,7 +271,7 @@ public class CTrackBoat : CTrackElement
         float retVal = 1;
         Ray ray = new Ray(m_transform.position + Vector3.up * 10, Vector3.down);
         RaycastHit hit;
-        int layer = 1 << 8;
+        int layer = 1 << Tags.cChunksLayer;
         if (Physics.Raycast(ray, out hit, 100, layer))
         {
             retVal = hit.point.y + retVal;

@@ -28,7 +28,7 @@ public class DistanceBoat: MonoBehaviour
 		// Empty child tagged LowDamage; it is what OnCollision receives as the object hit.
 		m_colliderObj = new GameObject();
 		m_colliderObj.tag = "LowDamage";
-		m_colliderObj.layer = 9;
+		m_colliderObj.layer = Tags.cObstacleLayer;
 		m_colliderObj.transform.parent = this.transform;
 	}
 	
