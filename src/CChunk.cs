@@ -738,7 +738,7 @@ public class CChunk : MonoBehaviour
 			// progress along the segment regardless of sideways offset.
 			currDist = Mathf.Abs(Vector3.Dot(v3_prevToPos,dir.normalized));
 
-			finalDist =  tempDistTobeChunkStart +this.m_distanceTillThisChunk + currDist;
+			finalDist =  tempDistTobeChunkStart +m_distanceTillThisChunk + currDist;
 		}
 		return finalDist;
 	}
@@ -854,7 +854,7 @@ public class CChunk : MonoBehaviour
 		// plane the direction is zero.
 		Vector3 dir = GetDirectionAt(m_placementMarkers[(int)ePlacementMarkerType.ePlacementMarkerEnd].transform.position);
 		GameObject lenseFlare = LenseFlare.GetLenseFlare();
-		lenseFlare.transform.position = new Vector3( m_lenseFlareTrans.position.x,50.15f,m_lenseFlareTrans.transform.position.z);
+		lenseFlare.transform.position = new Vector3( m_lenseFlareTrans.position.x,50.15f,m_lenseFlareTrans.position.z);
 		lenseFlare.transform.forward = dir;
 	}
 }

@@ -71,7 +71,6 @@ public class CCrossingBoat : CTrackElement
 
 	public override void Reinit ()
 	{
-		Transform tf = transform;
 		m_transform.localPosition = m_initPosition;
 		m_transform.localRotation = m_initRotation;
 	}
@@ -105,7 +104,6 @@ public class CCrossingBoat : CTrackElement
 			GameObject go = hit.collider.gameObject;
 			if(go.tag == "Wall")
 			{
-				string nm = go.name.ToLower();
 				m_targetPoint = hit.point;
 				m_maxTravelDistance = Vector3.Distance(origin, hit.point) - 10;
 			}

@@ -200,7 +200,6 @@ public class CHeli : MonoBehaviour
         m_midWayPointIndex = m_currentChunk.GetMidWayPointLaneNumber();
         m_lanePoints = m_currentChunk.GetWayPoints(m_midWayPointIndex);
 
-        Transform t = m_lanePoints[m_currentLanePoint - 1];
         Vector3 a = m_lanePoints[m_currentLanePoint - 1].position;
         Vector3 b = m_lanePoints[m_currentLanePoint].position;
         Vector3 dir = b - a;
@@ -270,7 +269,6 @@ public class CHeli : MonoBehaviour
 
             Transform t2 = m_currentChunk.GetWayPoints(1)[m_currentLanePoint];
             Quaternion rot = Quaternion.LookRotation(t2.position - m_transform.position);
-            Vector3 dir2 = m_jetSki.Trans.position - m_transform.position;
             m_transform.rotation = Quaternion.Slerp(m_transform.rotation, rot, Time.deltaTime);
         }
         else if (m_state == CHeli.eHeliStates.HS_GO_UP)
@@ -322,12 +320,11 @@ public class CHeli : MonoBehaviour
         {
             Vector3 dest;
             bool calculated = true;
-            int rocketLane = m_rocketLane;
 
 
             // A distance of 0 is treated as a failed lookup. The target then continues along its
             // previous direction.
-            float dis = m_sensor.m_currentChunk.GetDistanceToPoint(m_jetSki.Trans.position, rocketLane);
+            float dis = m_sensor.m_currentChunk.GetDistanceToPoint(m_jetSki.Trans.position, m_rocketLane);
 
 
             if (dis != 0.0f)

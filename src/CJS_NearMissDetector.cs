@@ -10,7 +10,7 @@ public class CJS_NearMissDetector : MonoBehaviour {
 	void Start () {
 		Reset ();
 
-		m_jetski = base.transform.root.GetComponent<JetSki>();
+		m_jetski = transform.root.GetComponent<JetSki>();
 	}
 	
 	/// <summary>

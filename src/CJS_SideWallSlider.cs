@@ -109,8 +109,7 @@ public class CJS_SideWallSlider : MonoBehaviour
     private Vector3 GetChunkDirection()
     {
         CChunk thisChunk = m_chunkSensor.m_currentChunk;
-        Vector3 chunkDirection = thisChunk.GetDirectionAt(transform.position);
-        return chunkDirection;
+        return thisChunk.GetDirectionAt(transform.position);
     }
 
     //force stop of bike

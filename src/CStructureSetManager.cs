@@ -118,7 +118,7 @@ public class CStructureSetManager : MonoBehaviour
 		// Placement height is always forced to y = 1, whatever the marker height.
 		inPosition.y = 1;
 		
-		GameObject go = (GameObject)(ObjectPoolManager.CreatePooled((prefabDict[structName] as GameObject), inPosition, inRotation));
+		GameObject go = ObjectPoolManager.CreatePooled((prefabDict[structName] as GameObject), inPosition, inRotation);
 		
 		CStructure cStr = go.GetComponent<CStructure>();
 		if(cStr == null)
@@ -181,14 +181,9 @@ public class CStructureSetManager : MonoBehaviour
 	/// </summary>
 	string GetStructureName(CStructure.eStructureType inStructureType)
 	{
-		string structName = string.Empty;
-		
-
 		List<string> classNameListByType = m_buildTypeDict[(int)inStructureType];
 
 		int r = Random.Range(0,  classNameListByType.Count);
-		structName =  classNameListByType[r];
-
-		return structName;
+		return classNameListByType[r];
 	}
 }

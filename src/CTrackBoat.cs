@@ -315,8 +315,7 @@ public class CTrackBoat : CTrackElement
             elemTransform.rotation = Quaternion.Slerp(elemTransform.rotation, rot, 0);
         }
 
-        Vector3 vTemp = ePos - elemTransform.position;
-        float dist = vTemp.magnitude;
+        float dist = (ePos - elemTransform.position).magnitude;
         // Within 4 units of a waypoint the target moves on to the next one, crossing into the
         // neighbouring chunk at either end.
         if (dist < 4)

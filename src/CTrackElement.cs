@@ -100,7 +100,6 @@ public class CTrackElement : MonoBehaviour
 	/// </summary>
 	public virtual void Reinit ()
 	{
-		Transform tf = transform;
 		m_transform.localPosition = m_initPosition;
 		m_transform.localRotation = m_initRotation;
 		isCollected = false;

@@ -123,9 +123,7 @@ public class CTrackElementPoolManager : MonoBehaviour
 			return null;
 		}
 		
-		GameObject go = (GameObject)(ObjectPoolManager.CreatePooled((m_elementDict[inElementName] as GameObject), inPosition, inRotation));
-		
-		return go;
+		return ObjectPoolManager.CreatePooled((m_elementDict[inElementName] as GameObject), inPosition, inRotation);
 	}
 	
 	public void RemoveTrackElement(GameObject inElemObj)
@@ -136,7 +134,7 @@ public class CTrackElementPoolManager : MonoBehaviour
 	public GameObject GetBuoyencyPrefab(Vector3 inPosition, Quaternion inRotation)
 	{
 
-		return (GameObject)(ObjectPoolManager.CreatePooled(m_buoyencyPrefab, inPosition, inRotation));
+		return ObjectPoolManager.CreatePooled(m_buoyencyPrefab, inPosition, inRotation);
 	}
 	
 	public void RemoveBuoyency(GameObject inBuoyencyObj)

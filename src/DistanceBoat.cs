@@ -19,7 +19,7 @@ public class DistanceBoat: MonoBehaviour
 		m_trackElement = gameObject.GetComponent<CTrackElement>();
 		if( m_renderer == null)			
 		{
-			GameObject goExplosive = transform.transform.Find("Explosive").gameObject;
+			GameObject goExplosive = transform.Find("Explosive").gameObject;
 			m_renderer = goExplosive.renderer;
 			
 			m_collider = goExplosive.GetComponent<BoxCollider>();

@@ -39,8 +39,7 @@ public class JetSkiWaterSurfaceSplash : JetSkiWaterEffects
 			// straight to the jet ski's rotation.
 			thisTransform.rotation = Quaternion.Slerp(thisQuat, jetSkiQuat, m_rotationSmooth*Time.deltaTime);
 			
-			float temp = m_jetSki.position.y + m_offset.y;
-			Vector3 pos = new Vector3(m_jetSki.position.x, temp, m_jetSki.position.z);
+			Vector3 pos = new Vector3(m_jetSki.position.x, m_jetSki.position.y + m_offset.y, m_jetSki.position.z);
 			// Placed m_offset.z behind the jet ski along its facing; m_offset.x is never applied.
 			pos += -m_jetSki.forward * m_offset.z;
 			thisTransform.position = pos;

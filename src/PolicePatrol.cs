@@ -368,7 +368,7 @@ public class PolicePatrol : MonoBehaviour {
 	private void SetShakingPatrolVehicle(Transform patrolVehicle, bool isShaking){
 		PatrolVehicle comp = patrolVehicle.GetComponent<PatrolVehicle>();
 		// Writes only on a change. Children without PatrolVehicle are skipped.
-		if((bool) comp && isShaking != comp.m_isShaking){
+		if(comp && isShaking != comp.m_isShaking){
 			comp.m_isShaking = isShaking;
 		}
 	}

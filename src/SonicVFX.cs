@@ -21,8 +21,8 @@ public class SonicVFX : MonoBehaviour
 		{
 			// Each frame sets a random uniform scale between 1.95 and 2.05, which makes the effect
 			// flicker.
-			float s =  (Random.Range(0.95f, 1.05f)) + 1.0f;
-			m_transform.localScale = new Vector3(s, s, s);
+			float scale =  Random.Range(0.95f, 1.05f) + 1.0f;
+			m_transform.localScale = new Vector3(scale, scale, scale);
 		}
 	}
 }
