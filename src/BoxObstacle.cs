@@ -120,15 +120,15 @@ public class BoxObstacle : MonoBehaviour
 		m_back.gameObject.AddComponent(typeof(Rigidbody));
 	}
 	
-	private void MakeIsKinematic(bool isKnmtc)
+	private void MakeIsKinematic(bool isKinematic)
 	{
 		// Needs the face Rigidbodies to exist already.
-		m_left.gameObject.rigidbody.isKinematic=isKnmtc;
-		m_right.gameObject.rigidbody.isKinematic=isKnmtc;
-		m_top.gameObject.rigidbody.isKinematic=isKnmtc;
-		m_bottom.gameObject.rigidbody.isKinematic=isKnmtc;
-		m_front.gameObject.rigidbody.isKinematic=isKnmtc;
-		m_back.gameObject.rigidbody.isKinematic=isKnmtc;	
+		m_left.gameObject.rigidbody.isKinematic=isKinematic;
+		m_right.gameObject.rigidbody.isKinematic=isKinematic;
+		m_top.gameObject.rigidbody.isKinematic=isKinematic;
+		m_bottom.gameObject.rigidbody.isKinematic=isKinematic;
+		m_front.gameObject.rigidbody.isKinematic=isKinematic;
+		m_back.gameObject.rigidbody.isKinematic=isKinematic;	
 	}
 	
 	private void DisableRigidbodyOnBoxFaces()

@@ -469,11 +469,11 @@ public class CHeli : MonoBehaviour
         if (m_rocketTarget.activeSelf && m_rocketFired)
         {
             m_rocket.transform.localRotation = Quaternion.LookRotation(m_rocketTarget.transform.position - m_rocket.transform.position);
-            Vector3 targetMag = m_rocket.transform.localPosition;
-            targetMag.Normalize();
+            Vector3 offsetDir = m_rocket.transform.localPosition;
+            offsetDir.Normalize();
             // Closes in on the target at m_rocketSpeed units per second in the target's local
             // space.
-            m_rocket.transform.localPosition -= targetMag * (m_rocketSpeed * Time.deltaTime);
+            m_rocket.transform.localPosition -= offsetDir * (m_rocketSpeed * Time.deltaTime);
             // Explodes within 1 unit of the target. The activeSelf check makes the explosion
             // happen only once.
             if (m_rocket.transform.localPosition.magnitude < 1.0f && m_rocket.activeSelf)
@@ -571,8 +571,8 @@ public class CHeli : MonoBehaviour
         }
         // The integer part of Time.time × 4 changes every 0.25 seconds, so the glow blinks on and
         // off twice a second.
-        int m = ((int)(Time.time * 4));
-        if (m % 2 == 0)
+        int blinkStep = (int)(Time.time * 4);
+        if (blinkStep % 2 == 0)
         {
             m_rocketGlow.SetActive(true);
             m_bombGlow.SetActive(true);

@@ -31,17 +31,17 @@ public class CJS_CollisionHandler : MonoBehaviour {
 			BroadcastMessage("CancelNearMiss",null,SendMessageOptions.DontRequireReceiver);
 			// The obstacle collider must have a parent. Colliders under one parent count once, but
 			// only the latest parent is remembered, so A, B, A counts A twice. Reset clears it.
-			GameObject pred_imageCollisionParent = col.collider.transform.parent.gameObject;
-			if( pred_imageCollisionParent != m_lastGOCollided)
+			GameObject collidedParent = col.collider.transform.parent.gameObject;
+			if( collidedParent != m_lastGOCollided)
 			{
-				GameObject pred_imageCollision = col.gameObject;
-				m_controlSystem.OnCollision( pred_imageCollision,false);
+				GameObject collidedObject = col.gameObject;
+				m_controlSystem.OnCollision( collidedObject,false);
 				if(JetSki.OnCollisionWithObstacle!=null)
 				{
 						JetSki.OnCollisionWithObstacle();
 				}
 
-				m_lastGOCollided = pred_imageCollisionParent;
+				m_lastGOCollided = collidedParent;
 			}
 
 			// The patrol is told on every contact, with no de-duplication.
@@ -54,9 +54,9 @@ public class CJS_CollisionHandler : MonoBehaviour {
 		//check for bomb 
 		else if( col.gameObject.layer == Tags.cBombLayer ) {
 			// Layer 18 objects must carry a Bomb.
-			Bomb pred_bomb = col.gameObject.GetComponent<Bomb>();
-			pred_bomb.Explode();
-			pred_bomb.hasHitPlayer = true;
+			Bomb bomb = col.gameObject.GetComponent<Bomb>();
+			bomb.Explode();
+			bomb.hasHitPlayer = true;
 			// A bomb kills at once, whatever health is left.
 			m_jetski.Kill();
 		}

@@ -17,10 +17,10 @@ public class CJS_LifeSaver : MonoBehaviour {
 	void Start () {
 		m_jetski = GetComponent<JetSki>();
 
-		GameObject m_objCrash = GameObject.Find("JetSkiCrashHandler");
-		if( m_objCrash ) 
+		GameObject crashHandlerObj = GameObject.Find("JetSkiCrashHandler");
+		if( crashHandlerObj ) 
 		{
-			m_crashHandler = m_objCrash.GetComponent<CrashSceneController>();
+			m_crashHandler = crashHandlerObj.GetComponent<CrashSceneController>();
 		} 
 		Reset();
 

@@ -8,7 +8,7 @@ public class DistanceBoat: MonoBehaviour
 	public BoxCollider m_collider;
 	
 	private float m_distance;
-	private Vector3 Mytransform;
+	private Vector3 m_cachedPosition;
 	private GameObject m_holyExplosionBase;
 	private bool m_explode;
 	private CTrackElement m_trackElement;
@@ -36,7 +36,7 @@ public class DistanceBoat: MonoBehaviour
 	{
 		// Position is cached once per enable, so the distance check ignores any later movement of
 		// this object.
-		Mytransform = transform.position;
+		m_cachedPosition = transform.position;
 		m_explode = false;
 		m_renderer.enabled = true;
 		m_collider.enabled = true;
@@ -49,7 +49,7 @@ public class DistanceBoat: MonoBehaviour
 		// enabled again.
 		if(!m_explode && !JetSki.instance.IsApplyingNitroBoost())
 		{
-			m_distance = Vector3.Distance(JetSki.instance.Trans.position,Mytransform);
+			m_distance = Vector3.Distance(JetSki.instance.Trans.position,m_cachedPosition);
 			if(m_distance < 4.5f)
 			{
 				Explode();

@@ -61,7 +61,7 @@ public class HelicopterAttack : MonoBehaviour
                 m_helicopter.SetActive(true);
                 // The integer Range(0, 2) gives 0 or 1, which is bomb or rocket. AT_COUNT is never
                 // chosen.
-                m_heli.Init((CHeli.eAttackType)UnityEngine.Random.Range(0, 2), this);
+                m_heli.Init((CHeli.eAttackType)Random.Range(0, 2), this);
             }
             // The cooldown restarts even when the spawn was skipped inside an avoid space.
             m_triggerTime = m_spawnTimeDelaySinceLastSpawn;

@@ -238,17 +238,17 @@ public class PolicePatrol : MonoBehaviour {
 		if(m_randomPatrolAnims == null)
 			m_randomPatrolAnims = new List<PatrolVehicleAnimProperties>();
 		
-		float percentage = UnityEngine.Random.value;
+		float percentage = Random.value;
 		// Half the time one random vehicle lunges, otherwise all of them.
 		if(percentage <= 0.5f){
 			// single random patrol
-			int index = UnityEngine.Random.Range(0, m_patrolVehicles.Length);
+			int index = Random.Range(0, m_patrolVehicles.Length);
 			Transform patrolVehicle = m_patrolVehicles[index];
 			
-			float randomSpeed = UnityEngine.Random.Range(m_minRandomPatrolSpeed, m_maxRandomPatrolSpeed);
+			float randomSpeed = Random.Range(m_minRandomPatrolSpeed, m_maxRandomPatrolSpeed);
 			
-			float randomDistanceOffset = UnityEngine.Random.Range(m_minRandomPatrolOffsetBy, m_maxRandomPatrolOffsetBy);
-			float randomLocalHorizontalOffset = UnityEngine.Random.Range(-m_RandomPatrolHorizontalOffset,m_RandomPatrolHorizontalOffset);
+			float randomDistanceOffset = Random.Range(m_minRandomPatrolOffsetBy, m_maxRandomPatrolOffsetBy);
+			float randomLocalHorizontalOffset = Random.Range(-m_RandomPatrolHorizontalOffset,m_RandomPatrolHorizontalOffset);
 			
 			// The local position is captured at the start and later used as the vehicle's home.
 			PatrolVehicleAnimProperties patrolVehiclePorperty = new PatrolVehicleAnimProperties(patrolVehicle,
@@ -266,10 +266,10 @@ public class PolicePatrol : MonoBehaviour {
 			for(int i = 0;i <m_patrolVehicles.Length;i++){
 				Transform patrolVehicle = m_patrolVehicles[i];
 			
-				float randomSpeed = UnityEngine.Random.Range(m_minRandomPatrolSpeed, m_maxRandomPatrolSpeed);
+				float randomSpeed = Random.Range(m_minRandomPatrolSpeed, m_maxRandomPatrolSpeed);
 			
-				float randomDistanceOffset = UnityEngine.Random.Range(m_minRandomPatrolOffsetBy, m_maxRandomPatrolOffsetBy);
-				float randomLocalHorizontalOffset = UnityEngine.Random.Range(-m_RandomPatrolHorizontalOffset,m_RandomPatrolHorizontalOffset);
+				float randomDistanceOffset = Random.Range(m_minRandomPatrolOffsetBy, m_maxRandomPatrolOffsetBy);
+				float randomLocalHorizontalOffset = Random.Range(-m_RandomPatrolHorizontalOffset,m_RandomPatrolHorizontalOffset);
 				
 				PatrolVehicleAnimProperties patrolVehiclePorperty = new PatrolVehicleAnimProperties(patrolVehicle,
 					randomSpeed,
