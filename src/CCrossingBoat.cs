@@ -71,7 +71,6 @@ public class CCrossingBoat : CTrackElement
 
 	public override void Reinit ()
 	{
-		Transform tf = transform;
 		m_transform.localPosition = m_initPosition;
 		m_transform.localRotation = m_initRotation;
 	}
@@ -99,13 +98,12 @@ public class CCrossingBoat : CTrackElement
 		RaycastHit hit;
 		
 		
-		int layerMask = 1 << 8;
+		int layerMask = 1 << Tags.cChunksLayer;
 		if( Physics.Raycast(origin, dir, out hit, 100, layerMask) )
 		{
 			GameObject go = hit.collider.gameObject;
 			if(go.tag == "Wall")
 			{
-				string nm = go.name.ToLower();
 				m_targetPoint = hit.point;
 				m_maxTravelDistance = Vector3.Distance(origin, hit.point) - 10;
 			}
@@ -192,7 +190,7 @@ public class CCrossingBoat : CTrackElement
 		float retVal= 1;  
 		Ray ray = new Ray(m_transform.position + Vector3.up * 10, Vector3.down);
 		RaycastHit hit;
-		int layer = 1 << 8; 
+		int layer = 1 << Tags.cChunksLayer; 
 		if (Physics.Raycast (ray,out hit , 100 , layer))
 		{
 			retVal = hit.point.y + retVal;		

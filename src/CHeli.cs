@@ -200,7 +200,6 @@ public class CHeli : MonoBehaviour
         m_midWayPointIndex = m_currentChunk.GetMidWayPointLaneNumber();
         m_lanePoints = m_currentChunk.GetWayPoints(m_midWayPointIndex);
 
-        Transform t = m_lanePoints[m_currentLanePoint - 1];
         Vector3 a = m_lanePoints[m_currentLanePoint - 1].position;
         Vector3 b = m_lanePoints[m_currentLanePoint].position;
         Vector3 dir = b - a;
@@ -270,7 +269,6 @@ public class CHeli : MonoBehaviour
 
             Transform t2 = m_currentChunk.GetWayPoints(1)[m_currentLanePoint];
             Quaternion rot = Quaternion.LookRotation(t2.position - m_transform.position);
-            Vector3 dir2 = m_jetSki.Trans.position - m_transform.position;
             m_transform.rotation = Quaternion.Slerp(m_transform.rotation, rot, Time.deltaTime);
         }
         else if (m_state == CHeli.eHeliStates.HS_GO_UP)
@@ -322,12 +320,11 @@ public class CHeli : MonoBehaviour
         {
             Vector3 dest;
             bool calculated = true;
-            int rocketLane = m_rocketLane;
 
 
             // A distance of 0 is treated as a failed lookup. The target then continues along its
             // previous direction.
-            float dis = m_sensor.m_currentChunk.GetDistanceToPoint(m_jetSki.Trans.position, rocketLane);
+            float dis = m_sensor.m_currentChunk.GetDistanceToPoint(m_jetSki.Trans.position, m_rocketLane);
 
 
             if (dis != 0.0f)
@@ -472,11 +469,11 @@ public class CHeli : MonoBehaviour
         if (m_rocketTarget.activeSelf && m_rocketFired)
         {
             m_rocket.transform.localRotation = Quaternion.LookRotation(m_rocketTarget.transform.position - m_rocket.transform.position);
-            Vector3 targetMag = m_rocket.transform.localPosition;
-            targetMag.Normalize();
+            Vector3 offsetDir = m_rocket.transform.localPosition;
+            offsetDir.Normalize();
             // Closes in on the target at m_rocketSpeed units per second in the target's local
             // space.
-            m_rocket.transform.localPosition -= targetMag * (m_rocketSpeed * Time.deltaTime);
+            m_rocket.transform.localPosition -= offsetDir * (m_rocketSpeed * Time.deltaTime);
             // Explodes within 1 unit of the target. The activeSelf check makes the explosion
             // happen only once.
             if (m_rocket.transform.localPosition.magnitude < 1.0f && m_rocket.activeSelf)
@@ -574,8 +571,8 @@ public class CHeli : MonoBehaviour
         }
         // The integer part of Time.time × 4 changes every 0.25 seconds, so the glow blinks on and
         // off twice a second.
-        int m = ((int)(Time.time * 4));
-        if (m % 2 == 0)
+        int blinkStep = (int)(Time.time * 4);
+        if (blinkStep % 2 == 0)
         {
             m_rocketGlow.SetActive(true);
             m_bombGlow.SetActive(true);
@@ -613,7 +610,7 @@ public class CHeli : MonoBehaviour
         RaycastHit rayHit;
         // Casts 100 units down from 10 units above, against layer 8 only. The result is the hit
         // height plus 1, or 1 if nothing is hit.
-        if (Physics.Raycast(ray, out rayHit, 100.0f, 1 << 8))
+        if (Physics.Raycast(ray, out rayHit, 100.0f, 1 << Tags.cChunksLayer))
         {
             waterLevel = rayHit.point.y + waterLevel;
         }

@@ -271,7 +271,7 @@ public class CTrackBoat : CTrackElement
         float retVal = 1;
         Ray ray = new Ray(m_transform.position + Vector3.up * 10, Vector3.down);
         RaycastHit hit;
-        int layer = 1 << 8;
+        int layer = 1 << Tags.cChunksLayer;
         if (Physics.Raycast(ray, out hit, 100, layer))
         {
             retVal = hit.point.y + retVal;
@@ -315,8 +315,7 @@ public class CTrackBoat : CTrackElement
             elemTransform.rotation = Quaternion.Slerp(elemTransform.rotation, rot, 0);
         }
 
-        Vector3 vTemp = ePos - elemTransform.position;
-        float dist = vTemp.magnitude;
+        float dist = (ePos - elemTransform.position).magnitude;
         // Within 4 units of a waypoint the target moves on to the next one, crossing into the
         // neighbouring chunk at either end.
         if (dist < 4)

@@ -8,7 +8,7 @@ public class DistanceBoat: MonoBehaviour
 	public BoxCollider m_collider;
 	
 	private float m_distance;
-	private Vector3 Mytransform;
+	private Vector3 m_cachedPosition;
 	private GameObject m_holyExplosionBase;
 	private bool m_explode;
 	private CTrackElement m_trackElement;
@@ -19,7 +19,7 @@ public class DistanceBoat: MonoBehaviour
 		m_trackElement = gameObject.GetComponent<CTrackElement>();
 		if( m_renderer == null)			
 		{
-			GameObject goExplosive = transform.transform.Find("Explosive").gameObject;
+			GameObject goExplosive = transform.Find("Explosive").gameObject;
 			m_renderer = goExplosive.renderer;
 			
 			m_collider = goExplosive.GetComponent<BoxCollider>();
@@ -28,7 +28,7 @@ public class DistanceBoat: MonoBehaviour
 		// Empty child tagged LowDamage; it is what OnCollision receives as the object hit.
 		m_colliderObj = new GameObject();
 		m_colliderObj.tag = "LowDamage";
-		m_colliderObj.layer = 9;
+		m_colliderObj.layer = Tags.cObstacleLayer;
 		m_colliderObj.transform.parent = this.transform;
 	}
 	
@@ -36,7 +36,7 @@ public class DistanceBoat: MonoBehaviour
 	{
 		// Position is cached once per enable, so the distance check ignores any later movement of
 		// this object.
-		Mytransform = transform.position;
+		m_cachedPosition = transform.position;
 		m_explode = false;
 		m_renderer.enabled = true;
 		m_collider.enabled = true;
@@ -49,7 +49,7 @@ public class DistanceBoat: MonoBehaviour
 		// enabled again.
 		if(!m_explode && !JetSki.instance.IsApplyingNitroBoost())
 		{
-			m_distance = Vector3.Distance(JetSki.instance.Trans.position,Mytransform);
+			m_distance = Vector3.Distance(JetSki.instance.Trans.position,m_cachedPosition);
 			if(m_distance < 4.5f)
 			{
 				Explode();
