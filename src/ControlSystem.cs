@@ -82,7 +82,7 @@ public class ControlSystem : MonoBehaviour
 		{
 			m_steerSensitivity	= value;
 			// The stored value always stays between 1 and 2, e.g. 2.6 is saved as 2.0.
-			m_steerSensitivity	= Mathf.Clamp( m_steerSensitivity, 1.0f, 2.0f );
+			m_steerSensitivity	= Mathf.Clamp( m_steerSensitivity, m_minSteerSensitivity, m_maxSteerSensitivity );
 			PlayerPrefs.SetFloat( "SteerSensitivity", m_steerSensitivity );
 		}
 	}
@@ -126,8 +126,8 @@ public class ControlSystem : MonoBehaviour
 	{
 		if( null == m_globalRef )
 		{
-			GameObject	obj	= new GameObject( "ControlSystem" );
-			m_globalRef		= obj.AddComponent< ControlSystem >();
+			GameObject	holder	= new GameObject( "ControlSystem" );
+			m_globalRef		= holder.AddComponent< ControlSystem >();
 			m_globalRef.m_GGPSAuthenticate	= true;
 		}
 		return m_globalRef;
@@ -392,7 +392,7 @@ public class ControlSystem : MonoBehaviour
 
 	public	void	OnCollision( GameObject otherObject, bool isArmourOn = false )
 	{
-		if ( otherObject.layer == 9 )
+		if ( otherObject.layer == Tags.cObstacleLayer )
 		{
 			// With armour on there is no damage and the collision reset flag on the objectives is
 			// not set, though the prop collision is still passed on below.
@@ -411,7 +411,7 @@ public class ControlSystem : MonoBehaviour
 
 			m_addonHandler.OnCollidingWithProps();
 		}
-		else if ( otherObject.layer == 10 )
+		else if ( otherObject.layer == Tags.cAddonLayer )
 		{
 			// The tag is taken as the addon name, so the object's tag must match an addon name.
 			UseAddon( otherObject.tag );
@@ -425,7 +425,7 @@ public class ControlSystem : MonoBehaviour
 
 			CheckObjectiveWithIntTarget( ActionType.kActionTypeCollide, otherObject.tag, 1, -1 );
 		}
-		else if ( otherObject.layer == 12 )
+		else if ( otherObject.layer == Tags.cCollectableLayer )
 		{
 			if ( "Coin" == otherObject.tag || "ChildCoin" == otherObject.tag )
 			{
@@ -880,7 +880,7 @@ public class ControlSystem : MonoBehaviour
 		// The result is passed on as it is; this method applies no lower bound of its own.
 		int currentGems			= GetTotalGemsInLifetime();		
 		int finalGems			= currentGems - gems;
-		this.SetTotalGems( finalGems );;
+		this.SetTotalGems( finalGems );
 	}
 
 	public	void	UpdateSessionCoins( int coins )
