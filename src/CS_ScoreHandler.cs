@@ -102,12 +102,12 @@ public class CS_ScoreHandler : CS_ComponentBaseClass
 	/// </summary>
 	public override void Serialize()
 	{
-		// The casts make sure each value is stored with the type it is read back as.
-		m_scoreHistory ["TotalDistance"] = (float)this.CumulativeScore.TotalDistanceCovered;
-		m_scoreHistory ["TotalCoins"] = (int) this.CumulativeScore.TotalCoinsCollected;
-		m_scoreHistory ["TotalGems"] = (int) this.CumulativeScore.TotalGemsCollected;
-		m_scoreHistory ["SessionCount"] = (int) this.CumulativeScore.SessionCount;
-		m_scoreHistory ["MaxDistanceInSingleRun"] = (float) this.CumulativeScore.MaxDistanceCoveredInSingleRun;
+		// Each value is stored with the type it is read back as.
+		m_scoreHistory ["TotalDistance"] = this.CumulativeScore.TotalDistanceCovered;
+		m_scoreHistory ["TotalCoins"] = this.CumulativeScore.TotalCoinsCollected;
+		m_scoreHistory ["TotalGems"] = this.CumulativeScore.TotalGemsCollected;
+		m_scoreHistory ["SessionCount"] = this.CumulativeScore.SessionCount;
+		m_scoreHistory ["MaxDistanceInSingleRun"] = this.CumulativeScore.MaxDistanceCoveredInSingleRun;
 		m_scoreHistory ["MaxCoinsInSingleRun"] = this.CumulativeScore.MaxCoinsInSingleRun;
 		m_scoreHistory ["MaxGemsInSingleRun"] = this.CumulativeScore.MaxGemsInSingleRun;
 		m_scoreHistory ["MaxScoreInSingleRun"] = this.CumulativeScore.MaxScoreInSingleRun;
@@ -227,11 +227,11 @@ public class CS_ScoreHandler : CS_ComponentBaseClass
 		data.Add ("SessionScore", CurrentSessionScore.Score);
 		// The LastFrame entries are the gains since the previous Scheduler call, and they rely on
 		// the snapshots updated below.
-		data.Add ("SessionScoreLastFrame", (float)(CurrentSessionScore.Score - m_currentSessionLastRecodedScoreValue));
+		data.Add ("SessionScoreLastFrame", CurrentSessionScore.Score - m_currentSessionLastRecodedScoreValue);
 		data.Add ("SessionCoins", CurrentSessionScore.CoinsCollected);
-		data.Add ("SessionCoinsLastFrame", (int)(CurrentSessionScore.CoinsCollected - m_currentSessionLastRecodedCoinsValue));
+		data.Add ("SessionCoinsLastFrame", CurrentSessionScore.CoinsCollected - m_currentSessionLastRecodedCoinsValue);
 		data.Add ("SessionDistance", CurrentSessionScore.DistanceCovered);
-		data.Add ("SessionDistanceLastFrame", (float)(CurrentSessionScore.DistanceCovered - m_currentSessionLastRecodedDistanceValue));
+		data.Add ("SessionDistanceLastFrame", CurrentSessionScore.DistanceCovered - m_currentSessionLastRecodedDistanceValue);
 
 		NotifyScoreUpdate (ScoreUpdateType.kScoreUpdateTypeNormal, data);
 		// These snapshots must be taken after CalculateScore and after the notification. Otherwise
@@ -270,9 +270,9 @@ public class CS_ScoreHandler : CS_ComponentBaseClass
 		totalObjectives = objList.Count;
 		for(int index = 0 ; index < objList.Count ;index++)
 		{
-			Dictionary<string, object> obj = (Dictionary<string, object>)objList [index];	
+			Dictionary<string, object> objective = (Dictionary<string, object>)objList [index];	
 			// curState must be a boxed int, because an unboxing cast from any other type throws.
-			ObjectiveState crtState = (ObjectiveState)(int)obj ["curState"];
+			ObjectiveState crtState = (ObjectiveState)(int)objective ["curState"];
 			
 			
 			if (crtState == ObjectiveState.kObjectiveStateFinished)
@@ -375,9 +375,7 @@ public class CS_ScoreHandler : CS_ComponentBaseClass
 	/// <param name="paramName">Parameter name.</param>
 	private int GetScoreSystemParameterValueAsInt(string paramName)
 	{
-		int val;
-		val = (int)Convert.ToDecimal (m_scoreHistory [paramName]);
-		return val;
+		return (int)Convert.ToDecimal (m_scoreHistory [paramName]);
 	}
 
 	/// <summary>
@@ -387,9 +385,7 @@ public class CS_ScoreHandler : CS_ComponentBaseClass
 	/// <param name="paramName">Parameter name.</param>
 	private float GetScoreSystemParameterValueAsFloat(string paramName)
 	{
-		float val;
-		val = (float)Convert.ToDecimal (m_scoreHistory [paramName]);
-		return val;
+		return (float)Convert.ToDecimal (m_scoreHistory [paramName]);
 	}
 	#endregion
 	
