@@ -157,8 +157,7 @@ public class CS_PowerupHandler : CS_ComponentBaseClass
 	/// <returns>The nitro level.</returns>
 	public int GetNitroLevel()
 	{
-		float level =  GetPowerupParameterValue ("CurrentLevel",-1);
-		return Mathf.RoundToInt (level);
+		return Mathf.RoundToInt (GetPowerupParameterValue ("CurrentLevel",-1));
 	}
 
 	/// <summary>
@@ -166,12 +165,7 @@ public class CS_PowerupHandler : CS_ComponentBaseClass
 	/// <returns>The nitro boost factor.</returns>
 	public float GetNitroBoostFactor()
 	{
-		float val;
-
-		val = GetPowerupParameterValue ("BoostFactor", -1);
-
-		return val;
-
+		return GetPowerupParameterValue ("BoostFactor", -1);
 	}
 
 
@@ -195,9 +189,7 @@ public class CS_PowerupHandler : CS_ComponentBaseClass
 
 		Dictionary<string,object> nextLevelInfo = levelList [crtLevel] as Dictionary<string , object>;
 
-		int cost = (int)Convert.ToDecimal (nextLevelInfo ["Cost"]);
-
-		return cost;
+		return (int)Convert.ToDecimal (nextLevelInfo ["Cost"]);
 	}
 
 	public int GetNextLevelNitroBoostInPercent(int jetskiIndex)
@@ -225,43 +217,36 @@ public class CS_PowerupHandler : CS_ComponentBaseClass
 
 	public float GetNitroFullStrength()
 	{
-		float val = GetPowerupParameterValue ("Duration", -1);
-		return val;
+		return GetPowerupParameterValue ("Duration", -1);
 	}
 
 	public float GetNitroMinDuration()
 	{
-		float val = GetPowerupParameterValue ("MinDuration",-1);
-		return val;
+		return GetPowerupParameterValue ("MinDuration",-1);
 	}
 	public float GetNitroMaxDuration()
 	{
-		float val = GetPowerupParameterValue ("MaxDuration",-1);
-		return val;
+		return GetPowerupParameterValue ("MaxDuration",-1);
 	}
 
 	public float GetNitroMinDurationForJetSkiAtIndex(int index)
 	{
-		float val = GetPowerupParameterValue ("MinDuration",index);
-		return val;
+		return GetPowerupParameterValue ("MinDuration",index);
 	}
 
 	public float GetNitroMaxDurationForJetSkiAtIndex(int index)
 	{
-		float val = GetPowerupParameterValue ("MaxDuration",index);
-		return val;
+		return GetPowerupParameterValue ("MaxDuration",index);
 	}
 
 	public float GetNitroLevelForJetSkiAtIndex(int index)
 	{
-		float val = GetPowerupParameterValue ("CurrentLevel",index);
-		return val;
+		return GetPowerupParameterValue ("CurrentLevel",index);
 	}
 	
 	public float GetNitroFullStrengthForJetSkiAtIndex(int index)
 	{
-		float val = GetPowerupParameterValue ("Duration", index);
-		return val;
+		return GetPowerupParameterValue ("Duration", index);
 	}
 
 
@@ -290,7 +275,6 @@ public class CS_PowerupHandler : CS_ComponentBaseClass
 	private float GetPowerupParameterValue(string paramName , int jetskiIndex = -1)
 	{
 
-		float val;
 		Dictionary<string , object> powerUpInfo;
 
 		// -1 means the jet ski currently selected in ControlSystem. Other values index
@@ -301,9 +285,7 @@ public class CS_PowerupHandler : CS_ComponentBaseClass
 
 		powerUpInfo = m_powerupList[jetskiIndex] as Dictionary<string,object>;
 		// Values go through decimal, so any numeric type read from the file is accepted.
-		val = (float)Convert.ToDecimal (powerUpInfo [paramName]);
-		
-		return val;
+		return (float)Convert.ToDecimal (powerUpInfo [paramName]);
 	}
 
 	/// <summary>
@@ -314,16 +296,13 @@ public class CS_PowerupHandler : CS_ComponentBaseClass
 	/// <param name="jetskiIndex">Jetski index.</param>
 	private object GetPowerupParameterValueAsObject(string paramName , int jetskiIndex = -1)
 	{
-		object val;
 		Dictionary<string , object> powerUpInfo;
 		
 		if(jetskiIndex == -1)
 			jetskiIndex = ControlSystem.SharedInstance().JetskiIndex;
 	
 		powerUpInfo = m_powerupList[jetskiIndex] as Dictionary<string,object>;
-		val =  powerUpInfo [paramName];
-
-		return val;
+		return powerUpInfo [paramName];
 		
 	}
 
