@@ -16,24 +16,24 @@ public class CS_UpgradeHandler : CS_ComponentBaseClass
 	public void Init(string rootPath)
 	{
 		// Load fills this through ref; the spec must have a top-level JetSkiSpecifications list.
-		Dictionary<string, object> temp = null;
+		Dictionary<string, object> scheme = null;
 
 		// Initialize the path of document.
 		FilePath = rootPath+"JetSkiSpecifications.txt";
 
 		// Load the jetski data from document.
-		Load(FilePath, ref temp, false);
+		Load(FilePath, ref scheme, false);
 
 		// Save it into local member.
-		m_jetskiList = temp["JetSkiSpecifications"] as List<object>;
+		m_jetskiList = scheme["JetSkiSpecifications"] as List<object>;
 	}
 
 	public override void Serialize()
 	{
 		// Writes the list back under the same key Init reads, keeping the file loadable.
-		Dictionary<string, object> temp = new Dictionary<string, object>();
-		temp["JetSkiSpecifications"] = m_jetskiList;
-		Store(FilePath, temp, false);
+		Dictionary<string, object> scheme = new Dictionary<string, object>();
+		scheme["JetSkiSpecifications"] = m_jetskiList;
+		Store(FilePath, scheme, false);
 	}
 
 	public delegate void UpgradeNotification(UpgradeType type, Dictionary<string, object> data);
@@ -180,8 +180,7 @@ public class CS_UpgradeHandler : CS_ComponentBaseClass
 		// Fetch the price and boost details from jetski specification file.
 		Dictionary<string, object> paramList = levelLists[currentLevel] as Dictionary<string, object>;
 
-		int cost = (int)Convert.ToDecimal(paramList["Cost"]);
-		return cost;
+		return (int)Convert.ToDecimal(paramList["Cost"]);
 	}
 
 	public int GetNextLevelBoostInPercentForJetSkiAtIndex(int jetskiIndex, UpgradeType type)
@@ -243,9 +242,7 @@ public class CS_UpgradeHandler : CS_ComponentBaseClass
 		Dictionary<string, object> paramDictionary = jetskiDetail[upgradeType] as Dictionary<string, object>;
 
 		// Extract the param value from the parameter dictionary.
-		float value = (float)Convert.ToDecimal(paramDictionary[paramName]);
-
-		return value;
+		return (float)Convert.ToDecimal(paramDictionary[paramName]);
 	}
 
 	private object GetJetSkiParameter(string upgradeType, string paramName, int jetskiIndex = -1)
