@@ -45,15 +45,13 @@ public class CS_BuyCoinsHandler : CS_ComponentBaseClass
         Dictionary<string,object> packWithIdHash = GetPackWithId(productId);
         // Unboxing requires the stored value to be an int exactly; a long or double from the
         // parser throws an InvalidCastException.
-        int coinsWorth = (int)packWithIdHash["coins"];
-        return coinsWorth;
+        return (int)packWithIdHash["coins"];
     }
     
     public string GetCostOfPack(string productId)
     {
         Dictionary<string,object> packWithIdHash = GetPackWithId(productId);
-        string cost = packWithIdHash["cost"].ToString();
-        return cost;
+        return packWithIdHash["cost"].ToString();
     }
     
     private Dictionary<string,object> GetPackWithId(string productId)

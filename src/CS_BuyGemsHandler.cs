@@ -42,15 +42,13 @@ public class CS_BuyGemsHandler : CS_ComponentBaseClass
     {
         Dictionary<string,object> packWithIdHash = GetPackWithId(productId);
         // Unboxing requires an int exactly; other numeric types throw.
-        int gemsWorth = (int)packWithIdHash["gems"];
-        return gemsWorth;
+        return (int)packWithIdHash["gems"];
     }
     
     public string GetCostOfPack(string productId)
     {
         Dictionary<string,object> packWithIdHash = GetPackWithId(productId);
-        string cost = packWithIdHash["cost"].ToString();
-        return cost;
+        return packWithIdHash["cost"].ToString();
     }
     
     private Dictionary<string,object> GetPackWithId(string productId)

@@ -54,8 +54,7 @@ public class CS_StoreHandler : CS_ComponentBaseClass {
 
 		Dictionary<string, object> item = itemList[id] as Dictionary<string , object>;
 		// A direct cast, so "cost" must be stored as a boxed int. Other numeric types throw.
-		int cost = (int) item ["cost"];
-		return cost;
+		return (int) item ["cost"];
 		
 	}
 
@@ -65,8 +64,7 @@ public class CS_StoreHandler : CS_ComponentBaseClass {
 		List<object> itemList = GetStoreItemList (type);
 		
 		Dictionary<string, object> item = itemList[id] as Dictionary<string , object>;
-		int lvl = (int)item ["unlockLevel"];
-		return lvl;
+		return (int)item ["unlockLevel"];
 	}
 	
 	public bool GetItemIsPurchased(eStoreItemType type , int id)
@@ -76,8 +74,7 @@ public class CS_StoreHandler : CS_ComponentBaseClass {
 		
 		Dictionary<string, object> item = itemList[id] as Dictionary<string , object>;
 		// Throws if "isItemBought" is missing or not a bool.
-		bool isBought = (bool)item ["isItemBought"];
-		return isBought;
+		return (bool)item ["isItemBought"];
 	}
 	
 	public void SetItemIsPurchased(eStoreItemType type , int id)
@@ -96,8 +93,7 @@ public class CS_StoreHandler : CS_ComponentBaseClass {
 	{
 		List<object> itemList = GetStoreItemList (type);
 		
-		Dictionary<string, object> item = itemList[id] as Dictionary<string , object>;
-		return item;
+		return itemList[id] as Dictionary<string , object>;
 	}
 	#endregion
 
