@@ -12,7 +12,7 @@ namespace UIConstants
 
         private float m_initialposY;
         public GameObject m_panel;
-        private bool flag;
+        private bool m_isScrolling;
 
         private float SpringPanely =  163;
         /// <summary>
@@ -30,8 +30,8 @@ namespace UIConstants
         protected override void RegisterButtons()
         {
 
-            UIEventListener.Get(m_buttonUp).onClick += this.OnClickButtonUp;
-            UIEventListener.Get(m_buttonDown).onClick += this.OnClickButtonDown;
+            UIEventListener.Get(m_buttonUp).onClick += OnClickButtonUp;
+            UIEventListener.Get(m_buttonDown).onClick += OnClickButtonDown;
 
         }
         public override void OnEnter()
@@ -57,12 +57,12 @@ namespace UIConstants
             // Each tap springs the panel one cell (160 units). The upper limit is baseline + 17 ×
             // 160 + 10 = baseline + 2730. The flag blocks further taps until the spring's
             // onFinished clears it.
-            if (m_panel.transform.localPosition.y < m_initialposY + (m_totalelement * 160) +10 && !flag)
+            if (m_panel.transform.localPosition.y < m_initialposY + (m_totalelement * 160) +10 && !m_isScrolling)
             {
                 SpringPanely = m_panel.transform.localPosition.y;
                 SpringPanely += 160;
                 SpringPanel.Begin(m_panel,  new Vector3(10,SpringPanely, 0), 10).onFinished = EnableClickButton;
-                flag = true;
+                m_isScrolling = true;
                
             }
         }
@@ -70,18 +70,18 @@ namespace UIConstants
         {
             // Down is allowed while the panel is above baseline − 10. This stops the panel going
             // below the first cell.
-            if (m_panel.transform.localPosition.y > m_initialposY - 10 && !flag)
+            if (m_panel.transform.localPosition.y > m_initialposY - 10 && !m_isScrolling)
             {
                 SpringPanely = m_panel.transform.localPosition.y;
                 SpringPanely -= 160;
                 SpringPanel.Begin(m_panel, new Vector3(10, SpringPanely, 0), 10).onFinished = EnableClickButton;
-                flag = true;
+                m_isScrolling = true;
             }
         }
 
         private void EnableClickButton()
         {
-            flag = false;
+            m_isScrolling = false;
         }
 
         public override void Update()
