@@ -24,7 +24,7 @@ namespace UIConstants
 
         protected override void RegisterButtons()
         {
-            UIEventListener.Get(this.m_buttonYes).onClick += new UIEventListener.VoidDelegate(this.OnClickButtonYes);
+            UIEventListener.Get(m_buttonYes).onClick += OnClickButtonYes;
         }
 
         public override void OnEnter()

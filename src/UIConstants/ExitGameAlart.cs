@@ -19,8 +19,8 @@ namespace UIConstants
 
         protected override void RegisterButtons()
         {
-            UIEventListener.Get(this.m_buttonYes).onClick += new UIEventListener.VoidDelegate(this.OnClickButtonYes);
-            UIEventListener.Get(this.m_buttonNo).onClick += new UIEventListener.VoidDelegate(this.OnClickButtonNo);
+            UIEventListener.Get(m_buttonYes).onClick += OnClickButtonYes;
+            UIEventListener.Get(m_buttonNo).onClick += OnClickButtonNo;
         }
 
         public override void OnEnter()

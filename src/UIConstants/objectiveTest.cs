@@ -41,9 +41,9 @@ namespace UIConstants
 		
 		protected  override void RegisterButtons()
 		{
-			UIEventListener.Get(m_objective1Button).onClick += new UIEventListener.VoidDelegate(this.OnClickObjective1);
-			UIEventListener.Get(m_objective2Button).onClick += new UIEventListener.VoidDelegate(this.OnClickObjective2);
-			UIEventListener.Get(m_objective3Button).onClick += new UIEventListener.VoidDelegate(this.OnClickObjective3);
+			UIEventListener.Get(m_objective1Button).onClick += OnClickObjective1;
+			UIEventListener.Get(m_objective2Button).onClick += OnClickObjective2;
+			UIEventListener.Get(m_objective3Button).onClick += OnClickObjective3;
 			
 			
 		}
@@ -100,7 +100,7 @@ namespace UIConstants
 			AssignObjectiveText();
 				
 			m_objectiveLable[0].text = m_objective1contents[0];
-			m_objectiveLable[1].text =  m_objective1contents[1];;
+			m_objectiveLable[1].text =  m_objective1contents[1];
 			m_objectiveLable[2].text =  m_objective1contents[2];	
 			// At level 3 the third slot starts on the first medium objective instead.
 			if(m_level==3)	
