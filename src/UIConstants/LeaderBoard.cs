@@ -32,38 +32,38 @@ namespace UIConstants{
 		    m_gridElementList = new List<GameObject>(new GameObject[50]);
 	    }
 	
-	    public void DisplayLeaderBoard(List<object> m_LeaderBoardEntryList)
+	    public void DisplayLeaderBoard(List<object> entryList)
 	    {
-		    if(m_LeaderBoardEntryList == null)
+		    if(entryList == null)
 		    {
 			    return;
 		    }
 		
-		    for(int i = 0; i< m_LeaderBoardEntryList.Count; i++)
+		    for(int i = 0; i< entryList.Count; i++)
 		    {
-			    GameObject obj = null;
+			    GameObject row = null;
 			
 			    if(m_gridElementList[i] == null)
 			    {
-				    obj = Instantiate(m_userRankViewGO,Vector3.zero,Quaternion.identity) as GameObject;
-				    obj.name = "m_userRankView" + i;
-				    obj.transform.parent = m_gridGO.transform;
-				    obj.transform.localPosition = Vector3.zero;
-				    obj.transform.localScale = Vector3.one;
-				    m_gridElementList[i] = obj;
+				    row = Instantiate(m_userRankViewGO,Vector3.zero,Quaternion.identity) as GameObject;
+				    row.name = "m_userRankView" + i;
+				    row.transform.parent = m_gridGO.transform;
+				    row.transform.localPosition = Vector3.zero;
+				    row.transform.localScale = Vector3.one;
+				    m_gridElementList[i] = row;
 			    }
 			    else
 			    {
-				    obj = m_gridElementList[i];
+				    row = m_gridElementList[i];
 			    }
 			
-			    m_userRankView = obj.GetComponent<LeaderBoardUserRankView>();
-                m_userRankView.userRankDataDict = m_LeaderBoardEntryList[i] as Dictionary<string,object>;
+			    m_userRankView = row.GetComponent<LeaderBoardUserRankView>();
+                m_userRankView.userRankDataDict = entryList[i] as Dictionary<string,object>;
 			    m_userRankView.DisplayThisUserRankData();
 		    }
 		
 		    // Rows left from a longer earlier list are hidden.
-		    for(int i = m_LeaderBoardEntryList.Count; i < m_gridElementList.Count; i++)
+		    for(int i = entryList.Count; i < m_gridElementList.Count; i++)
 		    {
 			    if(m_gridElementList[i] != null)
 			    {

@@ -44,8 +44,8 @@ namespace UIConstants{
 			// height, e.g. 10 entries give 540.
 			if (!b_leaderboardlist && LeaderBoardInterface.SharedInstance().GetDailyLeaderBoardList()!=null) 
 			{
-				int rank = LeaderBoardInterface.SharedInstance().GetDailyLeaderBoardList().Count;
-				m_colliderbg.GetComponent<UIWidget>().height = (int)(54*rank);
+				int rowCount = LeaderBoardInterface.SharedInstance().GetDailyLeaderBoardList().Count;
+				m_colliderbg.GetComponent<UIWidget>().height = 54*rowCount;
 				b_leaderboardlist =true;	
 			}
 			// Escape is the Android back key here and returns to the main menu.

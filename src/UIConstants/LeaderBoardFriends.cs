@@ -51,8 +51,8 @@ namespace UIConstants{
 			// Resized once per OnEnter, 54 per row.
 			if (!b_leaderboardFriendlist && LeaderBoardInterface.SharedInstance().GetFrendsLeaderBoardList()!=null) 
 			{
-				int rank = LeaderBoardInterface.SharedInstance().GetFrendsLeaderBoardList().Count;
-				m_colliderbg.GetComponent<UIWidget>().height = (int)(54*rank);
+				int rowCount = LeaderBoardInterface.SharedInstance().GetFrendsLeaderBoardList().Count;
+				m_colliderbg.GetComponent<UIWidget>().height = 54*rowCount;
 				b_leaderboardFriendlist =true;	
 			}
 		   
@@ -80,8 +80,8 @@ namespace UIConstants{
         {
 			// The result is cast to bool, so it must be a boxed bool. Only a true result updates
 			// the helper and requests the leaderboard again.
-			FacebookInterface.SharedInstance().login((obj) => {
-				if((bool)obj )
+			FacebookInterface.SharedInstance().login((loggedIn) => {
+				if((bool)loggedIn )
 				{
 					if(FacebookInterface.SharedInstance().isSessionValid())
 					{
@@ -161,11 +161,11 @@ namespace UIConstants{
 		/// </summary>
 		IEnumerator IsNetworkReachable(Action<bool> completionHandler)
 		{
-			var reference = ServerInterface.SharedInstance();
+			var server = ServerInterface.SharedInstance();
 		
-			yield return reference.StartCoroutine(reference.checkIfNetworkIsAvailable());
+			yield return server.StartCoroutine(server.checkIfNetworkIsAvailable());
 			
-			if(!reference.m_IsNetworkAvailable)
+			if(!server.m_IsNetworkAvailable)
 			{
 				completionHandler((false));
 		   		yield break;

@@ -64,8 +64,8 @@ namespace UIConstants{
 			// Resized once per OnEnter; each row adds 54, so 20 entries give 1080.
 			if (!b_leaderboardGloballist && LeaderBoardInterface.SharedInstance().GetGlobalLeaderBoardList()!=null) 
 			{
-				int rank = LeaderBoardInterface.SharedInstance().GetGlobalLeaderBoardList().Count;
-				m_colliderbg.GetComponent<UIWidget>().height = (int)(54*rank);
+				int rowCount = LeaderBoardInterface.SharedInstance().GetGlobalLeaderBoardList().Count;
+				m_colliderbg.GetComponent<UIWidget>().height = 54*rowCount;
 				b_leaderboardGloballist =true;	
 			}
 			if(Input.GetKeyDown(KeyCode.Escape))
