@@ -111,8 +111,7 @@ namespace UIConstants
             }
             // Only the y component of the size difference is used; width is set once in SetTo from
             // the screen anchors.
-            Vector3 localPos = m_targetPos - m_bg.transform.localPosition;
-            Vector3 scale = m_targetDimension - new Vector3(m_bg.width, m_bg.height, 0);
+            Vector3 sizeGap = m_targetDimension - new Vector3(m_bg.width, m_bg.height, 0);
 
             bool complete = true;
             float delta = Time.deltaTime * m_moveSpeed * 2;
@@ -134,10 +133,10 @@ namespace UIConstants
             // Height stops once the gap is no larger than one frame's step, and the snap below
             // closes the remainder. A step under one pixel (m_scaleSpeed at 1 and 60 fps) moves one
             // pixel, so the height still reaches its target.
-            if (Mathf.Abs(scale.y) > delta)
+            if (Mathf.Abs(sizeGap.y) > delta)
             {
                 complete = false;
-                if (scale.y < 0.001f)
+                if (sizeGap.y < 0.001f)
                 {
                     m_bg.height -= Mathf.Max(1, (int)delta);
                 }
