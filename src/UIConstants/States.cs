@@ -53,21 +53,21 @@ public class States : UIPageBase {
 		m_totalGamesLabel.text = strTotalGamesPlayed;
 		
 		// The same lifetime coin total feeds both the stats label and the top-right label.
-		string strAttempts = controlSys.GetTotalCoinsInLifetime().ToString();
-		string strTotalCoinsInLifetime = string.Format("Total coins:     {0}",strAttempts);
+		string strTotalCoins = controlSys.GetTotalCoinsInLifetime().ToString();
+		string strTotalCoinsInLifetime = string.Format("Total coins:     {0}",strTotalCoins);
 		m_totalCoinsLabel.text = strTotalCoinsInLifetime;
-		m_totalCoinsTopRightLabel.text = strAttempts;
+		m_totalCoinsTopRightLabel.text = strTotalCoins;
 		
 		string strTotalDistanceCoveredInLifetime = string.Format("total distance:  {0}",controlSys.GetTotalDistanceCoveredInLifetime().ToString());
 		m_totalDistanceLabel.text = strTotalDistanceCoveredInLifetime;
 		
-		string strTitleText = string.Format("Level {0}",controlSys.GetCurrentLevel().ToString());
-		m_levelLabel.text = strTitleText;
+		string strLevel = string.Format("Level {0}",controlSys.GetCurrentLevel().ToString());
+		m_levelLabel.text = strLevel;
 		
 		// Only the stars within the current group of five are lit. For example, 12 total stars
 		// light 2, and a multiple of five lights none.
-		int totalStars = controlSys.GetTotalStars() % 5;
-		SetStars(totalStars);
+		int starsInGroup = controlSys.GetTotalStars() % 5;
+		SetStars(starsInGroup);
 	}
 
 	/// <summary>
