@@ -428,22 +428,22 @@ public class InGameUIController : MonoBehaviour
 		case GameMode.kGameModeEndless:
 
 			// GetInt returns 0 for a missing key, so the first play stores 1.
-			int gQuickRecord1 = PlayerPrefs.GetInt("TotalEndlessCurrentLevel");
-			gQuickRecord1++;
-			PlayerPrefs.SetInt("TotalEndlessCurrentLevel",gQuickRecord1);
+			int endlessPlays = PlayerPrefs.GetInt("TotalEndlessCurrentLevel");
+			endlessPlays++;
+			PlayerPrefs.SetInt("TotalEndlessCurrentLevel",endlessPlays);
 		break;
 		case GameMode.kGameModeCheckPoint:
 
-			int gQuickRecord2 = PlayerPrefs.GetInt("TotalCheckPointsCurrentLevel");
-			gQuickRecord2++;
-			PlayerPrefs.SetInt("TotalCheckPointsCurrentLevel",gQuickRecord2);
+			int checkPointPlays = PlayerPrefs.GetInt("TotalCheckPointsCurrentLevel");
+			checkPointPlays++;
+			PlayerPrefs.SetInt("TotalCheckPointsCurrentLevel",checkPointPlays);
 			
 		break;
 		case GameMode.kGameModeChallenge:
 
-			int gQuickRecord3 = PlayerPrefs.GetInt("TotalChallengesCurrentLevel");
-			gQuickRecord3++;
-			PlayerPrefs.SetInt("TotalChallengesCurrentLevel",gQuickRecord3);
+			int challengePlays = PlayerPrefs.GetInt("TotalChallengesCurrentLevel");
+			challengePlays++;
+			PlayerPrefs.SetInt("TotalChallengesCurrentLevel",challengePlays);
 			
 	
 		break;
