@@ -136,7 +136,7 @@ public class InGameUIController : MonoBehaviour
 		CurrentScore = ControlSystem.SharedInstance().GetSessionScore();
 		CurrentCoin = ControlSystem.SharedInstance().GetSessionCoins();
 		// The cast truncates toward zero, e.g. a max time of 59.9 shows 59.
-		RemainingTime = (int)System.Convert.ToDecimal(ControlSystem.SharedInstance().GetCurrentCheckPointMaxTime());
+		RemainingTime = (int)Convert.ToDecimal(ControlSystem.SharedInstance().GetCurrentCheckPointMaxTime());
 		StarsEarned = 0;
 	}
 	
@@ -178,10 +178,10 @@ public class InGameUIController : MonoBehaviour
 		{
 			// The score is rounded to the nearest integer, e.g. 1234.6 becomes 1235. SessionCoins
 			// is unboxed directly and must be a boxed int, or an InvalidCastException is thrown.
-			CurrentScore = Mathf.RoundToInt((float)System.Convert.ToDecimal(userInfo["SessionScore"]));
+			CurrentScore = Mathf.RoundToInt((float)Convert.ToDecimal(userInfo["SessionScore"]));
 			CurrentCoin = (int)userInfo["SessionCoins"];
 			
-			float sessionDistance = (float)System.Convert.ToDecimal(userInfo["SessionDistance"]);
+			float sessionDistance = (float)Convert.ToDecimal(userInfo["SessionDistance"]);
 			CheckDistanceCovered(sessionDistance);
 		}
 		else if(type == ControlSystemNotificationType.kCSNLevelup)
@@ -205,7 +205,7 @@ public class InGameUIController : MonoBehaviour
 			// The level target is scaled by the level-up multiplier, then snapped to a multiple of
 			// 5. For example, 40 × 1.3 gives 52 before snapping.
 			float newTarget = numericTarget * multiplier;
-			int newTargetInt = System.Convert.ToInt32(newTarget);
+			int newTargetInt = Convert.ToInt32(newTarget);
 			
 			newTargetInt = Utility.ClosestMultiple<int> (newTargetInt, 5);
 			
@@ -280,7 +280,7 @@ public class InGameUIController : MonoBehaviour
 	
 	public void HealthSystemNotification(Dictionary<string,object> userInfo)
 	{
-		float currentHealth = (float)System.Convert.ToDecimal(userInfo["CurrentHealth"]);
+		float currentHealth = (float)Convert.ToDecimal(userInfo["CurrentHealth"]);
 		// Health is treated as 0–100, e.g. 75 becomes a bar level of 0.75.
 		m_inGameUIHandler.SetHealthLevel(currentHealth * .01f);
 	}
@@ -290,7 +290,7 @@ public class InGameUIController : MonoBehaviour
 	private void CheckPointNotification(Dictionary<string,object> userInfo)
 	{
 		// Convert.ToDecimal accepts whichever numeric type the sender boxed.
-		CheckPointState state = (CheckPointState)(int)System.Convert.ToDecimal(userInfo["CheckPointState"]);
+		CheckPointState state = (CheckPointState)(int)Convert.ToDecimal(userInfo["CheckPointState"]);
 		// Any state other than in-progress ends the session: crash, analytics, slow motion, then
 		// the result screen after a delay.
 		if(state != CheckPointState.kCheckPointInProgress)
