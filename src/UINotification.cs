@@ -26,10 +26,10 @@ public class UINotification : MonoBehaviour
 	{
 		if(notificationType == GameEventType.OnObjectiveFinished)
 		{
-			GameObject pttt=GameObject.Find("arcaneExplosionBase");
+			GameObject explosionBase=GameObject.Find("arcaneExplosionBase");
 			// An objective-finished event also switches on the first child of the explosion effect
 			// object found by name.
-			pttt.transform.GetChild(0).active=true;
+			explosionBase.transform.GetChild(0).active=true;
 		}
 		m_powerUpUINotification.PlayGameEventNotificationAnimation(notificationType, text, playType);
 	}
@@ -62,8 +62,8 @@ public class UINotification : MonoBehaviour
 	{
 		// Short banners and objective completions are queued; other full banners play at once,
 		// even over a current one.
-		bool isObjectiveNotification = !playFullAnime || Type == GameEventType.OnObjectiveFinished;		
-		if(!isObjectiveNotification)
+		bool isQueued = !playFullAnime || Type == GameEventType.OnObjectiveFinished;		
+		if(!isQueued)
 		{
 			ShowGameEventUINotifcation(Type, notificationText, playFullAnime);
 		}
@@ -110,9 +110,8 @@ public class UINotification : MonoBehaviour
 		{
 			Dictionary<string, object> notificationInfo =  m_persistentNotificationList[0];
 			
-			// The enum was stored boxed; it is cast through int before converting back to the enum
-			// type.
-			GameEventType notificationType = (GameEventType)((int)notificationInfo[kPersistentNotificationType]);
+			// The enum was stored boxed; it is unboxed straight back to the enum type.
+			GameEventType notificationType = (GameEventType)notificationInfo[kPersistentNotificationType];
 			string notificationText = (string) notificationInfo[kPersistentNotificationText];
 			bool playNotificationFull = (bool)notificationInfo[kPersistentNotificationPlayFull];
 			
@@ -129,7 +128,7 @@ public class UINotification : MonoBehaviour
 		for(int i = 0; i < m_persistentNotificationList.Count; ++i)
 		{
 			Dictionary<string, object> notificationInfo =  m_persistentNotificationList[i];
-			GameEventType notificationType = (GameEventType)((int)notificationInfo[kPersistentNotificationType]);
+			GameEventType notificationType = (GameEventType)notificationInfo[kPersistentNotificationType];
 				
 			if(type == notificationType)
 			{
