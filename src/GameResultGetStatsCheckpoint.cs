@@ -107,8 +107,7 @@ public class GameResultGetStatsCheckpoint : MonoBehaviour {
 		
 		// Lerp clamps t to 0..1. With multiplier 1.3 the value reaches its target after about 0.77
 		// s and then stays there.
-		int ret		= (int)Mathf.Lerp(0, number, time*multiplier);
-		return ret;
+		return (int)Mathf.Lerp(0, number, time*multiplier);
 	}
 
 	// Stars [collected]

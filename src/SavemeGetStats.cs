@@ -44,7 +44,6 @@ public class SavemeGetStats : MonoBehaviour
     /// </summary>
     int LerpNumber(int number, float multiplier = 1.3f)
     {
-        int newNumber =  (int) Mathf.Lerp(0,number,time*multiplier);
-        return newNumber;
+        return (int) Mathf.Lerp(0,number,time*multiplier);
     }
 }
