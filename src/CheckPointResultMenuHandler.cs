@@ -176,7 +176,7 @@ public class CheckPointResultMenuHandler : MonoBehaviour
         ControlSystem.SharedInstance().ResetAfterSession();
         // Stores 2 under StartWithPage before loading UI. PlayerPrefs keeps the value across the
         // scene load.
-        PlayerPrefs.SetInt("StartWithPage", 2);
+        PlayerPrefs.SetInt("StartWithPage", (int)BGPage.kUpgradePage);
         SceneLoader.LoadScene("UI");
     }
 

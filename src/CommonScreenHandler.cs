@@ -249,7 +249,7 @@ public class CommonScreenHandler : MonoBehaviour {
             FlurryInterface.SharedInstance.LogEventWithEventName("Check point: Tap Leaderboard");
 		}
 		ControlSystem.SharedInstance().ResetAfterSession();
-		PlayerPrefs.SetInt("StartWithPage", 16);
+		PlayerPrefs.SetInt("StartWithPage", (int)UIConstants.UIPageBase.eMenuStates.MS_LEADERBOARDFRIEND);
 		// timeScale is global and survives a scene load, so it is restored before leaving.
 		Time.timeScale = 1;
 		Application.LoadLevel("UI");
