@@ -29,7 +29,7 @@ public class ObjectiveCompletePanel : MonoBehaviour
 
     void UpdateObjectiveCellViews()
     {
-        System.Collections.Generic.List<object> objectiveList = ControlSystem.SharedInstance().GetCurrentObjectives();
+        List<object> objectiveList = ControlSystem.SharedInstance().GetCurrentObjectives();
 
         // Each cell maps one-to-one to an objective by index; on a count mismatch nothing is
         // filled and an error is logged.
@@ -102,24 +102,24 @@ public class ObjectiveCompletePanel : MonoBehaviour
             FlurryInterface.SharedInstance.LogEventWithEventName(_EventName);
         }
         FlurryInterface.FlurryDict.Clear();
-        string Range1;
-        Range1 = FlurryInterface.SharedInstance.GetRange(ControlSystem.SharedInstance().GetTotalCoinsInLifetime());
-        FlurryInterface.FlurryDict.Add("Level" + level, Range1);
+        string coinsRange;
+        coinsRange = FlurryInterface.SharedInstance.GetRange(ControlSystem.SharedInstance().GetTotalCoinsInLifetime());
+        FlurryInterface.FlurryDict.Add("Level" + level, coinsRange);
         FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.LevelvsCoins, FlurryInterface.FlurryDict);
         FlurryInterface.FlurryDict.Clear();
-        string Range2;
-        Range2 = FlurryInterface.SharedInstance.GetRange(ControlSystem.SharedInstance().GetTotalGemsInLifetime());
-        FlurryInterface.FlurryDict.Add("Level" + level, Range2);
+        string gemsRange;
+        gemsRange = FlurryInterface.SharedInstance.GetRange(ControlSystem.SharedInstance().GetTotalGemsInLifetime());
+        FlurryInterface.FlurryDict.Add("Level" + level, gemsRange);
         FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.LevelvsGems, FlurryInterface.FlurryDict);
         FlurryInterface.FlurryDict.Clear();
-        string Range3;
-        Range3 = FlurryInterface.SharedInstance.GetRange(ControlSystem.SharedInstance().GetTotalDistanceCoveredInLifetime());
-        FlurryInterface.FlurryDict.Add("Level" + level, Range3);
+        string distanceRange;
+        distanceRange = FlurryInterface.SharedInstance.GetRange(ControlSystem.SharedInstance().GetTotalDistanceCoveredInLifetime());
+        FlurryInterface.FlurryDict.Add("Level" + level, distanceRange);
         FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.LevelvsDistance, FlurryInterface.FlurryDict);
         FlurryInterface.FlurryDict.Clear();
-        string Range4;
-        Range4 = FlurryInterface.SharedInstance.GetRange((int)ControlSystem.SharedInstance().GetHighestScoreInLifetime());
-        FlurryInterface.FlurryDict.Add("Level" + level, Range4);
+        string scoreRange;
+        scoreRange = FlurryInterface.SharedInstance.GetRange((int)ControlSystem.SharedInstance().GetHighestScoreInLifetime());
+        FlurryInterface.FlurryDict.Add("Level" + level, scoreRange);
         FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.LevelvsScore, FlurryInterface.FlurryDict);
 
         string endlessRunAmt, checkPointsAmt, challengesAmt;
@@ -149,14 +149,14 @@ public class ObjectiveCompletePanel : MonoBehaviour
             // can't be parsed, the exception is swallowed and only the day-range event is skipped.
             System.DateTime dateObj = System.DateTime.ParseExact(date, "O", System.Globalization.CultureInfo.InvariantCulture);
 
-            int result = (int)(currentDate - dateObj).TotalDays;
+            int daysSinceInstall = (int)(currentDate - dateObj).TotalDays;
             // Uses the size of the difference, so an install date later than the clock still gives
             // a positive day count.
-            if (result < 0)
-                result *= -1;
+            if (daysSinceInstall < 0)
+                daysSinceInstall *= -1;
 
             FlurryInterface.FlurryDict.Clear();
-            days = days = FlurryInterface.SharedInstance.GetRange(result);
+            days = FlurryInterface.SharedInstance.GetRange(daysSinceInstall);
             // Unlike the other events, this key has a space: "Level " + level.
             FlurryInterface.FlurryDict.Add("Level " + level, days);
             FlurryInterface.SharedInstance.LogEvent(eFlurryEvents.LevelvsDay, FlurryInterface.FlurryDict);
