@@ -27,7 +27,7 @@ public class BackButtonSupport : MonoBehaviour
             // The component is found by type name. GetMethod with only a name finds public
             // methods, and Invoke passes no arguments, so methodToCall must be public and take no
             // parameters.
-            var scriptRef = classRefGO.GetComponent(className.ToString());
+            var scriptRef = classRefGO.GetComponent(className);
             scriptRef.GetType().GetMethod(methodToCall).Invoke(scriptRef, null);
         }
 	}
