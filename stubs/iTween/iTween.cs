@@ -36,10 +36,10 @@ public class iTween : MonoBehaviour
 	void Update()
 	{
 		m_elapsed += Time.deltaTime;
-		float v = m_time > 0f ? Mathf.Clamp01(m_elapsed / m_time) : 1f;
-		float punch = v >= 1f ? 0f : Mathf.Pow(2f, -10f * v) * Mathf.Sin(v * 2f * Mathf.PI / 0.3f);
+		float progress = m_time > 0f ? Mathf.Clamp01(m_elapsed / m_time) : 1f;
+		float punch = progress >= 1f ? 0f : Mathf.Pow(2f, -10f * progress) * Mathf.Sin(progress * 2f * Mathf.PI / 0.3f);
 		transform.localScale = m_baseScale + m_amount * punch;
-		if (v < 1f) return;
+		if (progress < 1f) return;
 		enabled = false;
 		Destroy(this);
 	}
