@@ -44,7 +44,7 @@ public class CommonScreenHandler : MonoBehaviour {
 	bool isCountdownFinished;
 	public bool IsCountdownFinished {
 		get {
-			return this.isCountdownFinished;
+			return isCountdownFinished;
 		}
 	}
 	float timeSinceStart,oldTimeSinceStart,myDeltaTime,elapsedTime;
@@ -154,7 +154,7 @@ public class CommonScreenHandler : MonoBehaviour {
 			PlayerPrefs.DeleteKey("cIsCheckpointTutorialScreenShown");
 		}
 		if(Input.GetKeyDown(KeyCode.Escape)){
-			if(this.m_exitConfirmationScreen.activeSelf||this.m_restartConfirmationScreen.activeSelf){
+			if(m_exitConfirmationScreen.activeSelf||m_restartConfirmationScreen.activeSelf){
 				OnCancel();
 			}
 		}

@@ -34,9 +34,9 @@ public class NitroBtnBlinkHandler : MonoBehaviour {
     /// </summary>
     void onGameReset()
     {
-        this.nitroBtnCurState = nitroBtnOldState = true;
-		this.nitroCurFillStatus = nitroOldFillStatus = 1f;
-        this.nitroFillSprite.color = new Color(1f,1f,1f,1f);
+        nitroBtnCurState = nitroBtnOldState = true;
+		nitroCurFillStatus = nitroOldFillStatus = 1f;
+        nitroFillSprite.color = new Color(1f,1f,1f,1f);
     }
 	// Update is called once per frame
 	void Update () {
