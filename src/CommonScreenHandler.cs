@@ -44,7 +44,7 @@ public class CommonScreenHandler : MonoBehaviour {
 	bool isCountdownFinished;
 	public bool IsCountdownFinished {
 		get {
-			return this.isCountdownFinished;
+			return isCountdownFinished;
 		}
 	}
 	float timeSinceStart,oldTimeSinceStart,myDeltaTime,elapsedTime;
@@ -154,7 +154,7 @@ public class CommonScreenHandler : MonoBehaviour {
 			PlayerPrefs.DeleteKey("cIsCheckpointTutorialScreenShown");
 		}
 		if(Input.GetKeyDown(KeyCode.Escape)){
-			if(this.m_exitConfirmationScreen.activeSelf||this.m_restartConfirmationScreen.activeSelf){
+			if(m_exitConfirmationScreen.activeSelf||m_restartConfirmationScreen.activeSelf){
 				OnCancel();
 			}
 		}
@@ -249,7 +249,7 @@ public class CommonScreenHandler : MonoBehaviour {
             FlurryInterface.SharedInstance.LogEventWithEventName("Check point: Tap Leaderboard");
 		}
 		ControlSystem.SharedInstance().ResetAfterSession();
-		PlayerPrefs.SetInt("StartWithPage", 16);
+		PlayerPrefs.SetInt("StartWithPage", (int)UIConstants.UIPageBase.eMenuStates.MS_LEADERBOARDFRIEND);
 		// timeScale is global and survives a scene load, so it is restored before leaving.
 		Time.timeScale = 1;
 		Application.LoadLevel("UI");
